@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
-using BelbeFen.PuntoVenta.Comun;
+using Comun;
 using BelbeFen.PuntoVenta.Entidades;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;

@@ -1,4 +1,4 @@
-using BelbeFen.PuntoVenta.Comun;
+using Comun;
 using BelbeFen.PuntoVenta.Entidades;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;

@@ -5,7 +5,7 @@ using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
-using BelbeFen.PuntoVenta.Comun;
+using Comun;
 
 namespace BelbeFen.PuntoVenta.AccesoDatos
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BelbeFen.PuntoVenta.Comun;
+using Comun;
 using BelbeFen.PuntoVenta.Entidades;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;

@@ -62,7 +62,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		                            @IdFactura
 	                            )
                             ";
-			SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+			SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetSqlStringCommand(sql);
             // Parameter names must match the placeholders in the SQL text, including the spelling
             // IdMoviento used by the column and property.
@@ -102,7 +102,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			                            SubTipo = @SubTipo,
 		                                IdFactura = @IdFactura
 	                            where	IdMovientoDinero = @IdMovientoDinero";
-            SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+            SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
             DbCommand comando = baseDatos.GetSqlStringCommand(sql);
             baseDatos.AddInParameter(comando, "@IdMovientoDinero", DbType.Int32, movimientoDinero.IdMovientoDinero);
             baseDatos.AddInParameter(comando, "@Login", DbType.AnsiString, movimientoDinero.Login);
@@ -124,7 +124,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         /// </summary>
         public int Eliminar(MovimientoDinero movimientoDinero)
         {
-            SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+            SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetStoredProcCommand("paEliminarMovimientoDinero");
             baseDatos.AddInParameter(comando, "@IdMovientoDinero", DbType.Int32, movimientoDinero.IdMovientoDinero);
             return baseDatos.ExecuteNonQuery(comando);
@@ -137,7 +137,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         public MovimientoDinero Obtener(MovimientoDinero movimientoDinero)
         {
             DataSet dataSet = null;
-            SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+            SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetStoredProcCommand("paObtenerMovimientoDinero");
 			baseDatos.AddInParameter(comando, "@IdMovientoDinero", DbType.Int32, movimientoDinero.IdMovientoDinero);
 			dataSet = baseDatos.ExecuteDataSet(comando);
@@ -174,7 +174,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			                    IdFactura
 	                    from 	MovimientoDinero                        
                         order by IdMovientoDinero desc ";
-            SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+            SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetSqlStringCommand(sql);
 			dataSet = baseDatos.ExecuteDataSet(comando);
 			if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
@@ -208,7 +208,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 	                    from 	MovimientoDinero
                         where	IdFactura = @IdFactura
                         order by IdMovientoDinero desc ";
-            SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+            SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
             DbCommand comando = baseDatos.GetSqlStringCommand(sql);
             baseDatos.AddInParameter(comando, "@IdFactura", DbType.Int32, idfactura);
             dataSet = baseDatos.ExecuteDataSet(comando);
@@ -230,7 +230,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         {
 			DataSet dataSet = null;
 			List<MovimientoDinero> movimientoDineroLista = new List<MovimientoDinero>();
-			SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+			SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetStoredProcCommand("paConsultarMovimientoDinero");
             baseDatos.AddInParameter(comando, "@IdMovientoDinero", DbType.Int32, movimientoDinero.IdMovientoDinero);
             baseDatos.AddInParameter(comando, "@Login", DbType.AnsiString, movimientoDinero.Login);
@@ -260,7 +260,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		{
 			DataSet dataSet = null;
 			List<MovimientoDinero> movimientoDineroLista = new List<MovimientoDinero>();
-			SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+			SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetStoredProcCommand("paConsultarMovimientoDineroConDetalle");
             baseDatos.AddInParameter(comando, "@IdMovientoDinero", DbType.Int32, movimientoDinero.IdMovientoDinero);
             baseDatos.AddInParameter(comando, "@Login", DbType.AnsiString, movimientoDinero.Login);

@@ -45,7 +45,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		@Justificacion,
 		@IdProveedor
 	)";
-			SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+			SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetSqlStringCommand(sql);
             baseDatos.AddInParameter(comando, "@IdMovimientoInventario", DbType.Int32, movimientoInventario.IdMovimientoInventario);
             baseDatos.AddInParameter(comando, "@TipoMovimiento", DbType.AnsiStringFixedLength, movimientoInventario.TipoMovimiento);
@@ -63,7 +63,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         /// </summary>
         public int Modificar(MovimientoInventario movimientoInventario)
         {
-			SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+			SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetStoredProcCommand("paModificarMovimientoInventario");
             baseDatos.AddInParameter(comando, "@IdMovimientoInventario", DbType.Int32, movimientoInventario.IdMovimientoInventario);
             baseDatos.AddInParameter(comando, "@TipoMovimiento", DbType.AnsiStringFixedLength, movimientoInventario.TipoMovimiento);
@@ -80,7 +80,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         /// </summary>
         public int Eliminar(MovimientoInventario movimientoInventario)
         {
-            SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+            SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetStoredProcCommand("paEliminarMovimientoInventario");
             baseDatos.AddInParameter(comando, "@IdMovimientoInventario", DbType.Int32, movimientoInventario.IdMovimientoInventario);
             return baseDatos.ExecuteNonQuery(comando);
@@ -93,7 +93,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         public MovimientoInventario Obtener(MovimientoInventario movimientoInventario)
         {
             DataSet dataSet = null;
-            SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+            SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetStoredProcCommand("paObtenerMovimientoInventario");
 			baseDatos.AddInParameter(comando, "@IdMovimientoInventario", DbType.Int32, movimientoInventario.IdMovimientoInventario);
 			dataSet = baseDatos.ExecuteDataSet(comando);
@@ -124,7 +124,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			                        IdProveedor  
 	                        from 	MovimientoInventario
 	                        order by IdMovimientoInventario desc";
-            SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+            SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetSqlStringCommand(sql);
 			dataSet = baseDatos.ExecuteDataSet(comando);
 			if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
@@ -145,7 +145,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         {
 			DataSet dataSet = null;
 			List<MovimientoInventario> movimientoInventarioLista = new List<MovimientoInventario>();
-			SqlDatabase baseDatos = new SqlDatabase(BelbeFen.PuntoVenta.Comun.Utilidades.ObtenerStringConexion());
+			SqlDatabase baseDatos = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand comando = baseDatos.GetStoredProcCommand("paConsultarMovimientoInventario");
             baseDatos.AddInParameter(comando, "@IdMovimientoInventario", DbType.Int32, movimientoInventario.IdMovimientoInventario);
             baseDatos.AddInParameter(comando, "@TipoMovimiento", DbType.AnsiStringFixedLength, movimientoInventario.TipoMovimiento);

@@ -1,0 +1,5 @@
+create table Canton (
+    IdCanton integer primary key,
+    IdProvincia integer,
+    Nombre varchar(100)
+);

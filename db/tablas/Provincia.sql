@@ -1,0 +1,4 @@
+create table Provincia (
+    IdProvincia integer primary key,
+    Nombre varchar(100)
+);
