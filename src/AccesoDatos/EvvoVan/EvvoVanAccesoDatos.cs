@@ -2,7 +2,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using Comun;
 using System.Data.Common;
 using System.Data.SqlClient;
-using Entidades.EvvoVan;
 
 namespace AccesoDatos.EvvoVan
 {

@@ -9,7 +9,6 @@ using System.Data.SqlClient;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
-using Microsoft.Practices.EnterpriseLibrary.Common;
 
 using BelbeFen.PuntoVenta.Entidades;
 using Comun;

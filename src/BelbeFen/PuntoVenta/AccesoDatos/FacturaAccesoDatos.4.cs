@@ -13,7 +13,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     /// Data access for electronic invoices. Each call builds its own database object from the
     /// configured connection string, so no connection state is kept between calls.
     /// </summary>
-    public class FacturaAccesoDatos
+    public partial class FacturaAccesoDatos
     {
         /// <summary>
         /// Returns a DataSet with one table: one row per document, or, when resumen is true, one

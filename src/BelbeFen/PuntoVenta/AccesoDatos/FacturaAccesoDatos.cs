@@ -9,7 +9,7 @@ using BelbeFen.PuntoVenta.Entidades;
 
 namespace BelbeFen.PuntoVenta.AccesoDatos
 {
-    public class FacturaAccesoDatos
+    public partial class FacturaAccesoDatos
     {
         /// <summary>
         /// Decides existence by reading the full invoice row by IdFactura. Only IdFactura of the
