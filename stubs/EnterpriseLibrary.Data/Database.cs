@@ -76,7 +76,8 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         private static NpgsqlCommand Preparar(DbCommand command, NpgsqlConnection conexion, bool sinFilas)
         {
-            List<NpgsqlParameter> parametros = command.Parameters.Cast<DbParameter>().Select(Convertir).ToList();
+            bool procedimiento = command.CommandType == CommandType.StoredProcedure;
+            List<NpgsqlParameter> parametros = command.Parameters.Cast<DbParameter>().Select(p => Convertir(p, procedimiento)).ToList();
             string texto;
             if (command.CommandType == CommandType.StoredProcedure)
             {
@@ -107,7 +108,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             }
         }
 
-        private static NpgsqlParameter Convertir(DbParameter origen)
+        private static NpgsqlParameter Convertir(DbParameter origen, bool procedimiento)
         {
             NpgsqlParameter parametro = new NpgsqlParameter();
             parametro.ParameterName = origen.ParameterName.TrimStart('@');
@@ -122,7 +123,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                 case DbType.Xml:
                     // Text goes untyped, as a literal would: the server gives it the type of the
                     // column or argument it meets, as SQL Server converts it.
-                    parametro.NpgsqlDbType = NpgsqlDbType.Unknown;
+                    parametro.NpgsqlDbType = procedimiento ? NpgsqlDbType.Unknown : NpgsqlDbType.Text;
                     valor = nulo ? valor : Convert.ToString(valor, CultureInfo.InvariantCulture);
                     break;
                 case DbType.Boolean:

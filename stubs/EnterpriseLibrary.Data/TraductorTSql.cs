@@ -120,6 +120,8 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                 {
                     while (j < texto.Length && (char.IsDigit(texto[j]) || texto[j] == '.')) j++;
                     piezas.Add(new Pieza(Clase.Numero, texto.Substring(i, j - i)));
+                    // T-SQL takes "-1as"; PostgreSQL wants a space after the number.
+                    if (j < texto.Length && char.IsLetter(texto[j])) piezas.Add(new Pieza(Clase.Blanco, " "));
                 }
                 else
                 {

@@ -41,6 +41,16 @@ create operator dbo.!~~ (leftarg = text, rightarg = text, function = dbo.no_pare
 create operator dbo.~~ (leftarg = bpchar, rightarg = text, function = dbo.parecido);
 create operator dbo.!~~ (leftarg = bpchar, rightarg = text, function = dbo.no_parecido);
 
+-- SQL Server converts text to a number where the two meet, as in an integer column = a text parameter.
+create function dbo.igual(a integer, b text) returns boolean
+    language sql immutable as 'select a = b::integer';
+create operator dbo.= (leftarg = integer, rightarg = text, function = dbo.igual);
+
+-- like between two bit values (smallint here) compares them as text.
+create function dbo.parecido(a smallint, b smallint) returns boolean
+    language sql immutable as 'select a::text like b::text';
+create operator dbo.~~ (leftarg = smallint, rightarg = smallint, function = dbo.parecido);
+
 -- The date part (day, month, year, hour, minute) comes as text: the stand-in quotes the word T-SQL writes.
 create function dbo.dateadd(parte text, cantidad integer, fecha timestamp) returns timestamp
     language sql immutable as $$ select fecha + cantidad * ('1 ' || parte)::interval $$;

@@ -21,6 +21,7 @@ namespace BelbeFen.PuntoVenta.Entidades
 
         public Cobro()
         {
+            Cliente = new Cliente();
         }
 
         public Cobro(DataRow fila)

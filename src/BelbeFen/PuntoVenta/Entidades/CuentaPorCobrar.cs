@@ -21,6 +21,7 @@ namespace BelbeFen.PuntoVenta.Entidades
 
         public CuentaPorCobrar()
         {
+            Cliente = new Cliente();
         }
 
         public CuentaPorCobrar(DataRow fila)

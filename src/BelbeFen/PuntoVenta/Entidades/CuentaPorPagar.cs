@@ -20,6 +20,7 @@ namespace BelbeFen.PuntoVenta.Entidades
 
         public CuentaPorPagar()
         {
+            Proveedor = new Proveedor();
         }
 
         public CuentaPorPagar(DataRow fila)

@@ -22,6 +22,7 @@ namespace BelbeFen.PuntoVenta.Entidades
 
         public Pago()
         {
+            Proveedor = new Proveedor();
         }
 
         public Pago(DataRow fila)

@@ -1,0 +1,6 @@
+create table Actividad (
+    Codigo varchar,
+    Descripcion varchar,
+    NombreComercial varchar,
+    Principal smallint
+);

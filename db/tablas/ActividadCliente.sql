@@ -1,0 +1,7 @@
+create table ActividadCliente (
+    Codigo varchar,
+    Descripcion varchar,
+    Estado smallint,
+    IdCliente integer,
+    Principal smallint
+);

@@ -1,0 +1,10 @@
+create table Bitacora (
+    IdBitacora integer primary key,
+    Accion varchar,
+    Clase varchar,
+    Fecha timestamp,
+    IdObjeto integer,
+    Objeto varchar,
+    Observaciones varchar,
+    Usuario varchar
+);

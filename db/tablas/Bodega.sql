@@ -1,0 +1,5 @@
+create table Bodega (
+    IdBodega integer primary key,
+    Estado smallint,
+    Nombre varchar
+);

@@ -1,0 +1,11 @@
+create table CategoriaMenu (
+    CategoriaMenu varchar,
+    Estado smallint,
+    Imagen bytea,
+    ImprimirEnPedido smallint,
+    MostraFiltroAppRestaurante smallint,
+    MostrarEnMenu smallint,
+    Nombre varchar,
+    NombreImpresora varchar,
+    TipoCocina varchar
+);

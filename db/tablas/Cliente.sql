@@ -1,0 +1,5 @@
+create table Cliente (
+    IdCliente integer primary key,
+    Identificacion varchar,
+    Nombre varchar
+);

@@ -1,0 +1,4 @@
+create table ClienteSucursal (
+    IdClienteSucursal integer primary key,
+    Nombre varchar
+);

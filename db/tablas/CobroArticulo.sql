@@ -1,0 +1,7 @@
+create table CobroArticulo (
+    IdArticulo integer,
+    IdCobro integer,
+    IdCobroArticuo integer,
+    MontoCobrado numeric,
+    TipoCobro varchar
+);

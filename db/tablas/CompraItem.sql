@@ -1,0 +1,23 @@
+create table CompraItem (
+    IdCompraItem integer primary key,
+    ActualizarDatos smallint,
+    Cantidad numeric,
+    CodigoBarras varchar,
+    Comentario varchar,
+    CostoSinImpuesto numeric,
+    DescuentoMonto numeric,
+    DescuentoPorcentaje numeric,
+    FechaVencimiento timestamp,
+    IdCompra integer,
+    IdFactura integer,
+    IdItem integer,
+    ImpuestoMonto numeric,
+    ImpuestoPorcentaje numeric,
+    NumeroLinea integer,
+    PrecioItemActualConImp numeric,
+    PrecioItemNuevoConImp numeric,
+    SubTotal numeric,
+    TieneReceta smallint,
+    Total numeric,
+    Utilidad numeric
+);

@@ -1,0 +1,6 @@
+create table ConsecutivoComprobanteElectronico (
+    Consecutivo integer,
+    IdLocal integer,
+    IdTerminal integer,
+    TipoComprobante integer
+);

@@ -1,0 +1,10 @@
+create table CuentaPorCobrar (
+    IdCuentaPorCobrar integer primary key,
+    Estado varchar,
+    FechaRegistro timestamp,
+    IdCliente integer,
+    IdClienteAsociacion integer,
+    IdFactura integer,
+    MontoInicial numeric,
+    Saldo numeric
+);

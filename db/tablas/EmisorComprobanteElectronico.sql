@@ -1,0 +1,21 @@
+create table EmisorComprobanteElectronico (
+    CodigoActividad varchar,
+    Contrasenna varchar,
+    CorreoElectronico varchar,
+    EmiteComprobanteElectronico smallint,
+    EnviaProduccion smallint,
+    IdCanton integer,
+    IdDistrito integer,
+    IdEmisorFacturaElectronica integer,
+    Identificacion varchar,
+    IdProvincia integer,
+    LlaveCriptograficaATV bytea,
+    NombreComercial varchar,
+    NombreDuenno varchar,
+    NombreLlaveCriptograficaATV varchar,
+    OtrasSennas varchar,
+    Pin varchar,
+    Telefono integer,
+    TipoIdentificacion varchar,
+    UsuarioATV varchar
+);

@@ -1,0 +1,21 @@
+create table EmisorFacturaElectronica (
+    IdEmisorFacturaElectronica integer primary key,
+    Celular varchar,
+    CodigoActividad varchar,
+    Contrasenna varchar,
+    CorreoElectronico varchar,
+    IdCanton integer,
+    IdDistrito integer,
+    Identificacion varchar,
+    IdProvincia integer,
+    LlaveCriptograficaATV bytea,
+    NombreComercial varchar,
+    NombreLlaveCriptograficaATV varchar,
+    OtrasSennas varchar,
+    Pin varchar,
+    RegimenSimplificado smallint,
+    Telefono integer,
+    TipoIdentificacion varchar,
+    UsuarioATV varchar,
+    Web varchar
+);

@@ -1,0 +1,5 @@
+create table FacturaItemReceta (
+    cantidad numeric,
+    IdFacturaPadre integer,
+    iditem integer
+);

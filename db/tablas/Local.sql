@@ -1,0 +1,20 @@
+create table Local (
+    IdLocal integer primary key,
+    CorreoElectronico varchar,
+    Credenciales varchar,
+    CredencialesBajarCE varchar,
+    CuentaCorreo varchar,
+    CuentaCorreoBajarCE varchar,
+    Direccion varchar,
+    EmiteFacturaElectronica smallint,
+    EnableSsl smallint,
+    EnableSslBajarCE smallint,
+    Host varchar,
+    HostBajarCE varchar,
+    Logo bytea,
+    Nombre varchar,
+    Puerto integer,
+    PuertoBajarCE integer,
+    Telefono varchar,
+    TipoFacturacion varchar
+);

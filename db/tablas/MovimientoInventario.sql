@@ -1,0 +1,9 @@
+create table MovimientoInventario (
+    IdMovimientoInventario integer primary key,
+    FechaRegistro timestamp,
+    IdProveedor integer,
+    Justificacion varchar,
+    Login varchar,
+    TipoMotivo varchar,
+    TipoMovimiento varchar
+);

@@ -1,0 +1,14 @@
+create table Orden (
+    IdOrden integer primary key,
+    Estado varchar,
+    FechaFinalizacion timestamp,
+    FechaRegistro timestamp,
+    IdFactura varchar,
+    IdProforma integer,
+    NumeroOrden varchar,
+    Observaciones varchar,
+    Prioridad integer,
+    TipoCocina varchar,
+    TipoOrden varchar,
+    UsuarioFinaliza varchar
+);

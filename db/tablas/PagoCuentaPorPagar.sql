@@ -1,0 +1,10 @@
+create table PagoCuentaPorPagar (
+    IdPagoCuentaPorPagar integer primary key,
+    IdCuentaPorPagar integer,
+    IdPago integer,
+    Interes numeric,
+    MontoCobrado numeric,
+    MontoPagado numeric,
+    SaldoFinal numeric,
+    SaldoInicial numeric
+);

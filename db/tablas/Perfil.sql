@@ -1,0 +1,5 @@
+create table Perfil (
+    IdPerfil integer primary key,
+    Estado smallint,
+    Nombre varchar
+);

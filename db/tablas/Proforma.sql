@@ -1,0 +1,23 @@
+create table Proforma (
+    IdProforma integer primary key,
+    ANombre varchar,
+    DescuentoMonto numeric,
+    DescuentoPorcentaje numeric,
+    Estado varchar,
+    FechaRegsitro timestamp,
+    IdCliente integer,
+    IdClienteSucursal integer,
+    IdMesa integer,
+    Mesero varchar,
+    ModoPago varchar,
+    Moneda varchar,
+    Numero integer,
+    NumeroFactura varchar,
+    Observaciones varchar,
+    SubTotal numeric,
+    TipoCambioCompra numeric,
+    Total numeric,
+    TotalImpuestos numeric,
+    Usuario varchar,
+    Vence integer
+);

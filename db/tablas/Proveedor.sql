@@ -1,0 +1,15 @@
+create table Proveedor (
+    IdProveedor integer primary key,
+    CorreoElectronico varchar,
+    Estado smallint,
+    IdCanton integer,
+    IdCliente integer,
+    IdDistrito integer,
+    Identificacion varchar,
+    IdProvincia integer,
+    Nombre varchar,
+    Observaciones varchar,
+    OtrasSennas varchar,
+    Telefono varchar,
+    TipoIdentificacion varchar
+);

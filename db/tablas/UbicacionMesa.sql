@@ -1,0 +1,6 @@
+create table UbicacionMesa (
+    IdUbicacionMesa integer primary key,
+    Descripcion varchar,
+    Estado smallint,
+    IdPiso integer
+);

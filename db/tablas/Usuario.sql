@@ -1,0 +1,7 @@
+create table Usuario (
+    EnviaDocumentos smallint,
+    EsAdmin smallint,
+    Login varchar,
+    Nombre varchar,
+    Password varchar
+);

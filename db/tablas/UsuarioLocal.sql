@@ -1,0 +1,5 @@
+create table UsuarioLocal (
+    Estado smallint,
+    IdLocal integer,
+    Login varchar
+);

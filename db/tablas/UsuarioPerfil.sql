@@ -1,0 +1,6 @@
+create table UsuarioPerfil (
+    CodPantalla varchar,
+    IdPerfil integer,
+    Login varchar,
+    Permiso smallint
+);

@@ -1,0 +1,4 @@
+create table XMLComprobanteElectronico (
+    IdComprobanteElectronico integer,
+    XML varchar
+);
