@@ -1,7 +1,7 @@
 create table Usuario (
-    EnviaDocumentos smallint,
-    EsAdmin smallint,
-    Login varchar,
+    Login varchar primary key,
+    Password varchar,
     Nombre varchar,
-    Password varchar
+    EsAdmin smallint,
+    EnviaDocumentos smallint
 );

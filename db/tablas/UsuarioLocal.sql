@@ -1,5 +1,6 @@
 create table UsuarioLocal (
-    Estado smallint,
     IdLocal integer,
-    Login varchar
+    Login varchar,
+    Estado smallint,
+    primary key (IdLocal, Login)
 );

@@ -1,6 +1,7 @@
 create table UsuarioPerfil (
-    CodPantalla varchar,
-    IdPerfil integer,
     Login varchar,
-    Permiso smallint
+    IdPerfil integer,
+    CodPantalla varchar,
+    Permiso smallint,
+    primary key (Login, CodPantalla)
 );

@@ -9,7 +9,7 @@ namespace BelbeFen.PuntoVenta.Entidades
     public class UsuarioPerfil
     {
         public string CodPantalla { get; set; }
-        public int IdPerfil { get; set; }
+        public int? IdPerfil { get; set; }
         public string Login { get; set; }
         public bool Permiso { get; set; }
 
@@ -20,7 +20,7 @@ namespace BelbeFen.PuntoVenta.Entidades
         public UsuarioPerfil(DataRow fila)
         {
             CodPantalla = Columna.Leer<string>(fila, "CodPantalla");
-            IdPerfil = Columna.Leer<int>(fila, "IdPerfil");
+            IdPerfil = Columna.Leer<int?>(fila, "IdPerfil");
             Login = Columna.Leer<string>(fila, "Login");
             Permiso = Columna.Leer<bool>(fila, "Permiso");
         }
