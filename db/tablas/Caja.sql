@@ -1,14 +1,14 @@
 create table Caja (
     IdCaja integer primary key,
-    Estado varchar,
-    FechaApertura timestamp,
-    FechaCierre timestamp,
     IdTerminal integer,
     Login varchar,
+    FechaApertura timestamp,
+    FechaCierre timestamp,
     MontoApertura numeric,
     MontoCierre numeric,
+    Estado varchar,
+    TipoCambio numeric,
     MontoCierreDolares numeric,
-    MontoCierreSinpe numeric,
     MontoCierreTarjeta numeric,
-    TipoCambio numeric
+    MontoCierreSinpe numeric
 );

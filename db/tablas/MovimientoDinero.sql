@@ -1,16 +1,13 @@
 create table MovimientoDinero (
-    Documento varchar,
-    Estado varchar,
-    FechaRegistro timestamp,
-    IdCaja integer,
-    IdCobro integer,
-    IdFactura integer,
-    IdMedioPago varchar,
-    IdMovientoDinero integer,
+    IdMovientoDinero integer primary key,
     Login varchar,
+    IdCaja integer,
+    FechaRegistro timestamp,
+    TipoMovimientoDinero varchar,
     Monto numeric,
     Motivo varchar,
+    Documento varchar,
+    Estado varchar,
     SubTipo varchar,
-    TipoMovimientoDinero varchar,
-    vuelto numeric
+    IdFactura integer
 );
