@@ -1,5 +1,5 @@
 create table ProformaItem (
-    IdProformaItem integer primary key,
+    IdProformaItem integer not null,
     Cantidad numeric,
     CobrarServicio smallint,
     Comentario varchar,
@@ -20,7 +20,8 @@ create table ProformaItem (
     Login varchar,
     NumeroLinea integer,
     Observaciones varchar,
-    PendienteImprimir smallint,
+    -- No class writes it: a new line waits for the kitchen printer until it is printed.
+    PendienteImprimir smallint default 1,
     PrecioConImpuesto numeric,
     PrecioSinImpuesto numeric,
     Regalia smallint,
@@ -29,5 +30,6 @@ create table ProformaItem (
     TipoProformaItem varchar,
     Total numeric,
     TotalImpuestos numeric,
-    UnidadMedida varchar
+    UnidadMedida varchar,
+    primary key (IdProforma, IdProformaItem)
 );
