@@ -83,7 +83,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			// are added by name, not by position.
 			var dbCommand = sqlDatabase.GetSqlStringCommand(sCommand);
 			sqlDatabase.AddInParameter(dbCommand, "@IdNotaCliente", DbType.Int32, notaClienteItem.IdNotaCliente);
-			sqlDatabase.AddInParameter(dbCommand, "@Item", DbType.Int32, notaClienteItem.IdItem);
+			sqlDatabase.AddInParameter(dbCommand, "@Item", DbType.Int32, notaClienteItem.Item);
 			sqlDatabase.AddInParameter(dbCommand, "@IdBodega", DbType.Int32, notaClienteItem.IdBodega);
 			sqlDatabase.AddInParameter(dbCommand, "@Cantidad", DbType.Decimal, notaClienteItem.Cantidad);
 			sqlDatabase.AddInParameter(dbCommand, "@PrecioConImpuesto", DbType.Decimal, notaClienteItem.PrecioConImpuesto);

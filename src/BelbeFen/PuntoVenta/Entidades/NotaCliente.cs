@@ -17,10 +17,10 @@ namespace BelbeFen.PuntoVenta.Entidades
         public string EstadoHacienda { get; set; }
         public decimal ExoneracionMonto { get; set; }
         public DateTime FechaRegistro { get; set; }
-        public int IdCaja { get; set; }
-        public int IdCliente { get; set; }
-        public int IdFactura { get; set; }
-        public int IdNotaCliente { get; set; }
+        public int? IdCaja { get; set; }
+        public int? IdCliente { get; set; }
+        public int? IdFactura { get; set; }
+        public int? IdNotaCliente { get; set; }
         public string InformacionReferenciaCodigo { get; set; }
         public DateTime InformacionReferenciaFechaEmision { get; set; }
         public string InformacionReferenciaNumero { get; set; }
@@ -28,14 +28,14 @@ namespace BelbeFen.PuntoVenta.Entidades
         public string InformacionReferenciaTipoDocumento { get; set; }
         public string ModoPago { get; set; }
         public string Moneda { get; set; }
-        public int Numero { get; set; }
+        public int? Numero { get; set; }
         public string NumeroComprobanteElectronico { get; set; }
         public string Observaciones { get; set; }
-        public bool PedienteEnviarHacienda { get; set; }
+        public bool? PedienteEnviarHacienda { get; set; }
         public decimal SubTotal { get; set; }
         public decimal TipoCambioCompra { get; set; }
         public string TipoComprobanteElectronico { get; set; }
-        public decimal Total { get; set; }
+        public decimal? Total { get; set; }
         public decimal TotalImpuestos { get; set; }
         public decimal TotalImpuestosNeto { get; set; }
         public decimal Vuelto { get; set; }
@@ -54,10 +54,10 @@ namespace BelbeFen.PuntoVenta.Entidades
             EstadoHacienda = Columna.Leer<string>(fila, "EstadoHacienda");
             ExoneracionMonto = Columna.Leer<decimal>(fila, "ExoneracionMonto");
             FechaRegistro = Columna.Leer<DateTime>(fila, "FechaRegistro");
-            IdCaja = Columna.Leer<int>(fila, "IdCaja");
-            IdCliente = Columna.Leer<int>(fila, "IdCliente");
-            IdFactura = Columna.Leer<int>(fila, "IdFactura");
-            IdNotaCliente = Columna.Leer<int>(fila, "IdNotaCliente");
+            IdCaja = Columna.Leer<int?>(fila, "IdCaja");
+            IdCliente = Columna.Leer<int?>(fila, "IdCliente");
+            IdFactura = Columna.Leer<int?>(fila, "IdFactura");
+            IdNotaCliente = Columna.Leer<int?>(fila, "IdNotaCliente");
             InformacionReferenciaCodigo = Columna.Leer<string>(fila, "InformacionReferenciaCodigo");
             InformacionReferenciaFechaEmision = Columna.Leer<DateTime>(fila, "InformacionReferenciaFechaEmision");
             InformacionReferenciaNumero = Columna.Leer<string>(fila, "InformacionReferenciaNumero");
@@ -65,14 +65,14 @@ namespace BelbeFen.PuntoVenta.Entidades
             InformacionReferenciaTipoDocumento = Columna.Leer<string>(fila, "InformacionReferenciaTipoDocumento");
             ModoPago = Columna.Leer<string>(fila, "ModoPago");
             Moneda = Columna.Leer<string>(fila, "Moneda");
-            Numero = Columna.Leer<int>(fila, "Numero");
+            Numero = Columna.Leer<int?>(fila, "Numero");
             NumeroComprobanteElectronico = Columna.Leer<string>(fila, "NumeroComprobanteElectronico");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");
-            PedienteEnviarHacienda = Columna.Leer<bool>(fila, "PedienteEnviarHacienda");
+            PedienteEnviarHacienda = Columna.Leer<bool?>(fila, "PedienteEnviarHacienda");
             SubTotal = Columna.Leer<decimal>(fila, "SubTotal");
             TipoCambioCompra = Columna.Leer<decimal>(fila, "TipoCambioCompra");
             TipoComprobanteElectronico = Columna.Leer<string>(fila, "TipoComprobanteElectronico");
-            Total = Columna.Leer<decimal>(fila, "Total");
+            Total = Columna.Leer<decimal?>(fila, "Total");
             TotalImpuestos = Columna.Leer<decimal>(fila, "TotalImpuestos");
             TotalImpuestosNeto = Columna.Leer<decimal>(fila, "TotalImpuestosNeto");
             Vuelto = Columna.Leer<decimal>(fila, "Vuelto");

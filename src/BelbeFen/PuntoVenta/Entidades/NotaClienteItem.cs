@@ -15,14 +15,13 @@ namespace BelbeFen.PuntoVenta.Entidades
         public decimal DescuentoPorcentaje { get; set; }
         public decimal ExoneracionMonto { get; set; }
         public int IdBodega { get; set; }
-        public int IdFactura { get; set; }
-        public int IdItem { get; set; }
-        public int IdNotaCliente { get; set; }
+        public int? IdFactura { get; set; }
+        public int? IdNotaCliente { get; set; }
         public decimal ImpuestoNeto { get; set; }
         public decimal ImpuestoPorcentaje { get; set; }
         public decimal ImpuestoPorcentajeNeto { get; set; }
         public int Item { get; set; }
-        public int NumeroLinea { get; set; }
+        public int? NumeroLinea { get; set; }
         public decimal PrecioConImpuesto { get; set; }
         public decimal PrecioSinImpuesto { get; set; }
         public decimal SubTotal { get; set; }
@@ -44,14 +43,13 @@ namespace BelbeFen.PuntoVenta.Entidades
             DescuentoPorcentaje = Columna.Leer<decimal>(fila, "DescuentoPorcentaje");
             ExoneracionMonto = Columna.Leer<decimal>(fila, "ExoneracionMonto");
             IdBodega = Columna.Leer<int>(fila, "IdBodega");
-            IdFactura = Columna.Leer<int>(fila, "IdFactura");
-            IdItem = Columna.Leer<int>(fila, "IdItem");
-            IdNotaCliente = Columna.Leer<int>(fila, "IdNotaCliente");
+            IdFactura = Columna.Leer<int?>(fila, "IdFactura");
+            IdNotaCliente = Columna.Leer<int?>(fila, "IdNotaCliente");
             ImpuestoNeto = Columna.Leer<decimal>(fila, "ImpuestoNeto");
             ImpuestoPorcentaje = Columna.Leer<decimal>(fila, "ImpuestoPorcentaje");
             ImpuestoPorcentajeNeto = Columna.Leer<decimal>(fila, "ImpuestoPorcentajeNeto");
             Item = Columna.Leer<int>(fila, "Item");
-            NumeroLinea = Columna.Leer<int>(fila, "NumeroLinea");
+            NumeroLinea = Columna.Leer<int?>(fila, "NumeroLinea");
             PrecioConImpuesto = Columna.Leer<decimal>(fila, "PrecioConImpuesto");
             PrecioSinImpuesto = Columna.Leer<decimal>(fila, "PrecioSinImpuesto");
             SubTotal = Columna.Leer<decimal>(fila, "SubTotal");

@@ -14,9 +14,9 @@ namespace BelbeFen.PuntoVenta.Entidades
         public decimal DescuentoPorcentaje { get; set; }
         public string Estado { get; set; }
         public DateTime FechaRegsitro { get; set; }
-        public int IdCliente { get; set; }
+        public int? IdCliente { get; set; }
         public int IdClienteSucursal { get; set; }
-        public int IdMesa { get; set; }
+        public int? IdMesa { get; set; }
         public int IdProforma { get; set; }
         public string Mesero { get; set; }
         public string ModoPago { get; set; }
@@ -42,9 +42,9 @@ namespace BelbeFen.PuntoVenta.Entidades
             DescuentoPorcentaje = Columna.Leer<decimal>(fila, "DescuentoPorcentaje");
             Estado = Columna.Leer<string>(fila, "Estado");
             FechaRegsitro = Columna.Leer<DateTime>(fila, "FechaRegsitro");
-            IdCliente = Columna.Leer<int>(fila, "IdCliente");
+            IdCliente = Columna.Leer<int?>(fila, "IdCliente");
             IdClienteSucursal = Columna.Leer<int>(fila, "IdClienteSucursal");
-            IdMesa = Columna.Leer<int>(fila, "IdMesa");
+            IdMesa = Columna.Leer<int?>(fila, "IdMesa");
             IdProforma = Columna.Leer<int>(fila, "IdProforma");
             Mesero = Columna.Leer<string>(fila, "Mesero");
             ModoPago = Columna.Leer<string>(fila, "ModoPago");

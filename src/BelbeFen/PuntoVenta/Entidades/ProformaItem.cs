@@ -23,8 +23,8 @@ namespace BelbeFen.PuntoVenta.Entidades
         public decimal ExoneracionPorcentaje { get; set; }
         public DateTime FechaRegistro { get; set; }
         public int IdItem { get; set; }
-        public int IdProforma { get; set; }
-        public int IdProformaItem { get; set; }
+        public int? IdProforma { get; set; }
+        public int? IdProformaItem { get; set; }
         public decimal ImpuestoPorcentaje { get; set; }
         public string Login { get; set; }
         public int NumeroLinea { get; set; }
@@ -59,8 +59,8 @@ namespace BelbeFen.PuntoVenta.Entidades
             ExoneracionPorcentaje = Columna.Leer<decimal>(fila, "ExoneracionPorcentaje");
             FechaRegistro = Columna.Leer<DateTime>(fila, "FechaRegistro");
             IdItem = Columna.Leer<int>(fila, "IdItem");
-            IdProforma = Columna.Leer<int>(fila, "IdProforma");
-            IdProformaItem = Columna.Leer<int>(fila, "IdProformaItem");
+            IdProforma = Columna.Leer<int?>(fila, "IdProforma");
+            IdProformaItem = Columna.Leer<int?>(fila, "IdProformaItem");
             ImpuestoPorcentaje = Columna.Leer<decimal>(fila, "ImpuestoPorcentaje");
             Login = Columna.Leer<string>(fila, "Login");
             NumeroLinea = Columna.Leer<int>(fila, "NumeroLinea");
