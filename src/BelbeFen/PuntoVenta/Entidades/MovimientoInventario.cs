@@ -5,11 +5,12 @@ using Comun;
 namespace BelbeFen.PuntoVenta.Entidades
 {
     /// <summary>
-    /// An inventory movement (in or out), with its reason.
+    /// An inventory movement (in or out), with its reason. FechaRegistro may be null: in Consultar a
+    /// null date matches every movement.
     /// </summary>
     public class MovimientoInventario
     {
-        public DateTime FechaRegistro { get; set; }
+        public DateTime? FechaRegistro { get; set; }
         public int IdMovimientoInventario { get; set; }
         public int IdProveedor { get; set; }
         public string Justificacion { get; set; }
@@ -23,7 +24,7 @@ namespace BelbeFen.PuntoVenta.Entidades
 
         public MovimientoInventario(DataRow fila)
         {
-            FechaRegistro = Columna.Leer<DateTime>(fila, "FechaRegistro");
+            FechaRegistro = Columna.Leer<DateTime?>(fila, "FechaRegistro");
             IdMovimientoInventario = Columna.Leer<int>(fila, "IdMovimientoInventario");
             IdProveedor = Columna.Leer<int>(fila, "IdProveedor");
             Justificacion = Columna.Leer<string>(fila, "Justificacion");

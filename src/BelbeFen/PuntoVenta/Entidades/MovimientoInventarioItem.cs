@@ -5,18 +5,21 @@ using Comun;
 namespace BelbeFen.PuntoVenta.Entidades
 {
     /// <summary>
-    /// A line of an inventory movement.
+    /// A line of an inventory movement. The ids, amounts and expiry date may be null: in Consultar
+    /// and ConsultarConDetalle a null member matches every row. Read by ConsultarConDetalle,
+    /// NombreItem is the current name of the item (the name saved on the line comes apart, as
+    /// nombreItemMovimiento, and has no member).
     /// </summary>
     public class MovimientoInventarioItem
     {
-        public decimal Cantidad { get; set; }
+        public decimal? Cantidad { get; set; }
         public string CodigoBarras { get; set; }
-        public decimal Costo { get; set; }
-        public DateTime FechaVencimiento { get; set; }
-        public int IdBodega { get; set; }
-        public int IdItem { get; set; }
-        public int IdMovimientoInventario { get; set; }
-        public int IdMovimientoInventarioItem { get; set; }
+        public decimal? Costo { get; set; }
+        public DateTime? FechaVencimiento { get; set; }
+        public int? IdBodega { get; set; }
+        public int? IdItem { get; set; }
+        public int? IdMovimientoInventario { get; set; }
+        public int? IdMovimientoInventarioItem { get; set; }
         public string Lote { get; set; }
         public string NombreItem { get; set; }
         public string UnidadMedida { get; set; }
@@ -27,14 +30,14 @@ namespace BelbeFen.PuntoVenta.Entidades
 
         public MovimientoInventarioItem(DataRow fila)
         {
-            Cantidad = Columna.Leer<decimal>(fila, "Cantidad");
+            Cantidad = Columna.Leer<decimal?>(fila, "Cantidad");
             CodigoBarras = Columna.Leer<string>(fila, "CodigoBarras");
-            Costo = Columna.Leer<decimal>(fila, "Costo");
-            FechaVencimiento = Columna.Leer<DateTime>(fila, "FechaVencimiento");
-            IdBodega = Columna.Leer<int>(fila, "IdBodega");
-            IdItem = Columna.Leer<int>(fila, "IdItem");
-            IdMovimientoInventario = Columna.Leer<int>(fila, "IdMovimientoInventario");
-            IdMovimientoInventarioItem = Columna.Leer<int>(fila, "IdMovimientoInventarioItem");
+            Costo = Columna.Leer<decimal?>(fila, "Costo");
+            FechaVencimiento = Columna.Leer<DateTime?>(fila, "FechaVencimiento");
+            IdBodega = Columna.Leer<int?>(fila, "IdBodega");
+            IdItem = Columna.Leer<int?>(fila, "IdItem");
+            IdMovimientoInventario = Columna.Leer<int?>(fila, "IdMovimientoInventario");
+            IdMovimientoInventarioItem = Columna.Leer<int?>(fila, "IdMovimientoInventarioItem");
             Lote = Columna.Leer<string>(fila, "Lote");
             NombreItem = Columna.Leer<string>(fila, "NombreItem");
             UnidadMedida = Columna.Leer<string>(fila, "UnidadMedida");
