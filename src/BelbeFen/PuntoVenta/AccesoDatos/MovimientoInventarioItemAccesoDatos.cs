@@ -505,7 +505,7 @@ select c.FechaRegistro,
     inner join FacturaItem ci on c.IdFactura = ci.IdFactura
     inner join Item i on ci.IdItem = i.IdItem
     where  c.estado='03'
-    and (convert(date ,FechaRegistro) >= @FechaInicio and convert(date, FechaRegistro) <= @FechaFinal) ";
+    and (convert(date ,FechaRegistro) >= @FechaInicio and convert(date, FechaRegistro) <= @FechaFinal) " + where;
                                     
             if (!mostrarItemConReceta)
             {
@@ -700,7 +700,7 @@ select c.FechaRegistro,
     inner join FacturaItem ci on c.IdFactura = ci.IdFactura
     inner join Item i on ci.IdItem = i.IdItem
     where  c.estado='03'
-    and c.IdCaja = @IdCaja ";
+    and c.IdCaja = @IdCaja " + where;
 
             if (!mostrarItemConReceta)
             {
