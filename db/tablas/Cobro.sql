@@ -1,13 +1,10 @@
 create table Cobro (
     IdCobro integer primary key,
-    estado varchar,
+    Estado varchar,
     FechaRegistro timestamp,
     IdCaja integer,
     IdCliente integer,
-    IdFactura integer,
     Login varchar,
-    ModoPago varchar,
     Monto numeric,
-    Total numeric,
     Vuelto numeric
 );

@@ -8,13 +8,13 @@ namespace BelbeFen.PuntoVenta.Entidades
     /// </summary>
     public class CobroCuentaPorCobrar
     {
-        public int IdCobro { get; set; }
-        public int IdCobroCuentaPorCobrar { get; set; }
-        public int IdCuentaPorCobrar { get; set; }
-        public decimal Interes { get; set; }
-        public decimal MontoCobrado { get; set; }
-        public decimal SaldoFinal { get; set; }
-        public decimal SaldoInicial { get; set; }
+        public int? IdCobro { get; set; }
+        public int? IdCobroCuentaPorCobrar { get; set; }
+        public int? IdCuentaPorCobrar { get; set; }
+        public decimal? Interes { get; set; }
+        public decimal? MontoCobrado { get; set; }
+        public decimal? SaldoFinal { get; set; }
+        public decimal? SaldoInicial { get; set; }
 
         public CobroCuentaPorCobrar()
         {
@@ -22,13 +22,13 @@ namespace BelbeFen.PuntoVenta.Entidades
 
         public CobroCuentaPorCobrar(DataRow fila)
         {
-            IdCobro = Columna.Leer<int>(fila, "IdCobro");
-            IdCobroCuentaPorCobrar = Columna.Leer<int>(fila, "IdCobroCuentaPorCobrar");
-            IdCuentaPorCobrar = Columna.Leer<int>(fila, "IdCuentaPorCobrar");
-            Interes = Columna.Leer<decimal>(fila, "Interes");
-            MontoCobrado = Columna.Leer<decimal>(fila, "MontoCobrado");
-            SaldoFinal = Columna.Leer<decimal>(fila, "SaldoFinal");
-            SaldoInicial = Columna.Leer<decimal>(fila, "SaldoInicial");
+            IdCobro = Columna.Leer<int?>(fila, "IdCobro");
+            IdCobroCuentaPorCobrar = Columna.Leer<int?>(fila, "IdCobroCuentaPorCobrar");
+            IdCuentaPorCobrar = Columna.Leer<int?>(fila, "IdCuentaPorCobrar");
+            Interes = Columna.Leer<decimal?>(fila, "Interes");
+            MontoCobrado = Columna.Leer<decimal?>(fila, "MontoCobrado");
+            SaldoFinal = Columna.Leer<decimal?>(fila, "SaldoFinal");
+            SaldoInicial = Columna.Leer<decimal?>(fila, "SaldoInicial");
         }
     }
 }

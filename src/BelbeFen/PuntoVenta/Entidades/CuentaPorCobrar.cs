@@ -11,13 +11,13 @@ namespace BelbeFen.PuntoVenta.Entidades
     {
         public Cliente Cliente { get; set; }
         public string Estado { get; set; }
-        public DateTime FechaRegistro { get; set; }
-        public int IdCliente { get; set; }
+        public DateTime? FechaRegistro { get; set; }
+        public int? IdCliente { get; set; }
         public int IdClienteAsociacion { get; set; }
-        public int IdCuentaPorCobrar { get; set; }
-        public int IdFactura { get; set; }
-        public decimal MontoInicial { get; set; }
-        public decimal Saldo { get; set; }
+        public int? IdCuentaPorCobrar { get; set; }
+        public int? IdFactura { get; set; }
+        public decimal? MontoInicial { get; set; }
+        public decimal? Saldo { get; set; }
 
         public CuentaPorCobrar()
         {
@@ -28,13 +28,13 @@ namespace BelbeFen.PuntoVenta.Entidades
         {
             Cliente = new Cliente { Nombre = Columna.Leer<string>(fila, "NombreCliente") };
             Estado = Columna.Leer<string>(fila, "Estado");
-            FechaRegistro = Columna.Leer<DateTime>(fila, "FechaRegistro");
-            IdCliente = Columna.Leer<int>(fila, "IdCliente");
+            FechaRegistro = Columna.Leer<DateTime?>(fila, "FechaRegistro");
+            IdCliente = Columna.Leer<int?>(fila, "IdCliente");
             IdClienteAsociacion = Columna.Leer<int>(fila, "IdClienteAsociacion");
-            IdCuentaPorCobrar = Columna.Leer<int>(fila, "IdCuentaPorCobrar");
-            IdFactura = Columna.Leer<int>(fila, "IdFactura");
-            MontoInicial = Columna.Leer<decimal>(fila, "MontoInicial");
-            Saldo = Columna.Leer<decimal>(fila, "Saldo");
+            IdCuentaPorCobrar = Columna.Leer<int?>(fila, "IdCuentaPorCobrar");
+            IdFactura = Columna.Leer<int?>(fila, "IdFactura");
+            MontoInicial = Columna.Leer<decimal?>(fila, "MontoInicial");
+            Saldo = Columna.Leer<decimal?>(fila, "Saldo");
         }
     }
 }
