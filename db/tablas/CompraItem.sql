@@ -1,5 +1,5 @@
 create table CompraItem (
-    IdCompraItem integer primary key,
+    IdCompraItem integer,
     ActualizarDatos smallint,
     Cantidad numeric,
     CodigoBarras varchar,
@@ -9,7 +9,6 @@ create table CompraItem (
     DescuentoPorcentaje numeric,
     FechaVencimiento timestamp,
     IdCompra integer,
-    IdFactura integer,
     IdItem integer,
     ImpuestoMonto numeric,
     ImpuestoPorcentaje numeric,
@@ -17,7 +16,7 @@ create table CompraItem (
     PrecioItemActualConImp numeric,
     PrecioItemNuevoConImp numeric,
     SubTotal numeric,
-    TieneReceta smallint,
     Total numeric,
-    Utilidad numeric
+    Utilidad numeric,
+    primary key (IdCompra, IdCompraItem)
 );

@@ -3,7 +3,6 @@ create table PagoCuentaPorPagar (
     IdCuentaPorPagar integer,
     IdPago integer,
     Interes numeric,
-    MontoCobrado numeric,
     MontoPagado numeric,
     SaldoFinal numeric,
     SaldoInicial numeric

@@ -3,7 +3,6 @@ create table Proveedor (
     CorreoElectronico varchar,
     Estado smallint,
     IdCanton integer,
-    IdCliente integer,
     IdDistrito integer,
     Identificacion varchar,
     IdProvincia integer,
