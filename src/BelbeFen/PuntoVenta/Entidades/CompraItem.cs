@@ -10,23 +10,23 @@ namespace BelbeFen.PuntoVenta.Entidades
     public class CompraItem
     {
         public bool ActualizarDatos { get; set; }
-        public decimal Cantidad { get; set; }
+        public decimal? Cantidad { get; set; }
         public string CodigoBarras { get; set; }
         public string Comentario { get; set; }
-        public decimal CostoSinImpuesto { get; set; }
-        public decimal DescuentoMonto { get; set; }
-        public decimal DescuentoPorcentaje { get; set; }
-        public DateTime FechaVencimiento { get; set; }
-        public int IdCompra { get; set; }
-        public int IdCompraItem { get; set; }
-        public int IdItem { get; set; }
-        public decimal ImpuestoMonto { get; set; }
-        public decimal ImpuestoPorcentaje { get; set; }
+        public decimal? CostoSinImpuesto { get; set; }
+        public decimal? DescuentoMonto { get; set; }
+        public decimal? DescuentoPorcentaje { get; set; }
+        public DateTime? FechaVencimiento { get; set; }
+        public int? IdCompra { get; set; }
+        public int? IdCompraItem { get; set; }
+        public int? IdItem { get; set; }
+        public decimal? ImpuestoMonto { get; set; }
+        public decimal? ImpuestoPorcentaje { get; set; }
         public int NumeroLinea { get; set; }
         public decimal PrecioItemActualConImp { get; set; }
         public decimal PrecioItemNuevoConImp { get; set; }
         public decimal SubTotal { get; set; }
-        public decimal Total { get; set; }
+        public decimal? Total { get; set; }
         public decimal Utilidad { get; set; }
 
         public CompraItem()
@@ -36,23 +36,23 @@ namespace BelbeFen.PuntoVenta.Entidades
         public CompraItem(DataRow fila)
         {
             ActualizarDatos = Columna.Leer<bool>(fila, "ActualizarDatos");
-            Cantidad = Columna.Leer<decimal>(fila, "Cantidad");
+            Cantidad = Columna.Leer<decimal?>(fila, "Cantidad");
             CodigoBarras = Columna.Leer<string>(fila, "CodigoBarras");
             Comentario = Columna.Leer<string>(fila, "Comentario");
-            CostoSinImpuesto = Columna.Leer<decimal>(fila, "CostoSinImpuesto");
-            DescuentoMonto = Columna.Leer<decimal>(fila, "DescuentoMonto");
-            DescuentoPorcentaje = Columna.Leer<decimal>(fila, "DescuentoPorcentaje");
-            FechaVencimiento = Columna.Leer<DateTime>(fila, "FechaVencimiento");
-            IdCompra = Columna.Leer<int>(fila, "IdCompra");
-            IdCompraItem = Columna.Leer<int>(fila, "IdCompraItem");
-            IdItem = Columna.Leer<int>(fila, "IdItem");
-            ImpuestoMonto = Columna.Leer<decimal>(fila, "ImpuestoMonto");
-            ImpuestoPorcentaje = Columna.Leer<decimal>(fila, "ImpuestoPorcentaje");
+            CostoSinImpuesto = Columna.Leer<decimal?>(fila, "CostoSinImpuesto");
+            DescuentoMonto = Columna.Leer<decimal?>(fila, "DescuentoMonto");
+            DescuentoPorcentaje = Columna.Leer<decimal?>(fila, "DescuentoPorcentaje");
+            FechaVencimiento = Columna.Leer<DateTime?>(fila, "FechaVencimiento");
+            IdCompra = Columna.Leer<int?>(fila, "IdCompra");
+            IdCompraItem = Columna.Leer<int?>(fila, "IdCompraItem");
+            IdItem = Columna.Leer<int?>(fila, "IdItem");
+            ImpuestoMonto = Columna.Leer<decimal?>(fila, "ImpuestoMonto");
+            ImpuestoPorcentaje = Columna.Leer<decimal?>(fila, "ImpuestoPorcentaje");
             NumeroLinea = Columna.Leer<int>(fila, "NumeroLinea");
             PrecioItemActualConImp = Columna.Leer<decimal>(fila, "PrecioItemActualConImp");
             PrecioItemNuevoConImp = Columna.Leer<decimal>(fila, "PrecioItemNuevoConImp");
             SubTotal = Columna.Leer<decimal>(fila, "SubTotal");
-            Total = Columna.Leer<decimal>(fila, "Total");
+            Total = Columna.Leer<decimal?>(fila, "Total");
             Utilidad = Columna.Leer<decimal>(fila, "Utilidad");
         }
     }

@@ -10,13 +10,13 @@ namespace BelbeFen.PuntoVenta.Entidades
     public class CuentaPorPagar
     {
         public string Estado { get; set; }
-        public DateTime FechaRegistro { get; set; }
-        public int IdCompra { get; set; }
-        public int IdCuentaPorPagar { get; set; }
-        public int IdProveedor { get; set; }
-        public decimal MontoInicial { get; set; }
+        public DateTime? FechaRegistro { get; set; }
+        public int? IdCompra { get; set; }
+        public int? IdCuentaPorPagar { get; set; }
+        public int? IdProveedor { get; set; }
+        public decimal? MontoInicial { get; set; }
         public Proveedor Proveedor { get; set; }
-        public decimal Saldo { get; set; }
+        public decimal? Saldo { get; set; }
 
         public CuentaPorPagar()
         {
@@ -26,13 +26,13 @@ namespace BelbeFen.PuntoVenta.Entidades
         public CuentaPorPagar(DataRow fila)
         {
             Estado = Columna.Leer<string>(fila, "Estado");
-            FechaRegistro = Columna.Leer<DateTime>(fila, "FechaRegistro");
-            IdCompra = Columna.Leer<int>(fila, "IdCompra");
-            IdCuentaPorPagar = Columna.Leer<int>(fila, "IdCuentaPorPagar");
-            IdProveedor = Columna.Leer<int>(fila, "IdProveedor");
-            MontoInicial = Columna.Leer<decimal>(fila, "MontoInicial");
+            FechaRegistro = Columna.Leer<DateTime?>(fila, "FechaRegistro");
+            IdCompra = Columna.Leer<int?>(fila, "IdCompra");
+            IdCuentaPorPagar = Columna.Leer<int?>(fila, "IdCuentaPorPagar");
+            IdProveedor = Columna.Leer<int?>(fila, "IdProveedor");
+            MontoInicial = Columna.Leer<decimal?>(fila, "MontoInicial");
             Proveedor = new Proveedor { Nombre = Columna.Leer<string>(fila, "NombreProveedor") };
-            Saldo = Columna.Leer<decimal>(fila, "Saldo");
+            Saldo = Columna.Leer<decimal?>(fila, "Saldo");
         }
     }
 }

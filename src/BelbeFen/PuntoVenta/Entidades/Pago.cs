@@ -11,10 +11,10 @@ namespace BelbeFen.PuntoVenta.Entidades
     {
         public string Estado { get; set; }
         public DateTime FechaRegistro { get; set; }
-        public int IdCaja { get; set; }
+        public int? IdCaja { get; set; }
         public int IdCuentaPorPagar { get; set; }
-        public int IdPago { get; set; }
-        public int IdProveedor { get; set; }
+        public int? IdPago { get; set; }
+        public int? IdProveedor { get; set; }
         public string Login { get; set; }
         public decimal Monto { get; set; }
         public Proveedor Proveedor { get; set; }
@@ -29,10 +29,10 @@ namespace BelbeFen.PuntoVenta.Entidades
         {
             Estado = Columna.Leer<string>(fila, "Estado");
             FechaRegistro = Columna.Leer<DateTime>(fila, "FechaRegistro");
-            IdCaja = Columna.Leer<int>(fila, "IdCaja");
+            IdCaja = Columna.Leer<int?>(fila, "IdCaja");
             IdCuentaPorPagar = Columna.Leer<int>(fila, "IdCuentaPorPagar");
-            IdPago = Columna.Leer<int>(fila, "IdPago");
-            IdProveedor = Columna.Leer<int>(fila, "IdProveedor");
+            IdPago = Columna.Leer<int?>(fila, "IdPago");
+            IdProveedor = Columna.Leer<int?>(fila, "IdProveedor");
             Login = Columna.Leer<string>(fila, "Login");
             Monto = Columna.Leer<decimal>(fila, "Monto");
             Proveedor = new Proveedor { Nombre = Columna.Leer<string>(fila, "NombreProveedor") };

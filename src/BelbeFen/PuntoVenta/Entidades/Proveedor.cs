@@ -9,10 +9,10 @@ namespace BelbeFen.PuntoVenta.Entidades
     public class Proveedor
     {
         public string CorreoElectronico { get; set; }
-        public bool Estado { get; set; }
+        public bool? Estado { get; set; }
         public int IdCanton { get; set; }
         public int IdDistrito { get; set; }
-        public int IdProveedor { get; set; }
+        public int? IdProveedor { get; set; }
         public int IdProvincia { get; set; }
         public string Identificacion { get; set; }
         public string Nombre { get; set; }
@@ -28,10 +28,10 @@ namespace BelbeFen.PuntoVenta.Entidades
         public Proveedor(DataRow fila)
         {
             CorreoElectronico = Columna.Leer<string>(fila, "CorreoElectronico");
-            Estado = Columna.Leer<bool>(fila, "Estado");
+            Estado = Columna.Leer<bool?>(fila, "Estado");
             IdCanton = Columna.Leer<int>(fila, "IdCanton");
             IdDistrito = Columna.Leer<int>(fila, "IdDistrito");
-            IdProveedor = Columna.Leer<int>(fila, "IdProveedor");
+            IdProveedor = Columna.Leer<int?>(fila, "IdProveedor");
             IdProvincia = Columna.Leer<int>(fila, "IdProvincia");
             Identificacion = Columna.Leer<string>(fila, "Identificacion");
             Nombre = Columna.Leer<string>(fila, "Nombre");
