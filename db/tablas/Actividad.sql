@@ -1,5 +1,5 @@
 create table Actividad (
-    Codigo varchar,
+    Codigo varchar primary key,
     Descripcion varchar,
     NombreComercial varchar,
     Principal smallint

@@ -1,7 +1,8 @@
 create table ActividadCliente (
+    IdCliente integer,
     Codigo varchar,
     Descripcion varchar,
     Estado smallint,
-    IdCliente integer,
-    Principal smallint
+    Principal smallint,
+    primary key (IdCliente, Codigo)
 );

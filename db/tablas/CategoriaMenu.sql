@@ -1,5 +1,5 @@
 create table CategoriaMenu (
-    CategoriaMenu varchar,
+    CategoriaMenu varchar primary key,
     Estado smallint,
     Imagen bytea,
     ImprimirEnPedido smallint,

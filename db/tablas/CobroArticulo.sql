@@ -1,7 +1,7 @@
 create table CobroArticulo (
+    IdCobroArticuo integer primary key,
     IdArticulo integer,
     IdCobro integer,
-    IdCobroArticuo integer,
     MontoCobrado numeric,
     TipoCobro varchar
 );

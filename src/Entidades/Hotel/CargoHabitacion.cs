@@ -9,9 +9,9 @@ namespace Entidades.Hotel
     public class CargoHabitacion
     {
         public decimal Cantidad { get; set; }
-        public int IdCargoHabitacion { get; set; }
+        public int? IdCargoHabitacion { get; set; }
         public int IdItem { get; set; }
-        public int IdReservacionDetalle { get; set; }
+        public int? IdReservacionDetalle { get; set; }
         public decimal ImpuestoPorcentaje { get; set; }
         public string Observaciones { get; set; }
         public decimal PrecioConImpuesto { get; set; }
@@ -27,9 +27,9 @@ namespace Entidades.Hotel
         public CargoHabitacion(DataRow fila)
         {
             Cantidad = Columna.Leer<decimal>(fila, "Cantidad");
-            IdCargoHabitacion = Columna.Leer<int>(fila, "IdCargoHabitacion");
+            IdCargoHabitacion = Columna.Leer<int?>(fila, "IdCargoHabitacion");
             IdItem = Columna.Leer<int>(fila, "IdItem");
-            IdReservacionDetalle = Columna.Leer<int>(fila, "IdReservacionDetalle");
+            IdReservacionDetalle = Columna.Leer<int?>(fila, "IdReservacionDetalle");
             ImpuestoPorcentaje = Columna.Leer<decimal>(fila, "ImpuestoPorcentaje");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");
             PrecioConImpuesto = Columna.Leer<decimal>(fila, "PrecioConImpuesto");

@@ -10,7 +10,7 @@ namespace Entidades.Hotel
     {
         public string Descripcion { get; set; }
         public bool Estado { get; set; }
-        public int IdHabitacion { get; set; }
+        public int? IdHabitacion { get; set; }
         public decimal ImpuestoPorcentaje { get; set; }
         public string Nombre { get; set; }
         public string Observaciones { get; set; }
@@ -25,7 +25,7 @@ namespace Entidades.Hotel
         {
             Descripcion = Columna.Leer<string>(fila, "Descripcion");
             Estado = Columna.Leer<bool>(fila, "Estado");
-            IdHabitacion = Columna.Leer<int>(fila, "IdHabitacion");
+            IdHabitacion = Columna.Leer<int?>(fila, "IdHabitacion");
             ImpuestoPorcentaje = Columna.Leer<decimal>(fila, "ImpuestoPorcentaje");
             Nombre = Columna.Leer<string>(fila, "Nombre");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");

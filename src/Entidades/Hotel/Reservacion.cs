@@ -12,8 +12,8 @@ namespace Entidades.Hotel
         public string Estado { get; set; }
         public DateTime FechaReservacion { get; set; }
         public int IdCliente { get; set; }
-        public int IdFactura { get; set; }
-        public int IdReservacion { get; set; }
+        public int? IdFactura { get; set; }
+        public int? IdReservacion { get; set; }
         public string Observaciones { get; set; }
 
         public Reservacion()
@@ -25,8 +25,8 @@ namespace Entidades.Hotel
             Estado = Columna.Leer<string>(fila, "Estado");
             FechaReservacion = Columna.Leer<DateTime>(fila, "FechaReservacion");
             IdCliente = Columna.Leer<int>(fila, "IdCliente");
-            IdFactura = Columna.Leer<int>(fila, "IdFactura");
-            IdReservacion = Columna.Leer<int>(fila, "IdReservacion");
+            IdFactura = Columna.Leer<int?>(fila, "IdFactura");
+            IdReservacion = Columna.Leer<int?>(fila, "IdReservacion");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");
         }
     }

@@ -9,11 +9,11 @@ namespace Entidades.Restaurante
     public class CategoriasMenu
     {
         public string CategoriaMenu { get; set; }
-        public bool Estado { get; set; }
+        public bool? Estado { get; set; }
         public byte[] Imagen { get; set; }
         public bool ImprimirEnPedido { get; set; }
         public bool MostraFiltroAppRestaurante { get; set; }
-        public bool MostrarEnMenu { get; set; }
+        public bool? MostrarEnMenu { get; set; }
         public string Nombre { get; set; }
         public string NombreImpresora { get; set; }
         public string TipoCocina { get; set; }
@@ -25,11 +25,11 @@ namespace Entidades.Restaurante
         public CategoriasMenu(DataRow fila)
         {
             CategoriaMenu = Columna.Leer<string>(fila, "CategoriaMenu");
-            Estado = Columna.Leer<bool>(fila, "Estado");
+            Estado = Columna.Leer<bool?>(fila, "Estado");
             Imagen = Columna.Leer<byte[]>(fila, "Imagen");
             ImprimirEnPedido = Columna.Leer<bool>(fila, "ImprimirEnPedido");
             MostraFiltroAppRestaurante = Columna.Leer<bool>(fila, "MostraFiltroAppRestaurante");
-            MostrarEnMenu = Columna.Leer<bool>(fila, "MostrarEnMenu");
+            MostrarEnMenu = Columna.Leer<bool?>(fila, "MostrarEnMenu");
             Nombre = Columna.Leer<string>(fila, "Nombre");
             NombreImpresora = Columna.Leer<string>(fila, "NombreImpresora");
             TipoCocina = Columna.Leer<string>(fila, "TipoCocina");

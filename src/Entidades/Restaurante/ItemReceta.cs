@@ -13,8 +13,8 @@ namespace Entidades.Restaurante
         public string CategoriaMenu { get; set; }
         public bool EsIntercambiable { get; set; }
         public bool EsOpcional { get; set; }
-        public int IdItem { get; set; }
-        public int IdItemHijo { get; set; }
+        public int? IdItem { get; set; }
+        public int? IdItemHijo { get; set; }
         public int IdItemReceta { get; set; }
         public decimal PrecioUnitarioConImpuesto { get; set; }
 
@@ -29,8 +29,8 @@ namespace Entidades.Restaurante
             CategoriaMenu = Columna.Leer<string>(fila, "CategoriaMenu");
             EsIntercambiable = Columna.Leer<bool>(fila, "EsIntercambiable");
             EsOpcional = Columna.Leer<bool>(fila, "EsOpcional");
-            IdItem = Columna.Leer<int>(fila, "IdItem");
-            IdItemHijo = Columna.Leer<int>(fila, "IdItemHijo");
+            IdItem = Columna.Leer<int?>(fila, "IdItem");
+            IdItemHijo = Columna.Leer<int?>(fila, "IdItemHijo");
             IdItemReceta = Columna.Leer<int>(fila, "IdItemReceta");
             PrecioUnitarioConImpuesto = Columna.Leer<decimal>(fila, "PrecioUnitarioConImpuesto");
         }

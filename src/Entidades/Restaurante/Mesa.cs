@@ -9,9 +9,9 @@ namespace Entidades.Restaurante
     public class Mesa
     {
         public string Estado { get; set; }
-        public int IdMesa { get; set; }
-        public int IdPiso { get; set; }
-        public int IdUbicacion { get; set; }
+        public int? IdMesa { get; set; }
+        public int? IdPiso { get; set; }
+        public int? IdUbicacion { get; set; }
         public string Nombre { get; set; }
         public string Numero { get; set; }
         public int PosicionX { get; set; }
@@ -26,9 +26,9 @@ namespace Entidades.Restaurante
         public Mesa(DataRow fila)
         {
             Estado = Columna.Leer<string>(fila, "Estado");
-            IdMesa = Columna.Leer<int>(fila, "IdMesa");
-            IdPiso = Columna.Leer<int>(fila, "IdPiso");
-            IdUbicacion = Columna.Leer<int>(fila, "IdUbicacion");
+            IdMesa = Columna.Leer<int?>(fila, "IdMesa");
+            IdPiso = Columna.Leer<int?>(fila, "IdPiso");
+            IdUbicacion = Columna.Leer<int?>(fila, "IdUbicacion");
             Nombre = Columna.Leer<string>(fila, "Nombre");
             Numero = Columna.Leer<string>(fila, "Numero");
             PosicionX = Columna.Leer<int>(fila, "PosicionX");

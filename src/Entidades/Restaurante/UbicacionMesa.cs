@@ -9,9 +9,9 @@ namespace Entidades.Restaurante
     public class UbicacionMesa
     {
         public string Descripcion { get; set; }
-        public bool Estado { get; set; }
-        public int IdPiso { get; set; }
-        public int IdUbicacionMesa { get; set; }
+        public bool? Estado { get; set; }
+        public int? IdPiso { get; set; }
+        public int? IdUbicacionMesa { get; set; }
 
         public UbicacionMesa()
         {
@@ -20,9 +20,9 @@ namespace Entidades.Restaurante
         public UbicacionMesa(DataRow fila)
         {
             Descripcion = Columna.Leer<string>(fila, "Descripcion");
-            Estado = Columna.Leer<bool>(fila, "Estado");
-            IdPiso = Columna.Leer<int>(fila, "IdPiso");
-            IdUbicacionMesa = Columna.Leer<int>(fila, "IdUbicacionMesa");
+            Estado = Columna.Leer<bool?>(fila, "Estado");
+            IdPiso = Columna.Leer<int?>(fila, "IdPiso");
+            IdUbicacionMesa = Columna.Leer<int?>(fila, "IdUbicacionMesa");
         }
     }
 }

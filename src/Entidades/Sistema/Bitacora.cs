@@ -13,7 +13,7 @@ namespace Entidades.Sistema
         public string Clase { get; set; }
         public DateTime Fecha { get; set; }
         public int IdBitacora { get; set; }
-        public int IdObjeto { get; set; }
+        public int? IdObjeto { get; set; }
         public string Objeto { get; set; }
         public string Observaciones { get; set; }
         public string Usuario { get; set; }
@@ -28,7 +28,7 @@ namespace Entidades.Sistema
             Clase = Columna.Leer<string>(fila, "Clase");
             Fecha = Columna.Leer<DateTime>(fila, "Fecha");
             IdBitacora = Columna.Leer<int>(fila, "IdBitacora");
-            IdObjeto = Columna.Leer<int>(fila, "IdObjeto");
+            IdObjeto = Columna.Leer<int?>(fila, "IdObjeto");
             Objeto = Columna.Leer<string>(fila, "Objeto");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");
             Usuario = Columna.Leer<string>(fila, "Usuario");

@@ -10,7 +10,7 @@ namespace Entidades.Ventas
     public class Orden
     {
         public string Estado { get; set; }
-        public DateTime FechaFinalizacion { get; set; }
+        public DateTime? FechaFinalizacion { get; set; }
         public DateTime FechaRegistro { get; set; }
         public string IdFactura { get; set; }
         public int IdOrden { get; set; }
@@ -29,7 +29,7 @@ namespace Entidades.Ventas
         public Orden(DataRow fila)
         {
             Estado = Columna.Leer<string>(fila, "Estado");
-            FechaFinalizacion = Columna.Leer<DateTime>(fila, "FechaFinalizacion");
+            FechaFinalizacion = Columna.Leer<DateTime?>(fila, "FechaFinalizacion");
             FechaRegistro = Columna.Leer<DateTime>(fila, "FechaRegistro");
             IdFactura = Columna.Leer<string>(fila, "IdFactura");
             IdOrden = Columna.Leer<int>(fila, "IdOrden");
