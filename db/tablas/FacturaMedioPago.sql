@@ -2,8 +2,8 @@ create table FacturaMedioPago (
     IdFacturaMedioPago integer primary key,
     Comprobante varchar,
     IdFactura integer,
-    Idmediopago varchar,
-    monto numeric,
+    IdMedioPago varchar,
+    Monto numeric,
     NumeroCheque varchar,
     Ultimos4Digitos varchar
 );
