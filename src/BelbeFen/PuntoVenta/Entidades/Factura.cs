@@ -31,7 +31,7 @@ namespace BelbeFen.PuntoVenta.Entidades
         public int? IdCaja { get; set; }
         public int? IdCliente { get; set; }
         public int IdClienteSucursal { get; set; }
-        public int IdEmisorCE { get; set; }
+        public int? IdEmisorCE { get; set; }
         public int? IdFactura { get; set; }
         public int IdFacturaReferencia { get; set; }
         public string Mesero { get; set; }
@@ -84,7 +84,7 @@ namespace BelbeFen.PuntoVenta.Entidades
             IdCaja = Columna.Leer<int?>(fila, "IdCaja");
             IdCliente = Columna.Leer<int?>(fila, "IdCliente");
             IdClienteSucursal = Columna.Leer<int>(fila, "IdClienteSucursal");
-            IdEmisorCE = Columna.Leer<int>(fila, "IdEmisorCE");
+            IdEmisorCE = Columna.Leer<int?>(fila, "IdEmisorCE");
             IdFactura = Columna.Leer<int?>(fila, "IdFactura");
             IdFacturaReferencia = Columna.Leer<int>(fila, "IdFacturaReferencia");
             Mesero = Columna.Leer<string>(fila, "Mesero");

@@ -25,9 +25,9 @@ namespace BelbeFen.PuntoVenta.Entidades
         public decimal ExoneracionMonto { get; set; }
         public string ExoneracionNumero { get; set; }
         public decimal ExoneracionPorcentaje { get; set; }
-        public int IdBodega { get; set; }
-        public int IdFactura { get; set; }
-        public int IdItem { get; set; }
+        public int? IdBodega { get; set; }
+        public int? IdFactura { get; set; }
+        public int? IdItem { get; set; }
         public decimal ImpuestoAsumidoEmisorFabrica { get; set; }
         public decimal ImpuestoNeto { get; set; }
         public decimal ImpuestoPorcentaje { get; set; }
@@ -70,15 +70,15 @@ namespace BelbeFen.PuntoVenta.Entidades
             ExoneracionMonto = Columna.Leer<decimal>(fila, "ExoneracionMonto");
             ExoneracionNumero = Columna.Leer<string>(fila, "ExoneracionNumero");
             ExoneracionPorcentaje = Columna.Leer<decimal>(fila, "ExoneracionPorcentaje");
-            IdBodega = Columna.Leer<int>(fila, "IdBodega");
-            IdFactura = Columna.Leer<int>(fila, "IdFactura");
-            IdItem = Columna.Leer<int>(fila, "IdItem");
+            IdBodega = Columna.Leer<int?>(fila, "IdBodega");
+            IdFactura = Columna.Leer<int?>(fila, "IdFactura");
+            IdItem = Columna.Leer<int?>(fila, "IdItem");
             ImpuestoAsumidoEmisorFabrica = Columna.Leer<decimal>(fila, "ImpuestoAsumidoEmisorFabrica");
             ImpuestoNeto = Columna.Leer<decimal>(fila, "ImpuestoNeto");
             ImpuestoPorcentaje = Columna.Leer<decimal>(fila, "ImpuestoPorcentaje");
             ImpuestoPorcentajeNeto = Columna.Leer<decimal>(fila, "ImpuestoPorcentajeNeto");
             NumeroLinea = Columna.Leer<int>(fila, "NumeroLinea");
-            Obaservaciones = Columna.Leer<string>(fila, "Obaservaciones");
+            Obaservaciones = Columna.Leer<string>(fila, "Observaciones");
             ParaLLevar = Columna.Leer<bool>(fila, "ParaLLevar");
             PrecioConImpuesto = Columna.Leer<decimal>(fila, "PrecioConImpuesto");
             PrecioSinImpuesto = Columna.Leer<decimal>(fila, "PrecioSinImpuesto");
