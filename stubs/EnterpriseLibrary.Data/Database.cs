@@ -9,7 +9,9 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text;
 using Npgsql;
 using NpgsqlTypes;
 
@@ -50,12 +52,56 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             {
                 conexion.Open();
                 using (NpgsqlCommand comando = Preparar(command, conexion, false))
-                using (NpgsqlDataAdapter adaptador = new NpgsqlDataAdapter(comando))
+                using (NpgsqlDataReader lector = comando.ExecuteReader())
                 {
-                    adaptador.Fill(resultado);
+                    // As a DataAdapter fills it: a table per result with columns, "Table", "Table1", ...;
+                    // a repeated column name gets a number.
+                    do
+                    {
+                        if (lector.FieldCount == 0) continue;
+                        DataTable tabla = resultado.Tables.Add(resultado.Tables.Count == 0 ? "Table" : "Table" + resultado.Tables.Count);
+                        for (int c = 0; c < lector.FieldCount; c++)
+                        {
+                            string nombre = lector.GetName(c);
+                            for (int n = 1; tabla.Columns.Contains(nombre); n++) nombre = lector.GetName(c) + n;
+                            tabla.Columns.Add(nombre, lector.GetFieldType(c));
+                        }
+                        object[] valores = new object[lector.FieldCount];
+                        while (lector.Read())
+                        {
+                            for (int c = 0; c < valores.Length; c++) valores[c] = Valor(lector, c);
+                            tabla.Rows.Add(valores);
+                        }
+                    } while (lector.NextResult());
                 }
             }
             return resultado;
+        }
+
+        // A numeric result with more digits than a decimal holds (PostgreSQL keeps every digit of a
+        // division or product, where SQL Server caps a decimal at 38) comes rounded to fit.
+        private static object Valor(NpgsqlDataReader lector, int columna)
+        {
+            try
+            {
+                return lector.GetValue(columna);
+            }
+            catch (OverflowException) when (lector.GetDataTypeName(columna) == "numeric")
+            {
+                // Its binary form: count of digits, weight, sign, scale, then the digits in base 10000.
+                MemoryStream datos = new MemoryStream();
+                lector.GetStream(columna).CopyTo(datos);
+                byte[] b = datos.ToArray();
+                Func<int, int> leer = i => b[2 * i] << 8 | b[2 * i + 1];
+                int cifras = leer(0), peso = (short)leer(1);
+                StringBuilder entero = new StringBuilder(leer(2) == 0x4000 ? "-0" : "0"), fraccion = new StringBuilder(".");
+                for (int e = Math.Max(peso, 0); e >= Math.Min(peso - cifras + 1, -1); e--)
+                {
+                    int i = peso - e;
+                    (e >= 0 ? entero : fraccion).Append((i >= 0 && i < cifras ? leer(4 + i) : 0).ToString("D4"));
+                }
+                return decimal.Parse(entero.Append(fraccion).ToString(), CultureInfo.InvariantCulture);
+            }
         }
 
         public int ExecuteNonQuery(DbCommand command)
