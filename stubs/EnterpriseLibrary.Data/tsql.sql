@@ -58,9 +58,6 @@ create operator dbo.~~ (leftarg = smallint, rightarg = smallint, function = dbo.
 -- The date part (day, month, year, hour, minute) comes as text: the stand-in quotes the word T-SQL writes.
 create function dbo.dateadd(parte text, cantidad integer, fecha timestamp) returns timestamp
     language sql immutable as $$ select fecha + cantidad * ('1 ' || parte)::interval $$;
--- SQL Server also takes a number with decimals (as a numeric column or isnull(column, 0) gives), cut to a whole number.
-create function dbo.dateadd(parte text, cantidad numeric, fecha timestamp) returns timestamp
-    language sql immutable as $$ select dbo.dateadd(parte, trunc(cantidad)::integer, fecha) $$;
 
 -- The number of boundaries of that part crossed from desde to hasta, as SQL Server counts them.
 create function dbo.datediff(parte text, desde timestamp, hasta timestamp) returns integer
