@@ -1,9 +1,23 @@
 create table ConfirmacionComprobanteElectronico (
     IdConfirmacionComprobanteElectronico integer primary key,
+    Clave varchar,
     CodigoMoneda varchar,
     FechaDeRegistro timestamp,
+    FechaEmision timestamp,
+    IdComprobanteElectronico integer,
+    IdentificacionProveedor varchar,
+    NombreComercialProveedor varchar,
     NombreProveedor varchar,
     NumeroConsecutivo varchar,
+    ReceptorIdentificacion varchar,
+    ReceptorNombre varchar,
     TipoCambio numeric,
-    TotalComprobante numeric
+    TipoComprobante varchar,
+    TipoConfirmacionComprobanteElectronico varchar,
+    TotalComprobante numeric,
+    TotalDescuentos numeric,
+    TotalExento numeric,
+    TotalExonerado numeric,
+    TotalImpuesto numeric,
+    TotalVenta numeric
 );

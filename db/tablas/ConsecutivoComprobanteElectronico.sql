@@ -1,6 +1,7 @@
 create table ConsecutivoComprobanteElectronico (
-    Consecutivo integer,
     IdLocal integer,
     IdTerminal integer,
-    TipoComprobante integer
+    TipoComprobante integer,
+    Consecutivo integer,
+    primary key (IdLocal, IdTerminal, TipoComprobante)
 );

@@ -1,4 +1,5 @@
 create table EmisorComprobanteElectronico (
+    IdEmisorFacturaElectronica integer primary key,
     CodigoActividad varchar,
     Contrasenna varchar,
     CorreoElectronico varchar,
@@ -6,7 +7,6 @@ create table EmisorComprobanteElectronico (
     EnviaProduccion smallint,
     IdCanton integer,
     IdDistrito integer,
-    IdEmisorFacturaElectronica integer,
     Identificacion varchar,
     IdProvincia integer,
     LlaveCriptograficaATV bytea,

@@ -41,10 +41,14 @@ create operator dbo.!~~ (leftarg = text, rightarg = text, function = dbo.no_pare
 create operator dbo.~~ (leftarg = bpchar, rightarg = text, function = dbo.parecido);
 create operator dbo.!~~ (leftarg = bpchar, rightarg = text, function = dbo.no_parecido);
 
--- SQL Server converts text to a number where the two meet, as in an integer column = a text parameter.
+-- SQL Server converts text to a number where the two meet, as in an integer column = a text parameter
+-- or a text column = an integer column.
 create function dbo.igual(a integer, b text) returns boolean
     language sql immutable as 'select a = b::integer';
 create operator dbo.= (leftarg = integer, rightarg = text, function = dbo.igual);
+create function dbo.igual(a text, b integer) returns boolean
+    language sql immutable as 'select a::integer = b';
+create operator dbo.= (leftarg = text, rightarg = integer, function = dbo.igual);
 
 -- like between two bit values (smallint here) compares them as text.
 create function dbo.parecido(a smallint, b smallint) returns boolean

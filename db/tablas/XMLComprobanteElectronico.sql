@@ -1,4 +1,0 @@
-create table XMLComprobanteElectronico (
-    IdComprobanteElectronico integer,
-    XML varchar
-);
