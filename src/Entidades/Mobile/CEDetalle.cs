@@ -22,7 +22,7 @@ namespace Entidades.Mobile
         public decimal Total { get; set; }
         public string Descripcion { get; set; }
         public string CABYS { get; set; }
-        public string Regalia { get; set; }
+        public bool Regalia { get; set; }
         public string TipoExoneracion { get; set; }
         public string ExoneracionNumero { get; set; }
         public string ExoneracionInstitucion { get; set; }
@@ -58,7 +58,7 @@ namespace Entidades.Mobile
             Total = Columna.Leer<decimal>(fila, "Total");
             Descripcion = Columna.Leer<string>(fila, "Descripcion");
             CABYS = Columna.Leer<string>(fila, "CABYS");
-            Regalia = Columna.Leer<string>(fila, "Regalia");
+            Regalia = Columna.Leer<bool>(fila, "Regalia");
             TipoExoneracion = Columna.Leer<string>(fila, "TipoExoneracion");
             ExoneracionNumero = Columna.Leer<string>(fila, "ExoneracionNumero");
             ExoneracionInstitucion = Columna.Leer<string>(fila, "ExoneracionInstitucion");

@@ -434,9 +434,9 @@ select	IdComprobanteElectronico,
             db.AddInParameter(comando, "@NumeroConsecutivo", DbType.AnsiString, comprobanteElectronico.NumeroConsecutivo);
             db.AddInParameter(comando, "@Clave", DbType.AnsiString, comprobanteElectronico.Clave);
             db.AddInParameter(comando, "@Estado", DbType.AnsiStringFixedLength, comprobanteElectronico.Estado);
-            // The bounds are sent with their time part, but the SQL drops it when it compares
-            // dates.
-            db.AddInParameter(comando, "@FechaInicio", DbType.DateTime, fechaInicio);
+            // The start bound goes as its day alone: the SQL compares Fecha cut to the day with
+            // it, so a time part would leave out that day.
+            db.AddInParameter(comando, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             db.AddInParameter(comando, "@FechaFinal", DbType.DateTime, fechaFinal);
 
             ds = db.ExecuteDataSet(comando);
@@ -582,7 +582,7 @@ select	IdComprobanteElectronico,
             DbCommand comando = db.GetSqlStringCommand(sQl);
 
             db.AddInParameter(comando, "@FechaFinal", DbType.DateTime, fechaFinal);
-            db.AddInParameter(comando, "@FechaInicio", DbType.DateTime, fechaInicio);
+            db.AddInParameter(comando, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             db.AddInParameter(comando, "@TipoComprobante", DbType.StringFixedLength, estadoHacienda);
 
 
@@ -775,7 +775,7 @@ select	IdComprobanteElectronico,
 
             DbCommand comando = db.GetSqlStringCommand(sQl);
 
-            db.AddInParameter(comando, "@FechaInicio", DbType.DateTime, fechaInicio);
+            db.AddInParameter(comando, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             db.AddInParameter(comando, "@FechaFinal", DbType.DateTime, fechaFinal);
             // A null idProveedor removes the supplier filter. The date bounds compare whole days
             // and include both end days.
