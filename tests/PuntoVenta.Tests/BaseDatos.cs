@@ -24,5 +24,14 @@ namespace PuntoVenta.Tests
             }
             return bd.ExecuteNonQuery(comando);
         }
+
+        /// <summary>
+        /// A customer: the Cliente table is only read by the library.
+        /// </summary>
+        public static void Cliente(int idCliente, string nombre, string identificacion = null)
+        {
+            Ejecutar("insert into Cliente (IdCliente, Nombre, Identificacion) values (@IdCliente, @Nombre, @Identificacion)",
+                ("IdCliente", idCliente), ("Nombre", nombre), ("Identificacion", identificacion));
+        }
     }
 }

@@ -29,16 +29,11 @@ namespace PuntoVenta.Tests
                 MontoCobrado = cobrado, Interes = interes, SaldoFinal = inicial - cobrado + interes };
         }
 
-        private static void Cliente(int id, string nombre)
-        {
-            BaseDatos.Ejecutar("insert into Cliente (IdCliente, Nombre) values (@IdCliente, @Nombre)", ("IdCliente", id), ("Nombre", nombre));
-        }
-
         [Fact]
         public void Cobro_se_guarda_cambia_consulta_y_borra()
         {
-            Cliente(10301, "Cobro Cliente Uno");
-            Cliente(10302, "Cobro Cliente Dos");
+            BaseDatos.Cliente(10301, "Cobro Cliente Uno");
+            BaseDatos.Cliente(10302, "Cobro Cliente Dos");
             CobroAccesoDatos datos = new CobroAccesoDatos();
             Assert.Equal(1, datos.Insertar(Cobro(10301, 10301, 10301, new DateTime(2010, 3, 1), 100, "02")));
             datos.Insertar(Cobro(10302, 10302, 10301, new DateTime(2010, 3, 2), 200, "01"));
@@ -69,7 +64,7 @@ namespace PuntoVenta.Tests
         {
             BaseDatos.Ejecutar("insert into Usuario (Login, Nombre) values ('u10401', 'Cajera'), ('u10402', 'Cajero')");
             BaseDatos.Ejecutar("insert into Caja (IdCaja, Login) values (10401, 'u10401'), (10402, 'u10402')");
-            Cliente(10401, "Reporte Cobros");
+            BaseDatos.Cliente(10401, "Reporte Cobros");
             BaseDatos.Ejecutar("insert into Factura (IdFactura, IdCliente, IdCaja, NumeroComprobanteElectronico, FechaRegistro, Total, Vuelto, ModoPago, Estado) values "
                 + "(10401, 10401, 10401, '00100001010000010401', @Credito, 1000, 0, '02', '02'), (10402, 10401, 10401, 'FE10402', @Contado, 500, 5, '01', '02')",
                 ("Credito", new DateTime(2010, 2, 1)), ("Contado", new DateTime(2010, 3, 2)));

@@ -68,7 +68,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Comprobante_con_detalle_trae_total_y_nombre_del_documento()
         {
-            BaseDatos.Ejecutar("insert into Cliente (IdCliente, Nombre) values (12101, 'Ana Mora')");
+            BaseDatos.Cliente(12101, "Ana Mora");
             BaseDatos.Ejecutar("insert into Factura (IdFactura, IdCliente, Total) values (12101, 12101, 1130)");
             BaseDatos.Ejecutar("insert into NotaCliente (IdNotaCliente, IdFactura, Total) values (12102, 12101, 200)");
             BaseDatos.Ejecutar("insert into Proveedor (IdProveedor, Nombre) values (12103, 'Distribuidora')");

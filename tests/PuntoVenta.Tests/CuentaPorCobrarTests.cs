@@ -12,11 +12,6 @@ namespace PuntoVenta.Tests
     /// </summary>
     public class CuentaPorCobrarTests
     {
-        private static void Cliente(int id, string nombre)
-        {
-            BaseDatos.Ejecutar("insert into Cliente (IdCliente, Nombre) values (@IdCliente, @Nombre)", ("IdCliente", id), ("Nombre", nombre));
-        }
-
         private static void Factura(int id, int numero, string comprobante, string modoPago, int? diasVencimiento)
         {
             BaseDatos.Ejecutar("insert into Factura (IdFactura, Numero, NumeroComprobanteElectronico, FechaRegistro, Total, ModoPago, Estado) "
@@ -35,8 +30,8 @@ namespace PuntoVenta.Tests
         [Fact]
         public void CuentaPorCobrar_se_guarda_cambia_consulta_y_borra()
         {
-            Cliente(10101, "Ana Mora Solís");
-            Cliente(10102, "Luis Vega");
+            BaseDatos.Cliente(10101, "Ana Mora Solís");
+            BaseDatos.Cliente(10102, "Luis Vega");
             Factura(10101, 101, "00100001010000000101", "02", 30);
             Factura(10102, 102, "", "02", 30);
             CuentaPorCobrarAccesoDatos datos = new CuentaPorCobrarAccesoDatos();
@@ -75,8 +70,8 @@ namespace PuntoVenta.Tests
         {
             // All invoices are of 1 January 2010; the term sets how many days past due they are today.
             int dias = (DateTime.Today - new DateTime(2010, 1, 1)).Days;
-            Cliente(10201, "Análisis Uno");
-            Cliente(10202, "Análisis Dos");
+            BaseDatos.Cliente(10201, "Análisis Uno");
+            BaseDatos.Cliente(10202, "Análisis Dos");
             int?[] terminos = { dias + 5, dias - 9, dias - 20, dias - 45, null, dias, dias };
             CuentaPorCobrarAccesoDatos datos = new CuentaPorCobrarAccesoDatos();
             for (int i = 0; i < terminos.Length; i++)
@@ -106,7 +101,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void CuentaPorCobrar_que_no_esta_no_se_encuentra()
         {
-            Cliente(10901, "Sin Pendientes");
+            BaseDatos.Cliente(10901, "Sin Pendientes");
             CuentaPorCobrarAccesoDatos datos = new CuentaPorCobrarAccesoDatos();
             datos.Insertar(Cuenta(10901, 10901, 10901, 50));
 

@@ -38,11 +38,6 @@ namespace PuntoVenta.Tests
             BaseDatos.Ejecutar("insert into Caja (IdCaja, Login) values (@IdCaja, @Login)", ("IdCaja", idCaja), ("Login", login));
         }
 
-        private static void Cliente(int idCliente, string nombre)
-        {
-            BaseDatos.Ejecutar("insert into Cliente (IdCliente, Nombre, Identificacion) values (@IdCliente, @Nombre, @Identificacion)", ("IdCliente", idCliente), ("Nombre", nombre), ("Identificacion", "1-0101-0101"));
-        }
-
         private static void NotaCredito(int idNota, int idFactura, int idCliente, DateTime fecha, decimal subTotal, decimal impuestos)
         {
             BaseDatos.Ejecutar(@"insert into NotaCliente (IdNotaCliente, IdFactura, IdCliente, FechaRegistro, TipoComprobanteElectronico, NumeroComprobanteElectronico,
@@ -75,7 +70,7 @@ namespace PuntoVenta.Tests
         public void Factura_se_guarda_cambia_consulta_y_borra()
         {
             FacturaAccesoDatos datos = new FacturaAccesoDatos();
-            Cliente(6001, "Ana Zeledón Seis");
+            BaseDatos.Cliente(6001, "Ana Zeledón Seis", "1-0101-0101");
             Caja(6001, "cajero6001");
             Factura primera = NuevaFactura(6001, 6001, 6001, new DateTime(2006, 3, 10, 15, 30, 0), "02", 100m, 13m);
             Assert.Equal(1, datos.Insertar(new Factura { IdFactura = 6002, IdCaja = 6001, Numero = 6002, FechaRegistro = new DateTime(2006, 3, 11, 9, 0, 0),
@@ -113,7 +108,7 @@ namespace PuntoVenta.Tests
         public void Reportes_de_ventas_suman_facturas_y_notas()
         {
             FacturaAccesoDatos datos = new FacturaAccesoDatos();
-            Cliente(6011, "Cliente Reporte");
+            BaseDatos.Cliente(6011, "Cliente Reporte", "1-0101-0101");
             Caja(6011, "cajero6011");
             NuevaFactura(6011, 6011, 6011, new DateTime(2006, 5, 10, 15, 30, 0), "02", 110m, 13m, f => { f.Mesero = "Luis"; f.DiasVencimiento = 30; });
             NuevaFactura(6012, null, 6011, new DateTime(2006, 5, 11, 9, 0, 0), "03", 50m, 0m, f => f.ANombreDe = "Pedro");

@@ -33,7 +33,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Reservacion_se_lista_solo_con_cliente()
         {
-            BaseDatos.Ejecutar("insert into Cliente (IdCliente, Nombre) values (@IdCliente, @Nombre)", ("IdCliente", 13011), ("Nombre", "Ana"));
+            BaseDatos.Cliente(13011, "Ana");
             ReservacionAccesoDatos datos = new ReservacionAccesoDatos();
             Assert.Equal(1, datos.Insertar(new Reservacion { IdReservacion = 13011, IdCliente = 13011, FechaReservacion = Fecha, Estado = "R" }));
             datos.Insertar(new Reservacion { IdReservacion = 13012, IdCliente = 13019, FechaReservacion = Fecha });

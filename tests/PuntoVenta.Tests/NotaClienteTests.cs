@@ -26,7 +26,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void NotaCliente_se_guarda_cambia_y_consulta_con_su_factura()
         {
-            BaseDatos.Ejecutar("insert into Cliente (IdCliente, Nombre) values (@IdCliente, @Nombre)", ("IdCliente", 7501), ("Nombre", "Fer"));
+            BaseDatos.Cliente(7501, "Fer");
             BaseDatos.Ejecutar("insert into Factura (IdFactura, Numero, Total, Moneda, TipoCambioCompra) values (@IdFactura, @Numero, @Total, @Moneda, @TipoCambioCompra)",
                 ("IdFactura", 7501), ("Numero", 75), ("Total", 75m), ("Moneda", "USD"), ("TipoCambioCompra", 500m));
             NotaClienteAccesoDatos datos = new NotaClienteAccesoDatos();

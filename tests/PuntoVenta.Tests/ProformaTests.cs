@@ -29,7 +29,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Proforma_se_guarda_cambia_y_consulta()
         {
-            BaseDatos.Ejecutar("insert into Cliente (IdCliente, Nombre) values (@IdCliente, @Nombre)", ("IdCliente", 7101), ("Nombre", "Carla"));
+            BaseDatos.Cliente(7101, "Carla");
             BaseDatos.Ejecutar("insert into Mesa (IdMesa, TipoMesa) values (@IdMesa, @TipoMesa)", ("IdMesa", 7101), ("TipoMesa", "Barra"));
             ProformaAccesoDatos datos = new ProformaAccesoDatos();
             Assert.Equal(1, datos.Insertar(Nueva(7101, "01", 7101, 7101, "Ana")));
@@ -67,8 +67,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void ReporteProforma_da_el_cliente_o_a_nombre_de()
         {
-            BaseDatos.Ejecutar("insert into Cliente (IdCliente, Nombre, Identificacion) values (@IdCliente, @Nombre, @Identificacion)",
-                ("IdCliente", 7201), ("Nombre", "Dora"), ("Identificacion", "1-7201"));
+            BaseDatos.Cliente(7201, "Dora", "1-7201");
             ProformaAccesoDatos datos = new ProformaAccesoDatos();
             datos.Insertar(Nueva(7201, "01", 7201, aNombre: "Otra"));
             datos.Insertar(Nueva(7202, "01", aNombre: "Eva"));

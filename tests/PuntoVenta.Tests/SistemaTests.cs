@@ -93,9 +93,8 @@ namespace PuntoVenta.Tests
         public void Articulo_se_guarda_cambia_y_consulta_por_codigo_estado_y_cliente()
         {
             DateTime fecha = new DateTime(2013, 7, 8, 9, 0, 0);
-            string sql = "insert into Cliente (IdCliente, Nombre) values (@IdCliente, @Nombre)";
-            BaseDatos.Ejecutar(sql, ("IdCliente", 13601), ("Nombre", "Ana Trecemora"));
-            BaseDatos.Ejecutar(sql, ("IdCliente", 13602), ("Nombre", "Beto Trecemora"));
+            BaseDatos.Cliente(13601, "Ana Trecemora");
+            BaseDatos.Cliente(13602, "Beto Trecemora");
             ArticuloAccesoDatos datos = new ArticuloAccesoDatos();
             Assert.Equal(1, datos.Insertar(new Articulo { IdArticulo = 13601, Marca = "Casio", FechaIngreso = fecha, Codigo = "A13-1", Estado = "E", IdCliente = 13601 }));
             datos.Insertar(new Articulo { IdArticulo = 13602, FechaIngreso = fecha, Codigo = "A13-2", Estado = "E", IdCliente = 13609 });
