@@ -15,12 +15,12 @@ namespace PuntoVenta.Tests
     {
         private static void Usuario(string login, string nombre)
         {
-            BaseDatos.Ejecutar("insert into Usuario (Login, Nombre) values (@Login, @Nombre)", ("Login", login), ("Nombre", nombre));
+            new UsuarioAccesoDatos().Insertar(new Usuario { Login = login, Nombre = nombre });
         }
 
         private static void Terminal(int idTerminal)
         {
-            BaseDatos.Ejecutar("insert into Terminal (IdTerminal, Nombre) values (@IdTerminal, @Nombre)", ("IdTerminal", idTerminal), ("Nombre", "Terminal " + idTerminal));
+            new TerminalAccesoDatos().Insertar(new Terminal { IdTerminal = idTerminal, Nombre = "Terminal " + idTerminal });
         }
 
         private static Caja NuevaCaja(int idCaja, int idTerminal, string login, DateTime apertura, DateTime? cierre, string estado)
@@ -73,24 +73,22 @@ namespace PuntoVenta.Tests
 
         private static void Factura(int idFactura, int idCaja, string estado, string modoPago, decimal total, decimal vuelto)
         {
-            BaseDatos.Ejecutar("insert into Factura (IdFactura, IdCaja, Estado, ModoPago, Total, Vuelto, FechaRegistro) "
-                + "values (@IdFactura, @IdCaja, @Estado, @ModoPago, @Total, @Vuelto, @FechaRegistro)", ("IdFactura", idFactura), ("IdCaja", idCaja),
-                ("Estado", estado), ("ModoPago", modoPago), ("Total", total), ("Vuelto", vuelto), ("FechaRegistro", new DateTime(2008, 6, 10, 9, 0, 0)));
+            new FacturaAccesoDatos().Insertar(new Factura { IdFactura = idFactura, IdCaja = idCaja, Estado = estado, ModoPago = modoPago, Total = total,
+                Vuelto = vuelto, FechaRegistro = new DateTime(2008, 6, 10, 9, 0, 0) });
         }
 
         private static void Linea(int idFactura, int linea, decimal subTotal, decimal impuestoPorcentaje, decimal impuestos, string comentario = null, string unidad = "Unid")
         {
-            BaseDatos.Ejecutar("insert into FacturaItem (IdFactura, NumeroLinea, SubTotal, ImpuestoPorcentaje, TotalImpuestos, Total, Comentario, UnidadMedida) "
-                + "values (@IdFactura, @NumeroLinea, @SubTotal, @ImpuestoPorcentaje, @TotalImpuestos, @Total, @Comentario, @UnidadMedida)",
-                ("IdFactura", idFactura), ("NumeroLinea", linea), ("SubTotal", subTotal), ("ImpuestoPorcentaje", impuestoPorcentaje),
-                ("TotalImpuestos", impuestos), ("Total", subTotal + impuestos), ("Comentario", comentario), ("UnidadMedida", unidad));
+            new FacturaItemAccesoDatos().Insertar(new FacturaItem { IdFactura = idFactura, NumeroLinea = linea, SubTotal = subTotal, ImpuestoPorcentaje = impuestoPorcentaje,
+                TotalImpuestos = impuestos, Total = subTotal + impuestos, Comentario = comentario, UnidadMedida = unidad });
         }
 
         private static void Pago(string tabla, int id, int idDocumento, string medio, decimal monto)
         {
-            string documento = tabla == "FacturaMedioPago" ? "IdFactura" : "IdCobro";
-            BaseDatos.Ejecutar($"insert into {tabla} (Id{tabla}, {documento}, IdMedioPago, Monto) values (@Id, @Documento, @IdMedioPago, @Monto)",
-                ("Id", id), ("Documento", idDocumento), ("IdMedioPago", medio), ("Monto", monto));
+            if (tabla == "FacturaMedioPago")
+                new FacturaMedioPagoAccesoDatos().Insertar(new FacturaMedioPago { IdFacturaMedioPago = id, IdFactura = idDocumento, IdMedioPago = medio, Monto = monto });
+            else
+                new CobroMedioPagoAccesoDatos().Insertar(new CobroMedioPago { IdCobroMedioPago = id, IdCobro = idDocumento, IdMedioPago = medio, Monto = monto });
         }
 
         [Fact]
@@ -113,8 +111,8 @@ namespace PuntoVenta.Tests
             Factura(8014, 8011, "03", "01", 40m, 0m);             // annulled
             Linea(8014, 1, 40m, 0m, 0m);
             Pago("FacturaMedioPago", 8014, 8014, "02", 40m);
-            BaseDatos.Ejecutar("insert into Cobro (IdCobro, IdCaja, Login, Estado, Vuelto, FechaRegistro) values (8011, 8011, 'cajero8011', '02', 0, @Fecha)",
-                ("Fecha", new DateTime(2008, 6, 10, 11, 0, 0)));
+            new CobroAccesoDatos().Insertar(new Cobro { IdCobro = 8011, IdCaja = 8011, Login = "cajero8011", Estado = "02", Vuelto = 0m,
+                FechaRegistro = new DateTime(2008, 6, 10, 11, 0, 0) });
             Pago("CobroMedioPago", 8011, 8011, "01", 60m);
             Pago("CobroMedioPago", 8012, 8011, "02", 40m);
             MovimientoDineroAccesoDatos movimientos = new MovimientoDineroAccesoDatos();

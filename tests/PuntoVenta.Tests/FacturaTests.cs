@@ -1,8 +1,10 @@
 using System;
 using System.Data;
 using System.Linq;
+using AccesoDatos.Ventas;
 using BelbeFen.PuntoVenta.AccesoDatos;
 using BelbeFen.PuntoVenta.Entidades;
+using Entidades.Ventas;
 using Xunit;
 
 namespace PuntoVenta.Tests
@@ -34,20 +36,17 @@ namespace PuntoVenta.Tests
 
         private static void Caja(int idCaja, string login)
         {
-            BaseDatos.Ejecutar("insert into Usuario (Login, Nombre) values (@Login, @Login)", ("Login", login));
-            BaseDatos.Ejecutar("insert into Caja (IdCaja, Login) values (@IdCaja, @Login)", ("IdCaja", idCaja), ("Login", login));
+            new UsuarioAccesoDatos().Insertar(new Usuario { Login = login, Nombre = login });
+            new CajaAccesoDatos().Insertar(new Caja { IdCaja = idCaja, Login = login });
         }
 
         private static void NotaCredito(int idNota, int idFactura, int idCliente, DateTime fecha, decimal subTotal, decimal impuestos)
         {
-            BaseDatos.Ejecutar(@"insert into NotaCliente (IdNotaCliente, IdFactura, IdCliente, FechaRegistro, TipoComprobanteElectronico, NumeroComprobanteElectronico,
-                InformacionReferenciaTipoDocumento, EstadoHacienda, Moneda, SubTotal, DescuentoMonto, TotalImpuestos, Total, Vuelto)
-                values (@IdNotaCliente, @IdFactura, @IdCliente, @FechaRegistro, @Tipo, @Numero, @Tipo, @Estado, @Moneda, @SubTotal, @Cero, @Impuestos, @Total, @Cero)",
-                ("IdNotaCliente", idNota), ("Tipo", "03"), ("Estado", "01"), ("Moneda", "01"), ("Cero", 0m), ("IdFactura", idFactura), ("IdCliente", idCliente), ("FechaRegistro", fecha), ("Numero", "NC" + idNota),
-                ("SubTotal", subTotal), ("Impuestos", impuestos), ("Total", subTotal + impuestos));
-            BaseDatos.Ejecutar(@"insert into NotaClienteItem (IdNotaCliente, IdFactura, NumeroLinea, Cantidad, SubTotal, TotalImpuestos, Total, ImpuestoPorcentaje, ImpuestoNeto, ImpuestoPorcentajeNeto)
-                values (@IdNotaCliente, @IdFactura, @Uno, @Uno, @SubTotal, @Impuestos, @Total, @Tarifa, @Impuestos, @Tarifa)",
-                ("IdNotaCliente", idNota), ("Uno", 1), ("Tarifa", 13m), ("IdFactura", idFactura), ("SubTotal", subTotal), ("Impuestos", impuestos), ("Total", subTotal + impuestos));
+            new NotaClienteAccesoDatos().Insertar(new NotaCliente { IdNotaCliente = idNota, IdFactura = idFactura, IdCliente = idCliente, FechaRegistro = fecha,
+                TipoComprobanteElectronico = "03", NumeroComprobanteElectronico = "NC" + idNota, InformacionReferenciaTipoDocumento = "03", EstadoHacienda = "01",
+                Moneda = "01", SubTotal = subTotal, DescuentoMonto = 0m, TotalImpuestos = impuestos, Total = subTotal + impuestos, Vuelto = 0m });
+            new NotaClienteItemAccesoDatos().Insertar(new NotaClienteItem { IdNotaCliente = idNota, IdFactura = idFactura, NumeroLinea = 1, Cantidad = 1,
+                SubTotal = subTotal, TotalImpuestos = impuestos, Total = subTotal + impuestos, ImpuestoPorcentaje = 13m, ImpuestoNeto = impuestos, ImpuestoPorcentajeNeto = 13m });
         }
 
         private static void Item(int idItem, string nombre, string categoria, decimal utilidad)
@@ -75,7 +74,7 @@ namespace PuntoVenta.Tests
             Factura primera = NuevaFactura(6001, 6001, 6001, new DateTime(2006, 3, 10, 15, 30, 0), "02", 100m, 13m);
             Assert.Equal(1, datos.Insertar(new Factura { IdFactura = 6002, IdCaja = 6001, Numero = 6002, FechaRegistro = new DateTime(2006, 3, 11, 9, 0, 0),
                 Estado = "03", ANombreDe = "Pedro Seis", PedienteEnviarHacienda = true, Total = 50m }));
-            BaseDatos.Ejecutar("insert into Orden (IdOrden, IdFactura, NumeroOrden) values (@IdOrden, @IdFactura, @NumeroOrden)", ("IdOrden", 6001), ("IdFactura", 6001), ("NumeroOrden", "15"));
+            new OrdenAccesoDatos().Insertar(new Orden { IdOrden = 6001, IdFactura = "6001", NumeroOrden = "15", FechaRegistro = primera.FechaRegistro });
 
             // Only the columns of the set list change: Mesero keeps what the insert stored.
             primera.Mesero = "Luis";
@@ -186,7 +185,7 @@ namespace PuntoVenta.Tests
         public void Articulos_vendidos_y_utilidad()
         {
             FacturaItemAccesoDatos datos = new FacturaItemAccesoDatos();
-            BaseDatos.Ejecutar("insert into Proveedor (IdProveedor, Nombre) values (@IdProveedor, @Nombre)", ("IdProveedor", 6031), ("Nombre", "Proveedor Seis"));
+            new ProveedorAccesoDatos().Insertar(new Proveedor { IdProveedor = 6031, Nombre = "Proveedor Seis" });
             Item(6031, "Café", "Bebidas", 50m);
             Item(6032, "Pan", "Comidas", 25m);
             NuevaFactura(6031, null, 6031, new DateTime(2006, 11, 10, 8, 0, 0), "02", 110m, 13m);
