@@ -27,8 +27,7 @@ namespace PuntoVenta.Tests
         public void NotaCliente_se_guarda_cambia_y_consulta_con_su_factura()
         {
             BaseDatos.Cliente(7501, "Fer");
-            BaseDatos.Ejecutar("insert into Factura (IdFactura, Numero, Total, Moneda, TipoCambioCompra) values (@IdFactura, @Numero, @Total, @Moneda, @TipoCambioCompra)",
-                ("IdFactura", 7501), ("Numero", 75), ("Total", 75m), ("Moneda", "USD"), ("TipoCambioCompra", 500m));
+            new FacturaAccesoDatos().Insertar(new Factura { IdFactura = 7501, Numero = 75, FechaRegistro = Fecha, Total = 75m, Moneda = "USD", TipoCambioCompra = 500m });
             NotaClienteAccesoDatos datos = new NotaClienteAccesoDatos();
             NotaCliente nota = Nota(7501, 7501);
             nota.IdCliente = 7501;

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using AccesoDatos.Restaurante;
 using BelbeFen.PuntoVenta.AccesoDatos;
 using BelbeFen.PuntoVenta.Entidades;
+using Entidades.Restaurante;
 using Xunit;
 
 namespace PuntoVenta.Tests
@@ -26,11 +28,16 @@ namespace PuntoVenta.Tests
             return new ProformaItem { IdProforma = idProforma, IdProformaItem = idLinea, NumeroLinea = idLinea, IdItem = idItem, Cantidad = 3m, Total = 30m, Estado = estado, FechaRegistro = Fecha.AddMinutes(minutos), Login = "ana" };
         }
 
+        private static void GuardarMesa(int idMesa, string tipoMesa)
+        {
+            new MesaAccesoDatos().Insertar(new Mesa { IdMesa = idMesa, TipoMesa = tipoMesa });
+        }
+
         [Fact]
         public void Proforma_se_guarda_cambia_y_consulta()
         {
             BaseDatos.Cliente(7101, "Carla");
-            BaseDatos.Ejecutar("insert into Mesa (IdMesa, TipoMesa) values (@IdMesa, @TipoMesa)", ("IdMesa", 7101), ("TipoMesa", "Barra"));
+            GuardarMesa(7101, "Barra");
             ProformaAccesoDatos datos = new ProformaAccesoDatos();
             Assert.Equal(1, datos.Insertar(Nueva(7101, "01", 7101, 7101, "Ana")));
             Proforma otra = Nueva(7102, "02", aNombre: "Beto");
@@ -84,10 +91,10 @@ namespace PuntoVenta.Tests
         [Fact]
         public void ProformaItem_lineas_y_comandas()
         {
-            BaseDatos.Ejecutar("insert into Mesa (IdMesa, TipoMesa) values (@IdMesa, @TipoMesa)", ("IdMesa", 7301), ("TipoMesa", "Salon"));
+            GuardarMesa(7301, "Salon");
             BaseDatos.Ejecutar("insert into Item (IdItem, CategoriaMenu, Peso) values (@IdItem, @CategoriaMenu, @Peso)", ("IdItem", 7301), ("CategoriaMenu", "Platos7301"), ("Peso", 0.25m));
             BaseDatos.Ejecutar("insert into Item (IdItem, CategoriaMenu) values (@IdItem, @CategoriaMenu)", ("IdItem", 7302), ("CategoriaMenu", "Bebidas7301"));
-            BaseDatos.Ejecutar("insert into CategoriaMenu (CategoriaMenu, NombreImpresora) values (@CategoriaMenu, @NombreImpresora)", ("CategoriaMenu", "Platos7301"), ("NombreImpresora", "Cocina7301"));
+            new CategoriasMenuAccesoDatos().Insertar(new CategoriasMenu { CategoriaMenu = "Platos7301", NombreImpresora = "Cocina7301" });
             ProformaAccesoDatos proformas = new ProformaAccesoDatos();
             proformas.Insertar(Nueva(7301, "01", idMesa: 7301));
             proformas.Insertar(Nueva(7302, "01"));
@@ -131,7 +138,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Filtros_nulos_y_listas_de_estados()
         {
-            BaseDatos.Ejecutar("insert into Mesa (IdMesa, TipoMesa) values (@IdMesa, @TipoMesa)", ("IdMesa", 7401), ("TipoMesa", "Salon"));
+            GuardarMesa(7401, "Salon");
             ProformaAccesoDatos proformas = new ProformaAccesoDatos();
             proformas.Insertar(Nueva(7401, null, idMesa: 7401));
             proformas.Insertar(Nueva(7402, "03", idMesa: 7401));

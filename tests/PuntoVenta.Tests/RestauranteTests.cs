@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using AccesoDatos.Restaurante;
 using AccesoDatos.Ventas;
+using BelbeFen.PuntoVenta.AccesoDatos;
+using BelbeFen.PuntoVenta.Entidades;
 using Entidades.Restaurante;
 using Entidades.Ventas;
 using Xunit;
@@ -40,6 +42,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void UbicacionMesa_se_consulta_por_piso_descripcion_y_estado()
         {
+            // UbicacionMesa is only read by the library (its class has just Consultar).
             string sql = "insert into UbicacionMesa (IdUbicacionMesa, IdPiso, Descripcion, Estado) values (@Id, @IdPiso, @Descripcion, @Estado)";
             BaseDatos.Ejecutar(sql, ("Id", 13211), ("IdPiso", 13211), ("Descripcion", "Terraza"), ("Estado", true));
             BaseDatos.Ejecutar(sql, ("Id", 13212), ("IdPiso", 13211), ("Descripcion", "Salón 13"), ("Estado", false));
@@ -94,7 +97,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Orden_se_consulta_con_su_factura_y_se_finaliza()
         {
-            BaseDatos.Ejecutar("insert into Factura (IdFactura, Estado) values (13401, @Estado)", ("Estado", "P13"));
+            new FacturaAccesoDatos().Insertar(new Factura { IdFactura = 13401, FechaRegistro = Fecha, Estado = "P13" });
             OrdenAccesoDatos datos = new OrdenAccesoDatos();
             Orden primera = Orden(13401, "13401", "COC13", "P");
             primera.IdProforma = 13401;
@@ -122,10 +125,10 @@ namespace PuntoVenta.Tests
         [Fact]
         public void OrdenItem_lista_las_lineas_de_factura_de_la_orden()
         {
-            string sql = "insert into FacturaItem (IdFactura, IdItem, NumeroLinea, TotalImpuestos, ExoneracionMonto) values (13421, @IdItem, @NumeroLinea, @TotalImpuestos, @ExoneracionMonto)";
-            BaseDatos.Ejecutar(sql, ("IdItem", 13421), ("NumeroLinea", 1), ("TotalImpuestos", 130m), ("ExoneracionMonto", 30m));
-            BaseDatos.Ejecutar(sql, ("IdItem", 13421), ("NumeroLinea", 2), ("TotalImpuestos", 65m), ("ExoneracionMonto", 0m));
-            BaseDatos.Ejecutar(sql, ("IdItem", 13422), ("NumeroLinea", 3), ("TotalImpuestos", 13m), ("ExoneracionMonto", 0m));
+            FacturaItemAccesoDatos facturaItems = new FacturaItemAccesoDatos();
+            facturaItems.Insertar(new FacturaItem { IdFactura = 13421, IdItem = 13421, NumeroLinea = 1, TotalImpuestos = 130m, ExoneracionMonto = 30m });
+            facturaItems.Insertar(new FacturaItem { IdFactura = 13421, IdItem = 13421, NumeroLinea = 2, TotalImpuestos = 65m });
+            facturaItems.Insertar(new FacturaItem { IdFactura = 13421, IdItem = 13422, NumeroLinea = 3, TotalImpuestos = 13m });
             OrdenItemAccesoDatos datos = new OrdenItemAccesoDatos();
             Assert.Equal(1, datos.Insertar(new OrdenItem { IdOrdenItem = 13421, IdOrden = 13421, IdFactura = 13421, IdItem = 13421, NumeroLinea = 2 }));
             datos.Insertar(new OrdenItem { IdOrdenItem = 13422, IdOrden = 13421, IdFactura = 13421, IdItem = 13421, NumeroLinea = 1 });
