@@ -62,13 +62,16 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Reportes_de_cobros_y_de_medios_de_pago()
         {
-            BaseDatos.Ejecutar("insert into Usuario (Login, Nombre) values ('u10401', 'Cajera'), ('u10402', 'Cajero')");
-            BaseDatos.Ejecutar("insert into Caja (IdCaja, Login) values (10401, 'u10401'), (10402, 'u10402')");
+            new UsuarioAccesoDatos().Insertar(new Usuario { Login = "u10401", Nombre = "Cajera" });
+            new UsuarioAccesoDatos().Insertar(new Usuario { Login = "u10402", Nombre = "Cajero" });
+            new CajaAccesoDatos().Insertar(new Caja { IdCaja = 10401, Login = "u10401" });
+            new CajaAccesoDatos().Insertar(new Caja { IdCaja = 10402, Login = "u10402" });
             BaseDatos.Cliente(10401, "Reporte Cobros");
-            BaseDatos.Ejecutar("insert into Factura (IdFactura, IdCliente, IdCaja, NumeroComprobanteElectronico, FechaRegistro, Total, Vuelto, ModoPago, Estado) values "
-                + "(10401, 10401, 10401, '00100001010000010401', @Credito, 1000, 0, '02', '02'), (10402, 10401, 10401, 'FE10402', @Contado, 500, 5, '01', '02')",
-                ("Credito", new DateTime(2010, 2, 1)), ("Contado", new DateTime(2010, 3, 2)));
-            BaseDatos.Ejecutar("insert into FacturaMedioPago (IdFacturaMedioPago, IdFactura, IdMedioPago, Monto, Comprobante) values (10401, 10402, '07', 505, 'SP-9')");
+            new FacturaAccesoDatos().Insertar(new Factura { IdFactura = 10401, IdCliente = 10401, IdCaja = 10401, NumeroComprobanteElectronico = "00100001010000010401",
+                FechaRegistro = new DateTime(2010, 2, 1), Total = 1000, Vuelto = 0, ModoPago = "02", Estado = "02" });
+            new FacturaAccesoDatos().Insertar(new Factura { IdFactura = 10402, IdCliente = 10401, IdCaja = 10401, NumeroComprobanteElectronico = "FE10402",
+                FechaRegistro = new DateTime(2010, 3, 2), Total = 500, Vuelto = 5, ModoPago = "01", Estado = "02" });
+            new FacturaMedioPagoAccesoDatos().Insertar(new FacturaMedioPago { IdFacturaMedioPago = 10401, IdFactura = 10402, IdMedioPago = "07", Monto = 505, Comprobante = "SP-9" });
             new CuentaPorCobrarAccesoDatos().Insertar(new CuentaPorCobrar { IdCuentaPorCobrar = 10401, IdFactura = 10401, IdCliente = 10401,
                 FechaRegistro = new DateTime(2010, 2, 1), MontoInicial = 1000, Saldo = 600, Estado = "01" });
 

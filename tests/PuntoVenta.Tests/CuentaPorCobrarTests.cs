@@ -14,11 +14,11 @@ namespace PuntoVenta.Tests
     {
         private static void Factura(int id, int numero, string comprobante, string modoPago, int? diasVencimiento)
         {
-            BaseDatos.Ejecutar("insert into Factura (IdFactura, Numero, NumeroComprobanteElectronico, FechaRegistro, Total, ModoPago, Estado) "
-                + "values (@IdFactura, @Numero, @NumeroComprobanteElectronico, @FechaRegistro, 1000, @ModoPago, '02')",
-                ("IdFactura", id), ("Numero", numero), ("NumeroComprobanteElectronico", comprobante), ("FechaRegistro", new DateTime(2010, 1, 1)), ("ModoPago", modoPago));
-            if (diasVencimiento.HasValue)
-                BaseDatos.Ejecutar("update Factura set DiasVencimiento = @DiasVencimiento where IdFactura = @IdFactura", ("DiasVencimiento", diasVencimiento.Value), ("IdFactura", id));
+            new FacturaAccesoDatos().Insertar(new Factura { IdFactura = id, Numero = numero, NumeroComprobanteElectronico = comprobante, FechaRegistro = new DateTime(2010, 1, 1),
+                Total = 1000, ModoPago = modoPago, Estado = "02", DiasVencimiento = diasVencimiento ?? 0 });
+            // The class always stores a number of days; a term left null (the report counts it as 0 days) is set by SQL.
+            if (!diasVencimiento.HasValue)
+                BaseDatos.Ejecutar("update Factura set DiasVencimiento = null where IdFactura = @IdFactura", ("IdFactura", id));
         }
 
         private static CuentaPorCobrar Cuenta(int id, int idFactura, int idCliente, decimal saldo, int asociado = 0)
