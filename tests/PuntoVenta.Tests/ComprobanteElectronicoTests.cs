@@ -68,13 +68,14 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Comprobante_con_detalle_trae_total_y_nombre_del_documento()
         {
-            BaseDatos.Cliente(12101, "Ana Mora");
-            BaseDatos.Ejecutar("insert into Factura (IdFactura, IdCliente, Total) values (12101, 12101, 1130)");
-            BaseDatos.Ejecutar("insert into NotaCliente (IdNotaCliente, IdFactura, Total) values (12102, 12101, 200)");
-            BaseDatos.Ejecutar("insert into Proveedor (IdProveedor, Nombre) values (12103, 'Distribuidora')");
-            BaseDatos.Ejecutar("insert into Compra (IdCompra, IdProveedor, Total) values (12103, 12103, 500)");
-            BaseDatos.Ejecutar("insert into ConfirmacionComprobanteElectronico (IdConfirmacionComprobanteElectronico, IdComprobanteElectronico, Clave, NombreProveedor, TotalComprobante) values (12104, 12199, 'K12104', 'Prov SA', 1030)");
             DateTime dia = new DateTime(2012, 4, 10, 21, 0, 0);
+            BaseDatos.Cliente(12101, "Ana Mora");
+            new FacturaAccesoDatos().Insertar(new Factura { IdFactura = 12101, IdCliente = 12101, Total = 1130, FechaRegistro = dia });
+            new NotaClienteAccesoDatos().Insertar(new NotaCliente { IdNotaCliente = 12102, IdFactura = 12101, Total = 200, FechaRegistro = dia });
+            new ProveedorAccesoDatos().Insertar(new Proveedor { IdProveedor = 12103, Nombre = "Distribuidora" });
+            new CompraAccesoDatos().Insertar(new Compra { IdCompra = 12103, IdProveedor = 12103, Total = 500, FechaRegistro = dia });
+            // No class writes the confirmations of received vouchers.
+            BaseDatos.Ejecutar("insert into ConfirmacionComprobanteElectronico (IdConfirmacionComprobanteElectronico, IdComprobanteElectronico, Clave, NombreProveedor, TotalComprobante) values (12104, 12199, 'K12104', 'Prov SA', 1030)");
             datos.Insertar(Comprobante(12101, "01", "12101", "03", dia));
             datos.Insertar(Comprobante(12102, "03", "12102", "03", dia));
             datos.Insertar(Comprobante(12103, "08", "12103", "03", dia));
@@ -144,6 +145,7 @@ namespace PuntoVenta.Tests
             sinXml.XML = null;
             datos.Insertar(sinXml);
             datos.Insertar(Comprobante(12305, "01", "5", "03", dia));
+            // No class writes IdFileDropbox.
             BaseDatos.Ejecutar("update ComprobanteElectronico set IdFileDropbox = 'id:12305' where IdComprobanteElectronico = 12305");
 
             // Pending: with XML, not uploaded, state 02 to 04, one per key.

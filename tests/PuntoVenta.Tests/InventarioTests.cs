@@ -37,8 +37,8 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Existencias_con_detalle_filtran_por_bodega_nombre_codigo_y_limite()
         {
-            BaseDatos.Ejecutar("insert into Bodega (IdBodega, Nombre) values (@IdBodega, @Nombre)", ("IdBodega", 11011), ("Nombre", "Principal"));
-            BaseDatos.Ejecutar("insert into Bodega (IdBodega, Nombre) values (@IdBodega, @Nombre)", ("IdBodega", 11012), ("Nombre", "Tienda"));
+            new BodegaAccesoDatos().Insertar(new Bodega { IdBodega = 11011, Nombre = "Principal" });
+            new BodegaAccesoDatos().Insertar(new Bodega { IdBodega = 11012, Nombre = "Tienda" });
             string[] nombres = { "Café molido", "Cacao", "Azúcar" };
             string[] codigos = { "744101", "744102", "744201" };
             BodegaInventarioAccesoDatos datos = new BodegaInventarioAccesoDatos();
@@ -215,17 +215,13 @@ namespace PuntoVenta.Tests
             for (int i = 0; i < 3; i++)
                 BaseDatos.Ejecutar("insert into Item (IdItem, Nombre, Estado) values (@IdItem, @Nombre, @Estado)",
                     ("IdItem", n + i), ("Nombre", "Artículo " + (n + i)), ("Estado", i != 1));
-            BaseDatos.Ejecutar("insert into Compra (IdCompra, Numero, FechaRegistro) values (@IdCompra, @Numero, @FechaRegistro)",
-                ("IdCompra", n), ("Numero", n), ("FechaRegistro", new DateTime(2011, mes, 1, 8, 0, 0)));
-            BaseDatos.Ejecutar("insert into CompraItem (IdCompraItem, IdCompra, IdItem, Cantidad) values (@IdCompraItem, @IdCompra, @IdItem, @Cantidad)",
-                ("IdCompraItem", n), ("IdCompra", n), ("IdItem", n), ("Cantidad", 10m));
+            new CompraAccesoDatos().Insertar(new Compra { IdCompra = n, Numero = n.ToString(), FechaRegistro = new DateTime(2011, mes, 1, 8, 0, 0) });
+            new CompraItemAccesoDatos().Insertar(new CompraItem { IdCompraItem = n, IdCompra = n, IdItem = n, Cantidad = 10m });
             for (int i = 0; i < 2; i++)
-                BaseDatos.Ejecutar("insert into Factura (IdFactura, Numero, Estado, IdCaja, FechaRegistro) values (@IdFactura, @Numero, @Estado, @IdCaja, @FechaRegistro)",
-                    ("IdFactura", n + i), ("Numero", n + i), ("Estado", i == 0 ? "02" : "03"), ("IdCaja", n), ("FechaRegistro", new DateTime(2011, mes, 5, 9 + i, 0, 0)));
+                new FacturaAccesoDatos().Insertar(new Factura { IdFactura = n + i, Numero = n + i, Estado = i == 0 ? "02" : "03", IdCaja = n, FechaRegistro = new DateTime(2011, mes, 5, 9 + i, 0, 0) });
             (int factura, int item, decimal cantidad, bool receta)[] lineas = { (n, n, 3, false), (n, n + 1, 1, false), (n, n + 2, 1, true), (n + 1, n, 2, false), (n + 1, n + 1, 4, false) };
             foreach ((int factura, int item, decimal cantidad, bool receta) in lineas)
-                BaseDatos.Ejecutar("insert into FacturaItem (IdFactura, IdItem, Cantidad, TieneReceta) values (@IdFactura, @IdItem, @Cantidad, @TieneReceta)",
-                    ("IdFactura", factura), ("IdItem", item), ("Cantidad", cantidad), ("TieneReceta", receta));
+                new FacturaItemAccesoDatos().Insertar(new FacturaItem { IdFactura = factura, IdItem = item, Cantidad = cantidad, TieneReceta = receta });
             BaseDatos.Ejecutar("insert into FacturaItemReceta (IdFacturaPadre, IdItem, Cantidad) values (@IdFacturaPadre, @IdItem, @Cantidad)",
                 ("IdFacturaPadre", n), ("IdItem", n), ("Cantidad", 0.5m));
 
