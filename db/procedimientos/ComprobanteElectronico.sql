@@ -49,16 +49,8 @@ create function paConsultarComprobanteElectronico(IdComprobanteElectronico integ
     order by c.IdComprobanteElectronico
 $$;
 
+-- The same filters as paConsultarComprobanteElectronico, without Fecha and XML.
 create function paConsultarComprobanteElectronicoPorIds(IdComprobanteElectronico integer, TipoComprobante varchar, IdEmitio varchar,
         NumeroConsecutivo varchar, Clave varchar, Estado varchar) returns setof ComprobanteElectronico language sql stable as $$
-    select * from ComprobanteElectronico c
-    where (paConsultarComprobanteElectronicoPorIds.IdComprobanteElectronico is null
-           or c.IdComprobanteElectronico = paConsultarComprobanteElectronicoPorIds.IdComprobanteElectronico)
-      and (paConsultarComprobanteElectronicoPorIds.TipoComprobante is null or c.TipoComprobante = paConsultarComprobanteElectronicoPorIds.TipoComprobante)
-      and (paConsultarComprobanteElectronicoPorIds.IdEmitio is null or c.IdEmitio = paConsultarComprobanteElectronicoPorIds.IdEmitio)
-      and (paConsultarComprobanteElectronicoPorIds.NumeroConsecutivo is null
-           or c.NumeroConsecutivo like '%' || paConsultarComprobanteElectronicoPorIds.NumeroConsecutivo || '%')
-      and (paConsultarComprobanteElectronicoPorIds.Clave is null or c.Clave = paConsultarComprobanteElectronicoPorIds.Clave)
-      and (paConsultarComprobanteElectronicoPorIds.Estado is null or c.Estado = paConsultarComprobanteElectronicoPorIds.Estado)
-    order by c.IdComprobanteElectronico
+    select * from paConsultarComprobanteElectronico(IdComprobanteElectronico, TipoComprobante, IdEmitio, NumeroConsecutivo, Clave, Estado, null, null)
 $$;
