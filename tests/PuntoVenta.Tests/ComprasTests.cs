@@ -95,10 +95,18 @@ namespace PuntoVenta.Tests
             GuardarCompra(9024, 9021, new DateTime(2009, 6, 16), 90m, estadoHacienda: "01"); // not accepted: out
             GuardarCompra(9025, 9021, new DateTime(2009, 7, 1), 70m); // after the range: out
             GuardarCompra(9026, 9021, new DateTime(2009, 6, 17), 0m); // no total: out
+            CompraItemAccesoDatos lineas = new CompraItemAccesoDatos();
+            lineas.Insertar(new CompraItem { IdCompra = 9021, IdCompraItem = 1, IdItem = 9021, Cantidad = 1m, SubTotal = 100m, ImpuestoPorcentaje = 13m, ImpuestoMonto = 13m, Total = 113m });
+            lineas.Insertar(new CompraItem { IdCompra = 9021, IdCompraItem = 2, IdItem = 9022, Cantidad = 1m, SubTotal = 50m, ImpuestoPorcentaje = 0m, ImpuestoMonto = 0m, Total = 50m });
 
             var enviadas = datos.ReporteComprasEnviadasHacienda(new DateTime(2009, 6, 1), new DateTime(2009, 6, 30), null);
             Assert.Equal(new[] { 9021, 9022, 9023 }, enviadas.Select(c => c.IdCompra).OrderBy(id => id));
             Assert.All(enviadas, c => Assert.Equal("08", c.TipoConfirmacionComprobanteElectronico));
+            // The supplier and the sums of the lines by tax rate; a purchase with no lines has none.
+            Compra conLineas = enviadas.Single(c => c.IdCompra == 9021);
+            Assert.Equal(new object[] { "3101009021", "Lácteos del Valle", 100m, 50m, 13m, null },
+                new object[] { conLineas.IdentificacionProveedor, conLineas.NombreProveedor, conLineas.TotalGravada, conLineas.TotalExento, conLineas.TotalImpuesto13, conLineas.TotalImpuesto1 });
+            Assert.Null(enviadas.Single(c => c.IdCompra == 9023).TotalGravada);
             Assert.Equal(new[] { 9023 }, datos.ReporteComprasEnviadasHacienda(new DateTime(2009, 6, 1), new DateTime(2009, 6, 30), "3101009022")
                 .Select(c => c.IdCompra));
 

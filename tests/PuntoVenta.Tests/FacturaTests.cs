@@ -169,7 +169,10 @@ namespace PuntoVenta.Tests
             Assert.Equal(new int?[] { 6022 }, datos.Consultar(new FacturaItem { IdFactura = 6021, IdBodega = 2 }).Select(l => l.IdItem));
             // For showing the invoice, the tax comes net of the exemption.
             Assert.Equal(new[] { 10m, 0m }, datos.ConsultarConDetalle(new FacturaItem { IdFactura = 6021 }).Select(l => l.TotalImpuestos));
-            Assert.Equal(new[] { 1, 2 }, datos.ObtenerItemFacturaParaNotaCliente(new FacturaItem { IdFactura = 6021 }).Select(l => l.NumeroLinea).OrderBy(n => n));
+            // A credit note took back 1 of the 2 coffees of line 1.
+            NotaCredito(6021, 6021, 0, new DateTime(2006, 9, 6), 50m, 6.5m);
+            Assert.Equal(new[] { (1, 1m), (2, 4m) }, datos.ObtenerItemFacturaParaNotaCliente(new FacturaItem { IdFactura = 6021 })
+                .Select(l => (l.NumeroLinea, l.CantidadDisponibleADevolver)).OrderBy(l => l.NumeroLinea));
             Assert.Equal(2, datos.ObtenerTodos().Count(l => l.IdFactura == 6021));
 
             DataRow linea = Filas(datos.FacturaItem(6021, null, null, null)).Single(f => (int)f["IdItem"] == 6021);

@@ -33,7 +33,7 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Reservacion_se_lista_solo_con_cliente()
         {
-            BaseDatos.Cliente(13011, "Ana");
+            BaseDatos.Cliente(13011, "Ana", "113011");
             ReservacionAccesoDatos datos = new ReservacionAccesoDatos();
             Assert.Equal(1, datos.Insertar(new Reservacion { IdReservacion = 13011, IdCliente = 13011, FechaReservacion = Fecha, Estado = "R" }));
             datos.Insertar(new Reservacion { IdReservacion = 13012, IdCliente = 13019, FechaReservacion = Fecha });
@@ -41,7 +41,8 @@ namespace PuntoVenta.Tests
 
             Assert.Equal(1, datos.Modificar(new Reservacion { IdReservacion = 13011, IdCliente = 13011, FechaReservacion = Fecha.AddDays(1), Estado = "F", IdFactura = 13011 }));
             Reservacion r = Assert.Single(datos.Consultar(new Reservacion { IdReservacion = 13011 }));
-            Assert.Equal(new object[] { Fecha.AddDays(1), "F", 13011 }, new object[] { r.FechaReservacion, r.Estado, r.IdFactura });
+            Assert.Equal(new object[] { Fecha.AddDays(1), "F", 13011, "Ana", "113011" },
+                new object[] { r.FechaReservacion, r.Estado, r.IdFactura, r.NombreCliente, r.IdentificacionCliente });
             // The join on Cliente leaves out a reservation whose customer does not exist.
             Assert.Empty(datos.Consultar(new Reservacion { IdReservacion = 13012 }));
             Assert.Contains(datos.Consultar(new Reservacion()), x => x.IdReservacion == 13011);

@@ -30,7 +30,7 @@ namespace PuntoVenta.Tests
 
         private static void GuardarMesa(int idMesa, string tipoMesa)
         {
-            new MesaAccesoDatos().Insertar(new Mesa { IdMesa = idMesa, TipoMesa = tipoMesa });
+            new MesaAccesoDatos().Insertar(new Mesa { IdMesa = idMesa, Numero = "M" + idMesa, TipoMesa = tipoMesa });
         }
 
         [Fact]
@@ -96,7 +96,7 @@ namespace PuntoVenta.Tests
             BaseDatos.Ejecutar("insert into Item (IdItem, CategoriaMenu) values (@IdItem, @CategoriaMenu)", ("IdItem", 7302), ("CategoriaMenu", "Bebidas7301"));
             new CategoriasMenuAccesoDatos().Insertar(new CategoriasMenu { CategoriaMenu = "Platos7301", NombreImpresora = "Cocina7301" });
             ProformaAccesoDatos proformas = new ProformaAccesoDatos();
-            proformas.Insertar(Nueva(7301, "01", idMesa: 7301));
+            proformas.Insertar(Nueva(7301, "01", idMesa: 7301, aNombre: "Ana"));
             proformas.Insertar(Nueva(7302, "01"));
             ProformaItemAccesoDatos datos = new ProformaItemAccesoDatos();
             ProformaItem primera = Linea(7301, 1, 7301, "Pendiente", 0);
@@ -122,7 +122,9 @@ namespace PuntoVenta.Tests
             // Kitchen orders: only proformas with a table, newest first; by the category's printer.
             Assert.Equal(new[] { 2, 1 }, datos.ObtenerListaComandas("Pendiente", "Listo", true, null, null)
                 .Where(l => l.IdProforma / 100 == 73).Select(l => (int)l.IdProformaItem));
-            Assert.Equal(new[] { 1 }, datos.ObtenerListaComandas(null, null, null, 7301, "Cocina7301").Select(l => (int)l.IdProformaItem));
+            ProformaItem comanda = datos.ObtenerListaComandas(null, null, null, 7301, "Cocina7301").Single();
+            Assert.Equal(new object[] { 1, 7301, "M7301", "Salon", "Ana", "Platos7301" },
+                new object[] { comanda.IdProformaItem, comanda.IdMesa, comanda.NumeroMesa, comanda.TipoMesa, comanda.ANombre, comanda.CategoriaMenu });
             Assert.Empty(datos.ObtenerListaComandas("Listo", null, false, 7301, null));
 
             // Peso is the quantity times the item's weight, 0 without one.

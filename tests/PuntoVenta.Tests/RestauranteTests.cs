@@ -97,7 +97,8 @@ namespace PuntoVenta.Tests
         [Fact]
         public void Orden_se_consulta_con_su_factura_y_se_finaliza()
         {
-            new FacturaAccesoDatos().Insertar(new Factura { IdFactura = 13401, FechaRegistro = Fecha, Estado = "P13" });
+            BaseDatos.Cliente(13401, "Beto");
+            new FacturaAccesoDatos().Insertar(new Factura { IdFactura = 13401, IdCliente = 13401, FechaRegistro = Fecha, Estado = "P13", Total = 2260m });
             OrdenAccesoDatos datos = new OrdenAccesoDatos();
             Orden primera = Orden(13401, "13401", "COC13", "P");
             primera.IdProforma = 13401;
@@ -112,6 +113,8 @@ namespace PuntoVenta.Tests
             Assert.Equal(new[] { 13401, 13402 }, datos.Consultar(null, "'P', 'A'").Select(x => x.IdOrden).Where(i => i / 10 == 1340));
             // With the invoice: by its state and any part of the order number; an order without its invoice is left out.
             Assert.Equal(new[] { "13-13401", "13-13402" }, datos.ConsultarConDetalle("P13", "-1340").Select(x => x.NumeroOrden).OrderBy(n => n));
+            Orden conFactura = datos.ConsultarConDetalle("P13", "13-13401").Single();
+            Assert.Equal(new object[] { 2260m, 13401, "Beto" }, new object[] { conFactura.Total, conFactura.IdCliente, conFactura.NombreCliente });
             Assert.Empty(datos.ConsultarConDetalle(null, "13-13403"));
             Assert.Equal(13401, datos.ConsultarConDetalle(13401).IdOrden);
             Assert.Null(datos.ConsultarConDetalle(13409));

@@ -22,6 +22,7 @@ namespace Entidades.Empenno
         public string Marca { get; set; }
         public string Modelo { get; set; }
         public decimal MontoEmpeno { get; set; }
+        public string NombreCliente { get; set; }
         public decimal PrecioVendido { get; set; }
         public string Serie { get; set; }
         public string Tipo { get; set; }
@@ -45,6 +46,7 @@ namespace Entidades.Empenno
             Marca = Columna.Leer<string>(fila, "Marca");
             Modelo = Columna.Leer<string>(fila, "Modelo");
             MontoEmpeno = Columna.Leer<decimal>(fila, "MontoEmpeno");
+            NombreCliente = Columna.Leer<string>(fila, "NombreCliente");
             PrecioVendido = Columna.Leer<decimal>(fila, "PrecioVendido");
             Serie = Columna.Leer<string>(fila, "Serie");
             Tipo = Columna.Leer<string>(fila, "Tipo");

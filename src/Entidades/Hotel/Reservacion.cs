@@ -14,6 +14,8 @@ namespace Entidades.Hotel
         public int IdCliente { get; set; }
         public int? IdFactura { get; set; }
         public int? IdReservacion { get; set; }
+        public string IdentificacionCliente { get; set; }
+        public string NombreCliente { get; set; }
         public string Observaciones { get; set; }
 
         public Reservacion()
@@ -27,6 +29,8 @@ namespace Entidades.Hotel
             IdCliente = Columna.Leer<int>(fila, "IdCliente");
             IdFactura = Columna.Leer<int?>(fila, "IdFactura");
             IdReservacion = Columna.Leer<int?>(fila, "IdReservacion");
+            IdentificacionCliente = Columna.Leer<string>(fila, "IdentificacionCliente");
+            NombreCliente = Columna.Leer<string>(fila, "NombreCliente");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");
         }
     }

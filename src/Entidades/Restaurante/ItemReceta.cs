@@ -16,6 +16,7 @@ namespace Entidades.Restaurante
         public int? IdItem { get; set; }
         public int? IdItemHijo { get; set; }
         public int IdItemReceta { get; set; }
+        public string NombreCategoriaMenu { get; set; }
         public decimal PrecioUnitarioConImpuesto { get; set; }
 
         public ItemReceta()
@@ -32,6 +33,7 @@ namespace Entidades.Restaurante
             IdItem = Columna.Leer<int?>(fila, "IdItem");
             IdItemHijo = Columna.Leer<int?>(fila, "IdItemHijo");
             IdItemReceta = Columna.Leer<int>(fila, "IdItemReceta");
+            NombreCategoriaMenu = Columna.Leer<string>(fila, "NombreCategoriaMenu");
             PrecioUnitarioConImpuesto = Columna.Leer<decimal>(fila, "PrecioUnitarioConImpuesto");
         }
     }

@@ -22,6 +22,8 @@ namespace BelbeFen.PuntoVenta.Entidades
         public decimal MontoCierreDolares { get; set; }
         public decimal MontoCierreSinpe { get; set; }
         public decimal MontoCierreTarjeta { get; set; }
+        public string NombreTerminal { get; set; }
+        public string NombreUsuario { get; set; }
         public decimal TipoCambio { get; set; }
 
         public Caja()
@@ -41,6 +43,8 @@ namespace BelbeFen.PuntoVenta.Entidades
             MontoCierreDolares = Columna.Leer<decimal>(fila, "MontoCierreDolares");
             MontoCierreSinpe = Columna.Leer<decimal>(fila, "MontoCierreSinpe");
             MontoCierreTarjeta = Columna.Leer<decimal>(fila, "MontoCierreTarjeta");
+            NombreTerminal = Columna.Leer<string>(fila, "NombreTerminal");
+            NombreUsuario = Columna.Leer<string>(fila, "NombreUsuario");
             TipoCambio = Columna.Leer<decimal>(fila, "TipoCambio");
         }
     }

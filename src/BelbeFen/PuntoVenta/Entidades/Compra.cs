@@ -21,9 +21,11 @@ namespace BelbeFen.PuntoVenta.Entidades
         public int IdCompra { get; set; }
         public string IdCompraAnular { get; set; }
         public int IdProveedor { get; set; }
+        public string IdentificacionProveedor { get; set; }
         public decimal Impuestos { get; set; }
         public string ModoPago { get; set; }
         public string Moneda { get; set; }
+        public string NombreProveedor { get; set; }
         public string Numero { get; set; }
         public string NumeroComprobanteElectronico { get; set; }
         public string Observaciones { get; set; }
@@ -33,6 +35,12 @@ namespace BelbeFen.PuntoVenta.Entidades
         public string TipoComprobanteElectronico { get; set; }
         public string TipoConfirmacionComprobanteElectronico { get; set; }
         public decimal Total { get; set; }
+        public decimal? TotalExento { get; set; }
+        public decimal? TotalGravada { get; set; }
+        public decimal? TotalImpuesto1 { get; set; }
+        public decimal? TotalImpuesto13 { get; set; }
+        public decimal? TotalImpuesto2 { get; set; }
+        public decimal? TotalImpuesto4 { get; set; }
 
         public Compra()
         {
@@ -52,9 +60,11 @@ namespace BelbeFen.PuntoVenta.Entidades
             IdCompra = Columna.Leer<int>(fila, "IdCompra");
             IdCompraAnular = Columna.Leer<string>(fila, "IdCompraAnular");
             IdProveedor = Columna.Leer<int>(fila, "IdProveedor");
+            IdentificacionProveedor = Columna.Leer<string>(fila, "IdentificacionProveedor");
             Impuestos = Columna.Leer<decimal>(fila, "Impuestos");
             ModoPago = Columna.Leer<string>(fila, "ModoPago");
             Moneda = Columna.Leer<string>(fila, "Moneda");
+            NombreProveedor = Columna.Leer<string>(fila, "NombreProveedor");
             Numero = Columna.Leer<string>(fila, "Numero");
             NumeroComprobanteElectronico = Columna.Leer<string>(fila, "NumeroComprobanteElectronico");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");
@@ -64,6 +74,12 @@ namespace BelbeFen.PuntoVenta.Entidades
             TipoComprobanteElectronico = Columna.Leer<string>(fila, "TipoComprobanteElectronico");
             TipoConfirmacionComprobanteElectronico = Columna.Leer<string>(fila, "TipoConfirmacionComprobanteElectronico");
             Total = Columna.Leer<decimal>(fila, "Total");
+            TotalExento = Columna.Leer<decimal?>(fila, "TotalExento");
+            TotalGravada = Columna.Leer<decimal?>(fila, "TotalGravada");
+            TotalImpuesto1 = Columna.Leer<decimal?>(fila, "TotalImpuesto1");
+            TotalImpuesto13 = Columna.Leer<decimal?>(fila, "TotalImpuesto13");
+            TotalImpuesto2 = Columna.Leer<decimal?>(fila, "TotalImpuesto2");
+            TotalImpuesto4 = Columna.Leer<decimal?>(fila, "TotalImpuesto4");
         }
     }
 }

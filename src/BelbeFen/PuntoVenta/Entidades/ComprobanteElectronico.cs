@@ -21,6 +21,7 @@ namespace BelbeFen.PuntoVenta.Entidades
         public string IdEmitio { get; set; }
         public int? IdFactura { get; set; }
         public string IdFileDropbox { get; set; }
+        public string Nombre { get; set; }
         public string NombreProveedor { get; set; }
         public string NumeroConsecutivo { get; set; }
         public string TipoComprobante { get; set; }
@@ -42,6 +43,7 @@ namespace BelbeFen.PuntoVenta.Entidades
             IdEmitio = Columna.Leer<string>(fila, "IdEmitio");
             IdFactura = Columna.Leer<int?>(fila, "IdFactura");
             IdFileDropbox = Columna.Leer<string>(fila, "IdFileDropbox");
+            Nombre = Columna.Leer<string>(fila, "Nombre");
             NombreProveedor = Columna.Leer<string>(fila, "NombreProveedor");
             NumeroConsecutivo = Columna.Leer<string>(fila, "NumeroConsecutivo");
             TipoComprobante = Columna.Leer<string>(fila, "TipoComprobante");

@@ -14,7 +14,9 @@ namespace BelbeFen.PuntoVenta.Entidades
         public int? IdCompra { get; set; }
         public int? IdCuentaPorPagar { get; set; }
         public int? IdProveedor { get; set; }
+        public string Moneda { get; set; }
         public decimal? MontoInicial { get; set; }
+        public string NumeroCompra { get; set; }
         public Proveedor Proveedor { get; set; }
         public decimal? Saldo { get; set; }
 
@@ -30,7 +32,9 @@ namespace BelbeFen.PuntoVenta.Entidades
             IdCompra = Columna.Leer<int?>(fila, "IdCompra");
             IdCuentaPorPagar = Columna.Leer<int?>(fila, "IdCuentaPorPagar");
             IdProveedor = Columna.Leer<int?>(fila, "IdProveedor");
+            Moneda = Columna.Leer<string>(fila, "Moneda");
             MontoInicial = Columna.Leer<decimal?>(fila, "MontoInicial");
+            NumeroCompra = Columna.Leer<string>(fila, "NumeroCompra");
             Proveedor = new Proveedor { Nombre = Columna.Leer<string>(fila, "NombreProveedor") };
             Saldo = Columna.Leer<decimal?>(fila, "Saldo");
         }

@@ -34,12 +34,16 @@ namespace BelbeFen.PuntoVenta.Entidades
         public int? IdEmisorCE { get; set; }
         public int? IdFactura { get; set; }
         public int IdFacturaReferencia { get; set; }
+        public int? IdTerminal { get; set; }
+        public string Login { get; set; }
         public string Mesero { get; set; }
         public string ModoPago { get; set; }
         public string Moneda { get; set; }
+        public string NombreCliente { get; set; }
         public string NombreComercial { get; set; }
         public int? Numero { get; set; }
         public string NumeroComprobanteElectronico { get; set; }
+        public string NumeroOrden { get; set; }
         public string Observaciones { get; set; }
         public bool? PedienteEnviarHacienda { get; set; }
         public string ReferenciaCodigoReferencia { get; set; }
@@ -87,12 +91,16 @@ namespace BelbeFen.PuntoVenta.Entidades
             IdEmisorCE = Columna.Leer<int?>(fila, "IdEmisorCE");
             IdFactura = Columna.Leer<int?>(fila, "IdFactura");
             IdFacturaReferencia = Columna.Leer<int>(fila, "IdFacturaReferencia");
+            IdTerminal = Columna.Leer<int?>(fila, "IdTerminal");
+            Login = Columna.Leer<string>(fila, "Login");
             Mesero = Columna.Leer<string>(fila, "Mesero");
             ModoPago = Columna.Leer<string>(fila, "ModoPago");
             Moneda = Columna.Leer<string>(fila, "Moneda");
+            NombreCliente = Columna.Leer<string>(fila, "NombreCliente");
             NombreComercial = Columna.Leer<string>(fila, "NombreComercial");
             Numero = Columna.Leer<int?>(fila, "Numero");
             NumeroComprobanteElectronico = Columna.Leer<string>(fila, "NumeroComprobanteElectronico");
+            NumeroOrden = Columna.Leer<string>(fila, "NumeroOrden");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");
             PedienteEnviarHacienda = Columna.Leer<bool?>(fila, "PedienteEnviarHacienda");
             ReferenciaCodigoReferencia = Columna.Leer<string>(fila, "ReferenciaCodigoReferencia");

@@ -18,6 +18,7 @@ namespace BelbeFen.PuntoVenta.Entidades
         public string Login { get; set; }
         public decimal Monto { get; set; }
         public string Motivo { get; set; }
+        public string NombreUsuario { get; set; }
         public string SubTipo { get; set; }
         public string TipoMovimientoDinero { get; set; }
 
@@ -36,6 +37,7 @@ namespace BelbeFen.PuntoVenta.Entidades
             Login = Columna.Leer<string>(fila, "Login");
             Monto = Columna.Leer<decimal>(fila, "Monto");
             Motivo = Columna.Leer<string>(fila, "Motivo");
+            NombreUsuario = Columna.Leer<string>(fila, "NombreUsuario");
             SubTipo = Columna.Leer<string>(fila, "SubTipo");
             TipoMovimientoDinero = Columna.Leer<string>(fila, "TipoMovimientoDinero");
         }

@@ -7,8 +7,8 @@ namespace BelbeFen.PuntoVenta.Entidades
     /// <summary>
     /// A line of an inventory movement. The ids, amounts and expiry date may be null: in Consultar
     /// and ConsultarConDetalle a null member matches every row. Read by ConsultarConDetalle,
-    /// NombreItem is the current name of the item (the name saved on the line comes apart, as
-    /// nombreItemMovimiento, and has no member).
+    /// NombreItem is the current name of the item and NombreItemMovimiento the name saved on the
+    /// line.
     /// </summary>
     public class MovimientoInventarioItem
     {
@@ -22,6 +22,7 @@ namespace BelbeFen.PuntoVenta.Entidades
         public int? IdMovimientoInventarioItem { get; set; }
         public string Lote { get; set; }
         public string NombreItem { get; set; }
+        public string NombreItemMovimiento { get; set; }
         public string UnidadMedida { get; set; }
 
         public MovimientoInventarioItem()
@@ -40,6 +41,7 @@ namespace BelbeFen.PuntoVenta.Entidades
             IdMovimientoInventarioItem = Columna.Leer<int?>(fila, "IdMovimientoInventarioItem");
             Lote = Columna.Leer<string>(fila, "Lote");
             NombreItem = Columna.Leer<string>(fila, "NombreItem");
+            NombreItemMovimiento = Columna.Leer<string>(fila, "NombreItemMovimiento");
             UnidadMedida = Columna.Leer<string>(fila, "UnidadMedida");
         }
     }

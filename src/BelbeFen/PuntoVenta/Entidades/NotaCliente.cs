@@ -14,7 +14,9 @@ namespace BelbeFen.PuntoVenta.Entidades
         public decimal DescuentoMonto { get; set; }
         public decimal DescuentoPorcentaje { get; set; }
         public string Estado { get; set; }
+        public string EstadoFactura { get; set; }
         public string EstadoHacienda { get; set; }
+        public string EstadoHaciendaFactura { get; set; }
         public decimal ExoneracionMonto { get; set; }
         public DateTime FechaRegistro { get; set; }
         public int? IdCaja { get; set; }
@@ -28,14 +30,18 @@ namespace BelbeFen.PuntoVenta.Entidades
         public string InformacionReferenciaTipoDocumento { get; set; }
         public string ModoPago { get; set; }
         public string Moneda { get; set; }
+        public string NombreCliente { get; set; }
         public int? Numero { get; set; }
         public string NumeroComprobanteElectronico { get; set; }
+        public string NumeroComprobanteElectronicoFactura { get; set; }
+        public int? NumeroFactura { get; set; }
         public string Observaciones { get; set; }
         public bool? PedienteEnviarHacienda { get; set; }
         public decimal SubTotal { get; set; }
         public decimal TipoCambioCompra { get; set; }
         public string TipoComprobanteElectronico { get; set; }
         public decimal? Total { get; set; }
+        public decimal? TotalFactura { get; set; }
         public decimal TotalImpuestos { get; set; }
         public decimal TotalImpuestosNeto { get; set; }
         public decimal Vuelto { get; set; }
@@ -51,7 +57,9 @@ namespace BelbeFen.PuntoVenta.Entidades
             DescuentoMonto = Columna.Leer<decimal>(fila, "DescuentoMonto");
             DescuentoPorcentaje = Columna.Leer<decimal>(fila, "DescuentoPorcentaje");
             Estado = Columna.Leer<string>(fila, "Estado");
+            EstadoFactura = Columna.Leer<string>(fila, "EstadoFactura");
             EstadoHacienda = Columna.Leer<string>(fila, "EstadoHacienda");
+            EstadoHaciendaFactura = Columna.Leer<string>(fila, "EstadoHaciendaFactura");
             ExoneracionMonto = Columna.Leer<decimal>(fila, "ExoneracionMonto");
             FechaRegistro = Columna.Leer<DateTime>(fila, "FechaRegistro");
             IdCaja = Columna.Leer<int?>(fila, "IdCaja");
@@ -65,14 +73,18 @@ namespace BelbeFen.PuntoVenta.Entidades
             InformacionReferenciaTipoDocumento = Columna.Leer<string>(fila, "InformacionReferenciaTipoDocumento");
             ModoPago = Columna.Leer<string>(fila, "ModoPago");
             Moneda = Columna.Leer<string>(fila, "Moneda");
+            NombreCliente = Columna.Leer<string>(fila, "NombreCliente");
             Numero = Columna.Leer<int?>(fila, "Numero");
             NumeroComprobanteElectronico = Columna.Leer<string>(fila, "NumeroComprobanteElectronico");
+            NumeroComprobanteElectronicoFactura = Columna.Leer<string>(fila, "NumeroComprobanteElectronicoFactura");
+            NumeroFactura = Columna.Leer<int?>(fila, "NumeroFactura");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");
             PedienteEnviarHacienda = Columna.Leer<bool?>(fila, "PedienteEnviarHacienda");
             SubTotal = Columna.Leer<decimal>(fila, "SubTotal");
             TipoCambioCompra = Columna.Leer<decimal>(fila, "TipoCambioCompra");
             TipoComprobanteElectronico = Columna.Leer<string>(fila, "TipoComprobanteElectronico");
             Total = Columna.Leer<decimal?>(fila, "Total");
+            TotalFactura = Columna.Leer<decimal?>(fila, "TotalFactura");
             TotalImpuestos = Columna.Leer<decimal>(fila, "TotalImpuestos");
             TotalImpuestosNeto = Columna.Leer<decimal>(fila, "TotalImpuestosNeto");
             Vuelto = Columna.Leer<decimal>(fila, "Vuelto");

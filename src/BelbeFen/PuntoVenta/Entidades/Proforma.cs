@@ -21,6 +21,7 @@ namespace BelbeFen.PuntoVenta.Entidades
         public string Mesero { get; set; }
         public string ModoPago { get; set; }
         public string Moneda { get; set; }
+        public string NombreCliente { get; set; }
         public int Numero { get; set; }
         public string NumeroFactura { get; set; }
         public string Observaciones { get; set; }
@@ -49,6 +50,7 @@ namespace BelbeFen.PuntoVenta.Entidades
             Mesero = Columna.Leer<string>(fila, "Mesero");
             ModoPago = Columna.Leer<string>(fila, "ModoPago");
             Moneda = Columna.Leer<string>(fila, "Moneda");
+            NombreCliente = Columna.Leer<string>(fila, "NombreCliente");
             Numero = Columna.Leer<int>(fila, "Numero");
             NumeroFactura = Columna.Leer<string>(fila, "NumeroFactura");
             Observaciones = Columna.Leer<string>(fila, "Observaciones");
