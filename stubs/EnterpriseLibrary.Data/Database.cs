@@ -55,7 +55,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                 using (NpgsqlDataReader lector = comando.ExecuteReader())
                 {
                     // As a DataAdapter fills it: a table per result with columns, "Table", "Table1", ...;
-                    // a repeated column name gets a number.
+                    // a repeated column name gets a number, and a date column holds DateTime as SqlClient gives it.
                     do
                     {
                         if (lector.FieldCount == 0) continue;
@@ -64,7 +64,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                         {
                             string nombre = lector.GetName(c);
                             for (int n = 1; tabla.Columns.Contains(nombre); n++) nombre = lector.GetName(c) + n;
-                            tabla.Columns.Add(nombre, lector.GetFieldType(c));
+                            tabla.Columns.Add(nombre, lector.GetFieldType(c) == typeof(DateOnly) ? typeof(DateTime) : lector.GetFieldType(c));
                         }
                         object[] valores = new object[lector.FieldCount];
                         while (lector.Read())
@@ -79,12 +79,14 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         }
 
         // A numeric result with more digits than a decimal holds (PostgreSQL keeps every digit of a
-        // division or product, where SQL Server caps a decimal at 38) comes rounded to fit.
+        // division or product, where SQL Server caps a decimal at 38) comes rounded to fit. A date
+        // comes as a DateTime at midnight.
         private static object Valor(NpgsqlDataReader lector, int columna)
         {
             try
             {
-                return lector.GetValue(columna);
+                object valor = lector.GetValue(columna);
+                return valor is DateOnly dia ? dia.ToDateTime(TimeOnly.MinValue) : valor;
             }
             catch (OverflowException) when (lector.GetDataTypeName(columna) == "numeric")
             {

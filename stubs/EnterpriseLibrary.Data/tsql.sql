@@ -1,8 +1,8 @@
 -- Part of the stand-in for Enterprise Library Data and SQL Server (see Database.cs): the SQL Server
 -- functions and operators that the given T-SQL uses, defined on PostgreSQL in a dbo schema that
 -- comes first on the database's search path, ahead of pg_catalog, so that the tables of db/ are
--- created in it, "dbo." names find them, and like compares text without regard to case as
--- SQL Server's default collation does.
+-- created in it, "dbo." names find them, and like, = and in compare text without regard to case
+-- (= and in also without trailing blanks) as SQL Server's default collation does.
 create schema if not exists dbo;
 
 do $$
@@ -41,13 +41,18 @@ create operator dbo.!~~ (leftarg = text, rightarg = text, function = dbo.no_pare
 create operator dbo.~~ (leftarg = bpchar, rightarg = text, function = dbo.parecido);
 create operator dbo.!~~ (leftarg = bpchar, rightarg = text, function = dbo.no_parecido);
 
+-- The body names pg_catalog's = so that it does not call itself.
+create function dbo.igual(a text, b text) returns boolean
+    language sql immutable as 'select lower(rtrim(a)) operator(pg_catalog.=) lower(rtrim(b))';
+create operator dbo.= (leftarg = text, rightarg = text, function = dbo.igual);
+
 -- SQL Server converts text to a number where the two meet, as in an integer column = a text parameter
--- or a text column = a number.
+-- or a text column = a number; an empty or blank text is 0.
 create function dbo.igual(a integer, b text) returns boolean
-    language sql immutable as 'select a = b::integer';
+    language sql immutable as $$ select a = coalesce(nullif(trim(b), ''), '0')::integer $$;
 create operator dbo.= (leftarg = integer, rightarg = text, function = dbo.igual);
 create function dbo.igual(a text, b integer) returns boolean
-    language sql immutable as 'select a::integer = b';
+    language sql immutable as $$ select coalesce(nullif(trim(a), ''), '0')::integer = b $$;
 create operator dbo.= (leftarg = text, rightarg = integer, function = dbo.igual);
 
 -- like between two bit values (smallint here) compares them as text.

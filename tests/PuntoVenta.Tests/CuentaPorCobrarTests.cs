@@ -90,6 +90,7 @@ namespace PuntoVenta.Tests
             }
             Assert.Equal(new[] { -5, 9, 20, 45, dias }, filas.Select(f => Convert.ToInt32(f["DiasVencidos"])));
             Assert.Equal(new DateTime(2010, 1, 1).AddDays(dias - 9), filas[1]["FechaVencimiento"]);
+            Assert.Equal(new DateTime(2010, 1, 1), Convert.ToDateTime(filas[1]["FechaRegistro"]));
 
             // By client; with associated accounts the client's associations come too.
             Assert.Equal(3, datos.ReporteAnalisisSaldos(10201, false).Tables[0].Rows.Count);

@@ -105,8 +105,10 @@ namespace PuntoVenta.Tests
             Assert.Equal(1, datos.Insertar(primera));
             datos.Insertar(Orden(13402, "13401", "BAR13", "A"));
             datos.Insertar(Orden(13403, "13409", "COC13", "F"));
+            // An order with no invoice yet: its empty id meets the invoice's number as 0.
+            datos.Insertar(Orden(13404, "", "BAR13", "F"));
 
-            Assert.Equal(new[] { 13401, 13403 }, datos.Consultar("COC13", null).Select(o => o.IdOrden));
+            Assert.Equal(new[] { 13401, 13403 }, datos.Consultar("coc13", null).Select(o => o.IdOrden));
             Orden o = datos.Consultar("COC13", null)[0];
             Assert.Equal(new object[] { "13-13401", "13401", 13401, Fecha, null }, new object[] { o.NumeroOrden, o.IdFactura, o.IdProforma, o.FechaRegistro, o.FechaFinalizacion });
             // The states come as a list, quoted or not; a null kitchen matches all.
