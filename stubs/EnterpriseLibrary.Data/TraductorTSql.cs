@@ -2,8 +2,10 @@
 // the data access classes is run as it is given, but for the few constructs that PostgreSQL cannot
 // take and that no SQL object can define, which are rewritten here: [name], N'text', top(n),
 // convert(type, expr), the date part of dateadd/datediff/datepart, "delete Table" without from,
-// "for xml path('')" lists, pivot, and a leading "set @p = expr". Everything else (isnull,
-// getdate, + on text, case-insensitive like, dbo.) is defined in the database by tsql.sql.
+// "for xml path('')" lists, pivot, a leading "set @p = expr", and a batch that declares variables
+// or a cursor (declare, if, #temporary tables, a cursor walked by while @@fetch_status = 0), which
+// becomes a do block and its last select. Everything else (isnull, getdate, + on text,
+// case-insensitive like, dbo., object_id) is defined in the database by tsql.sql.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,6 +37,17 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         private static readonly string[] PartesDeFecha = { "dateadd", "datediff", "datepart" };
         private static readonly string[] Sentencias = { "select", "with", "insert", "update", "delete" };
+        private static readonly string[] Ordenes = { "declare", "if", "create", "drop", "open", "fetch", "while", "close", "deallocate", "insert", "update", "delete", "select", "begin", "end" };
+        private static readonly string[] Uniones = { "union", "all", "except", "intersect", "for" };
+
+        /// <summary>A T-SQL batch as it is written in PL/pgSQL: its variables, its cursors' selects and its last fetch.</summary>
+        private sealed class Lote
+        {
+            public readonly StringBuilder Variables = new StringBuilder();
+            public readonly Dictionary<string, string> Cursores = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            public string Cursor;
+            public string Destino;
+        }
 
         /// <summary>
         /// The PostgreSQL text for the T-SQL; when it begins with "set @p = expr", that
@@ -62,7 +75,101 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                 expresion = Unir(Reescribir(piezas.GetRange(igual + 1, fin - igual - 1))) + "\n";
                 piezas = piezas.GetRange(fin, piezas.Count - fin);
             }
-            return Unir(Reescribir(piezas));
+            return Buscar(piezas, "declare", 0) >= 0 ? TraducirLote(piezas) : Unir(Reescribir(piezas));
+        }
+
+        /// <summary>
+        /// A batch that declares variables or a cursor, with no separators between its statements:
+        /// a PL/pgSQL do block of its statements, then the batch's last select, whose rows come
+        /// back. The variable @v is the block's "@v", and #t the temporary table pg_temp.t.
+        /// </summary>
+        private static string TraducirLote(List<Pieza> piezas)
+        {
+            HashSet<string> variables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            for (int i = Buscar(piezas, "declare", 0); i >= 0; i = Buscar(piezas, "declare", i + 1))
+                foreach (List<Pieza> variable in Argumentos(piezas, i + 1, FinSentencia(piezas, i)))
+                    if (variable[Siguiente(variable, 0)].Texto.StartsWith("@")) variables.Add(variable[Siguiente(variable, 0)].Texto);
+            piezas = piezas.Select(p => p.Clase != Clase.Palabra ? p
+                : p.Texto.StartsWith("#") ? new Pieza(Clase.Palabra, "pg_temp." + p.Texto.Substring(1))
+                : variables.Contains(p.Texto) ? new Pieza(Clase.Palabra, "\"" + p.Texto.ToLowerInvariant() + "\"") : p).ToList();
+            int ultima = Siguiente(piezas, 0);
+            for (int i = ultima; i < piezas.Count; i = Siguiente(piezas, FinSentencia(piezas, i))) ultima = i;
+            if (!piezas[ultima].Es("select")) ultima = piezas.Count;
+
+            Lote lote = new Lote();
+            StringBuilder cuerpo = new StringBuilder();
+            for (int i = Siguiente(piezas, 0); i < ultima; ) i = Sentencia(piezas, i, cuerpo, lote);
+            return "do $lote$\ndeclare\n" + lote.Variables + "begin\n" + cuerpo + "end\n$lote$;\n"
+                + Unir(Reescribir(piezas.GetRange(ultima, piezas.Count - ultima)));
+        }
+
+        /// <summary>Writes the statement of the batch that begins at i in PL/pgSQL; the index of the next one.</summary>
+        private static int Sentencia(List<Pieza> piezas, int i, StringBuilder cuerpo, Lote lote)
+        {
+            int fin = FinSentencia(piezas, i);
+            int segunda = Siguiente(piezas, i + 1);
+            if (piezas[i].Es("begin"))
+            {
+                for (fin = segunda; !piezas[fin].Es("end"); ) fin = Sentencia(piezas, fin, cuerpo, lote);
+                fin++;
+            }
+            else if (piezas[i].Es("declare") && En(piezas, Siguiente(piezas, segunda + 1), "cursor"))
+                lote.Cursores[piezas[segunda].Texto] = Tramo(piezas, Buscar(piezas, "for", segunda) + 1, fin);
+            else if (piezas[i].Es("declare"))
+                foreach (List<Pieza> variable in Argumentos(piezas, segunda, Anterior(piezas, fin - 1) + 1))
+                    lote.Variables.Append(Unir(Reescribir(variable)).Trim() + ";\n");
+            else if (piezas[i].Es("fetch"))
+            {
+                // The loop of the while that walks the cursor takes the place of its fetches.
+                lote.Cursor = piezas[Siguiente(piezas, Buscar(piezas, "from", i) + 1)].Texto;
+                lote.Destino = Tramo(piezas, Buscar(piezas, "into", i) + 1, fin);
+            }
+            else if (piezas[i].Es("if"))
+            {
+                cuerpo.Append("if " + Tramo(piezas, segunda, fin) + " then\n");
+                fin = Sentencia(piezas, fin, cuerpo, lote);
+                cuerpo.Append("end if;\n");
+                return fin;
+            }
+            else if (piezas[i].Es("while"))
+            {
+                // while @@fetch_status = 0: a loop over the rows of the cursor that its body fetches.
+                StringBuilder lazo = new StringBuilder();
+                fin = Sentencia(piezas, fin, lazo, lote);
+                cuerpo.Append("for " + lote.Destino + " in " + lote.Cursores[lote.Cursor] + "\nloop\n" + lazo + "end loop;\n");
+                return fin;
+            }
+            else if (!piezas[i].Es("open") && !piezas[i].Es("close") && !piezas[i].Es("deallocate"))
+                cuerpo.Append(Tramo(piezas, i, fin) + ";\n");
+            return Siguiente(piezas, fin);
+        }
+
+        /// <summary>
+        /// Where the statement of a batch that begins at inicio ends: at the next statement's first
+        /// word of this level. A select is part of the statement after union or a cursor's for,
+        /// and as the query of an insert.
+        /// </summary>
+        private static int FinSentencia(List<Pieza> piezas, int inicio)
+        {
+            int nivel = 0, casos = 0;
+            bool consulta = !piezas[inicio].Es("insert");
+            for (int i = inicio + 1; i < piezas.Count; i++)
+            {
+                if (piezas[i].Es("(")) nivel++;
+                else if (piezas[i].Es(")")) nivel--;
+                else if (nivel > 0) continue;
+                else if (piezas[i].Es("case")) casos++;
+                else if (piezas[i].Es("end") && casos > 0) casos--;
+                else if (piezas[i].Es("select") && (!consulta || Uniones.Any(piezas[Anterior(piezas, i - 1)].Es))) consulta = true;
+                else if (Ordenes.Any(piezas[i].Es)) return i;
+            }
+            return piezas.Count;
+        }
+
+        /// <summary>The pieces from desde to hasta rewritten, without the blanks and comments at their end.</summary>
+        private static string Tramo(List<Pieza> piezas, int desde, int hasta)
+        {
+            return Unir(Reescribir(piezas.GetRange(desde, Anterior(piezas, hasta - 1) + 1 - desde)));
         }
 
         private static List<Pieza> Partir(string texto)

@@ -76,3 +76,7 @@ $$;
 
 create function dbo.datepart(parte text, fecha timestamp) returns integer
     language sql immutable as $$ select date_part(parte, fecha)::integer $$;
+
+-- object_id('tempdb..#t'), the object's id or null: a temporary table #t is pg_temp.t here.
+create function dbo.object_id(nombre text) returns oid
+    language sql stable as $$ select to_regclass(regexp_replace(nombre, '^tempdb\.\.#', 'pg_temp.'))::oid $$;

@@ -53,6 +53,45 @@ namespace PuntoVenta.Tests
             Assert.False(datos.Existe(new Proveedor { IdProveedor = 9002 }));
         }
 
+        /// <summary>A confirmed voucher: no class of the library writes that table.</summary>
+        private static void GuardarConfirmacion(int id, string identificacionProveedor, string nombreProveedor, string receptorIdentificacion, string receptorNombre)
+        {
+            BaseDatos.Ejecutar("insert into ConfirmacionComprobanteElectronico (IdConfirmacionComprobanteElectronico, IdentificacionProveedor, NombreProveedor, ReceptorIdentificacion, ReceptorNombre) "
+                + "values (@Id, @IdentificacionProveedor, @NombreProveedor, @ReceptorIdentificacion, @ReceptorNombre)",
+                ("Id", id), ("IdentificacionProveedor", identificacionProveedor), ("NombreProveedor", nombreProveedor),
+                ("ReceptorIdentificacion", receptorIdentificacion), ("ReceptorNombre", receptorNombre));
+        }
+
+        [Fact]
+        public void Proveedores_segun_confirmacion_de_comprobantes_prefieren_el_nombre_del_comprobante()
+        {
+            ProveedorAccesoDatos datos = new ProveedorAccesoDatos();
+            GuardarProveedor(9061, "Distribuidora Sol", "3101009061");
+            GuardarProveedor(9062, "Ferreteria Luna", "3101009062");
+            GuardarProveedor(9063, "Panaderia Norte", "3101009069");
+            GuardarConfirmacion(9061, "3101009061", "Distribuidora Sol S.A.", null, null);
+            GuardarConfirmacion(9062, "3101009065", "Importadora Mar", null, null);
+            GuardarConfirmacion(9063, "3101009061", "Distribuidora Sol S.A.", null, null);
+
+            // Twice: the batch drops its temporary table before it creates it.
+            for (int vez = 0; vez < 2; vez++)
+                Assert.Equal(new[] { "Distribuidora Sol S.A. 3101009061", "Ferreteria Luna 3101009062", "Importadora Mar 3101009065", "Panaderia Norte 3101009069" },
+                    datos.ObtenerProveedorSegunConfirmacionComprobantes().Where(p => p.Identificacion?.StartsWith("310100906") == true).Select(p => p.Nombre + " " + p.Identificacion));
+        }
+
+        [Fact]
+        public void Receptores_segun_confirmacion_de_comprobantes()
+        {
+            ProveedorAccesoDatos datos = new ProveedorAccesoDatos();
+            GuardarConfirmacion(9064, null, null, "3102009064", "Soda Central");
+            GuardarConfirmacion(9065, null, null, "3102009065", "Hotel Playa");
+            GuardarConfirmacion(9066, null, null, "3102009065", "Hotel Playa");
+
+            for (int vez = 0; vez < 2; vez++)
+                Assert.Equal(new[] { "Hotel Playa 3102009065", "Soda Central 3102009064" },
+                    datos.ObtenerReceptoresSegunConfirmacionComprobantes().Where(p => p.Identificacion?.StartsWith("310200906") == true).Select(p => p.Nombre + " " + p.Identificacion));
+        }
+
         [Fact]
         public void Compra_se_guarda_cambia_consulta_y_borra()
         {
