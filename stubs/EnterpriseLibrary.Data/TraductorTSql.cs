@@ -87,8 +87,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         {
             HashSet<string> variables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             for (int i = Buscar(piezas, "declare", 0); i >= 0; i = Buscar(piezas, "declare", i + 1))
-                foreach (List<Pieza> variable in Argumentos(piezas, i + 1, FinSentencia(piezas, i)))
-                    if (variable[Siguiente(variable, 0)].Texto.StartsWith("@")) variables.Add(variable[Siguiente(variable, 0)].Texto);
+                variables.UnionWith(Argumentos(piezas, i + 1, FinSentencia(piezas, i)).Select(v => v[Siguiente(v, 0)].Texto).Where(n => n.StartsWith("@")));
             piezas = piezas.Select(p => p.Clase != Clase.Palabra ? p
                 : p.Texto.StartsWith("#") ? new Pieza(Clase.Palabra, "pg_temp." + p.Texto.Substring(1))
                 : variables.Contains(p.Texto) ? new Pieza(Clase.Palabra, "\"" + p.Texto.ToLowerInvariant() + "\"") : p).ToList();
