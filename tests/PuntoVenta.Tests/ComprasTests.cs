@@ -56,9 +56,10 @@ namespace PuntoVenta.Tests
         /// <summary>A confirmed voucher: no class of the library writes that table.</summary>
         private static void GuardarConfirmacion(int id, string identificacionProveedor, string nombreProveedor, string receptorIdentificacion, string receptorNombre)
         {
-            BaseDatos.Ejecutar("insert into ConfirmacionComprobanteElectronico (IdConfirmacionComprobanteElectronico, IdentificacionProveedor, NombreProveedor, ReceptorIdentificacion, ReceptorNombre) "
-                + "values (@Id, @IdentificacionProveedor, @NombreProveedor, @ReceptorIdentificacion, @ReceptorNombre)",
-                ("Id", id), ("IdentificacionProveedor", identificacionProveedor), ("NombreProveedor", nombreProveedor),
+            // A confirmation confirms a voucher: an id and key of its own, which no stored voucher has.
+            BaseDatos.Ejecutar("insert into ConfirmacionComprobanteElectronico (IdConfirmacionComprobanteElectronico, IdComprobanteElectronico, Clave, IdentificacionProveedor, NombreProveedor, ReceptorIdentificacion, ReceptorNombre) "
+                + "values (@Id, @IdComprobante, @Clave, @IdentificacionProveedor, @NombreProveedor, @ReceptorIdentificacion, @ReceptorNombre)",
+                ("Id", id), ("IdComprobante", id), ("Clave", "K" + id), ("IdentificacionProveedor", identificacionProveedor), ("NombreProveedor", nombreProveedor),
                 ("ReceptorIdentificacion", receptorIdentificacion), ("ReceptorNombre", receptorNombre));
         }
 
