@@ -127,7 +127,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             bool procedimiento = command.CommandType == CommandType.StoredProcedure;
             List<NpgsqlParameter> parametros = command.Parameters.Cast<DbParameter>().Select(p => Convertir(p, procedimiento)).ToList();
             string texto;
-            if (command.CommandType == CommandType.StoredProcedure)
+            if (procedimiento)
             {
                 string argumentos = string.Join(", ", parametros.Select(p => p.ParameterName + " => @" + p.ParameterName));
                 texto = (sinFilas ? "select " : "select * from ") + command.CommandText + "(" + argumentos + ")";
