@@ -138,8 +138,8 @@ namespace PuntoVenta.Tests
         {
             Sembrar(11081, 9);
             MovimientoInventarioItemAccesoDatos datos = new MovimientoInventarioItemAccesoDatos();
-            // Before the 6th: purchase 10 + movement 20 - sales 3 and 2 + the annulled 2; recipe lines are not counted.
-            Assert.Equal(27m, datos.ObtenerCantidadInventarioSegunFecha(new DateTime(2011, 9, 6), 11081));
+            // Before the 6th, whatever the hour: purchase 10 + movement 20 - sales 3 and 2 + the annulled 2; recipe lines are not counted.
+            Assert.Equal(27m, datos.ObtenerCantidadInventarioSegunFecha(new DateTime(2011, 9, 6, 12, 0, 0), 11081));
             Assert.Equal(22m, datos.ObtenerCantidadInventarioSegunFecha(new DateTime(2011, 9, 7), 11081));
             Assert.Equal(0m, datos.ObtenerCantidadInventarioSegunFecha(new DateTime(2011, 9, 1), 11081));
         }
@@ -149,7 +149,8 @@ namespace PuntoVenta.Tests
         {
             Sembrar(11041, 5);
             MovimientoInventarioItemAccesoDatos datos = new MovimientoInventarioItemAccesoDatos();
-            DateTime inicio = new DateTime(2011, 5, 1), fin = new DateTime(2011, 5, 31);
+            // The start bound's time of day leaves the purchase of that morning in.
+            DateTime inicio = new DateTime(2011, 5, 1, 12, 0, 0), fin = new DateTime(2011, 5, 31);
 
             DataRow[] filas = datos.ReporteMovimientoInventarioItem(inicio, fin, 11041, false).Tables[0].Rows.Cast<DataRow>().ToArray();
             Assert.Equal(7, filas.Length);

@@ -121,6 +121,7 @@ namespace AccesoDatos.Restaurante
                             left join CategoriaMenu cm on ir.CategoriaMenu= cm.CategoriaMenu
 	                            where	(@IdItem is null or ir.IdItem = @IdItem)
                                 and (@IdItemHijo is null or ir.IdItemHijo = @IdItemHijo)
+                                and (@CategoriaMenu is null or ir.CategoriaMenu = @CategoriaMenu)
                             ";
 
             SqlDatabase dataBase = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());

@@ -112,10 +112,10 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 
 		public int Eliminar(Entidades.BodegaInventario bodegaInventario)
 		{
-			// Uses the local connection string directly, whatever parameter 36 holds. The delete
-			// itself is done by the stored procedure paEliminarBodegaInventario, keyed only by
-			// IdBodegaInventario.
-			var database = new Microsoft.Practices.EnterpriseLibrary.Data.Sql.SqlDatabase(Comun.Utilidades.ObtenerStringConexion ());
+			// Chooses the connection by parameter 36, as the insert does. The delete itself is done
+			// by the stored procedure paEliminarBodegaInventario, keyed only by IdBodegaInventario.
+			var api = new ParametroAccesoDatos().Obtener(new Entidades.Parametro { IdParametro = 36 });
+			var database = new Microsoft.Practices.EnterpriseLibrary.Data.Sql.SqlDatabase(api != null && api.Valor == "1" ? Comun.Utilidades.ObtenerStringConexionNube() : Comun.Utilidades.ObtenerStringConexion ());
 			var dbCommand = database.GetStoredProcCommand("paEliminarBodegaInventario");
 			database.AddInParameter(dbCommand, "@IdBodegaInventario", System.Data.DbType.Int32, bodegaInventario.IdBodegaInventario);
 			return database.ExecuteNonQuery(dbCommand);
@@ -175,9 +175,10 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			                        Devueltas 
 	                        from 	BodegaInventario ";
 
-			// Reads from the local connection string, whatever parameter 36 holds. The query has
-			// no filter, so every stock row in every warehouse is loaded.
-			var database = new Microsoft.Practices.EnterpriseLibrary.Data.Sql.SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
+			// Reads from the connection that parameter 36 chooses. The query has no filter, so every
+			// stock row in every warehouse is loaded.
+			var api = new ParametroAccesoDatos().Obtener(new Entidades.Parametro { IdParametro = 36 });
+			var database = new Microsoft.Practices.EnterpriseLibrary.Data.Sql.SqlDatabase(api != null && api.Valor == "1" ? Comun.Utilidades.ObtenerStringConexionNube() : Comun.Utilidades.ObtenerStringConexion());
 			var dbCommand = database.GetSqlStringCommand(sql);
 			
 			dataSet = database.ExecuteDataSet(dbCommand);

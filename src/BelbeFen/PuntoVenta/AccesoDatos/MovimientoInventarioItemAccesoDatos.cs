@@ -402,7 +402,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                                     order by FechaRegistro";
 
             DbCommand dbCommand = database.GetSqlStringCommand(sql);
-            database.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio);
+            database.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             database.AddInParameter(dbCommand, "@FechaFinal", DbType.DateTime, fechaFinal);
             database.AddInParameter(dbCommand, "@IdItem", DbType.Int32, idItem);
 
@@ -427,7 +427,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 
 
             DbCommand dbCommand = database.GetSqlStringCommand(sql);
-            database.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fecha);
+            database.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fecha.Date);
             database.AddInParameter(dbCommand, "@IdItem", DbType.Int32, idItem);
 
             dataSet = database.ExecuteDataSet(dbCommand);
@@ -631,7 +631,7 @@ union all
     group by t.IdItem, t.Nombre";
 			
 			DbCommand dbCommand = database.GetSqlStringCommand(sql);
-			database.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio);
+			database.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
 			database.AddInParameter(dbCommand, "@FechaFinal", DbType.DateTime, fechaFinal);
 
 			return database.ExecuteDataSet(dbCommand);
