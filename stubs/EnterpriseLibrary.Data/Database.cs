@@ -173,6 +173,9 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                     // column or argument it meets, as SQL Server converts it.
                     parametro.NpgsqlDbType = procedimiento ? NpgsqlDbType.Unknown : NpgsqlDbType.Text;
                     valor = nulo ? valor : Convert.ToString(valor, CultureInfo.InvariantCulture);
+                    // Its size, given or, as SqlClient infers it, its value's length: a longer
+                    // value that a leading "set @p = expr" gives it is cut to that, as on SQL Server.
+                    parametro.Size = origen.Size;
                     break;
                 case DbType.Boolean:
                     // bit columns are smallint: true and false go as 1 and 0.

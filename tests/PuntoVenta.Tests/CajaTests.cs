@@ -140,6 +140,36 @@ namespace PuntoVenta.Tests
         }
 
         [Fact]
+        public void Reportes_de_caja_dejan_fuera_lo_anulado_y_restan_el_vuelto_solo_del_efectivo()
+        {
+            CajaAccesoDatos datos = new CajaAccesoDatos();
+            datos.Insertar(NuevaCaja(8041, 8041, "cajero8041", new DateTime(2008, 9, 10, 8, 0, 0), new DateTime(2008, 9, 10, 18, 0, 0), "02"));
+            Factura(8041, 8041, "02", "01", 100m, 5m);             // card and cash, 5 of change
+            Pago("FacturaMedioPago", 8041, 8041, "02", 60m);
+            Pago("FacturaMedioPago", 8042, 8041, "01", 45m);
+            Factura(8042, 8041, "03", "01", 80m, 0m);              // annulled, paid in cash
+            Pago("FacturaMedioPago", 8043, 8042, "01", 80m);
+            CobroAccesoDatos cobros = new CobroAccesoDatos();
+            cobros.Insertar(new Cobro { IdCobro = 8041, IdCaja = 8041, Login = "cajero8041", Estado = "02", Vuelto = 3m, FechaRegistro = new DateTime(2008, 9, 10, 11, 0, 0) });
+            Pago("CobroMedioPago", 8041, 8041, "02", 50m);
+            Pago("CobroMedioPago", 8042, 8041, "01", 20m);
+            cobros.Insertar(new Cobro { IdCobro = 8042, IdCaja = 8041, Login = "cajero8041", Estado = "03", Vuelto = 0m, FechaRegistro = new DateTime(2008, 9, 10, 12, 0, 0) });
+            Pago("CobroMedioPago", 8043, 8042, "03", 70m);
+            MovimientoDineroAccesoDatos movimientos = new MovimientoDineroAccesoDatos();
+            (int id, string tipo, decimal monto, string estado)[] dinero = { (8041, "01", 10m, "02"), (8042, "01", 99m, "03"), (8043, "02", 44m, "03") };
+            foreach ((int id, string tipo, decimal monto, string estado) in dinero)
+                movimientos.Insertar(new MovimientoDinero { IdMovientoDinero = id, IdCaja = 8041, Login = "cajero8041", FechaRegistro = new DateTime(2008, 9, 10, 9, 0, 0),
+                    TipoMovimientoDinero = tipo, Monto = monto, Estado = estado });
+
+            // The opening day counts whatever the time of the start bound. The change comes off the
+            // cash alone; annulled invoices and collections and cancelled movements are left out.
+            DataRow caja = datos.ReporteCajaDetalle(new DateTime(2008, 9, 10, 12, 0, 0), new DateTime(2008, 9, 30), "cajero8041").Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { 40m, 60m, 17m, 50m, 0m, 10m, 0m },
+                new[] { "FacturaEfectivo", "FacturaTarjeta", "CobroEfectivo", "CobroTarjeta", "CobroOtro", "MovientoEntrada", "MovientoSalida" }.Select(c => Convert.ToDecimal(caja[c])));
+            Assert.Equal(50m, datos.ObtenerTotalEfectivoCaja(8041));
+        }
+
+        [Fact]
         public void MovimientoDinero_entra_sale_y_se_consulta()
         {
             MovimientoDineroAccesoDatos datos = new MovimientoDineroAccesoDatos();

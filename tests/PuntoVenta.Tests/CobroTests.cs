@@ -112,7 +112,7 @@ namespace PuntoVenta.Tests
             Assert.Equal(505m, caja[2]["Sinpe"]);
             // The document matches any part of the voucher; the dates are compared without their time.
             Assert.Equal(new object[] { 110m }, datos.ReporteMediosPago(new DateTime(2010, 3, 1), new DateTime(2010, 3, 31), "432", null, 10401).Tables[0].Select().Select(f => f["Tarjeta"]));
-            Assert.Equal(new object[] { "10402" }, datos.ReporteMediosPago(new DateTime(2010, 3, 5), new DateTime(2010, 3, 5), null, null, null).Tables[0].Select().Select(f => f["Numero"]));
+            Assert.Equal(new object[] { "10402" }, datos.ReporteMediosPago(new DateTime(2010, 3, 5, 12, 0, 0), new DateTime(2010, 3, 5), null, null, null).Tables[0].Select().Select(f => f["Numero"]));
         }
 
         private static int[] Ids(DataSet reporte)

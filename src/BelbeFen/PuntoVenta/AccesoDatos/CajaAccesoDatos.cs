@@ -404,15 +404,15 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                         from FacturaMedioPago fmp
                         inner join  Factura f on fmp.IdFactura = f.IdFactura
                         where f.estado= '02' and  f.IdCaja = c.IdCaja and f.ModoPago = '01' and fmp.IdMedioPago ='01'  ), 0)  as FacturaEfectivo,
-                        ISNULL((select sum(fmp.Monto) - SUM(f.Vuelto)  
+                        ISNULL((select sum(fmp.Monto)  
                         from FacturaMedioPago fmp
                         inner join  Factura f on fmp.IdFactura = f.IdFactura
                         where f.estado= '02' and  f.IdCaja = c.IdCaja and f.ModoPago = '01' and fmp.IdMedioPago = '02' ), 0) as FacturaTarjeta,
-                        ISNULL((select sum(fmp.Monto) - SUM(f.Vuelto)  
+                        ISNULL((select sum(fmp.Monto)  
                         from FacturaMedioPago fmp
                         inner join  Factura f on fmp.IdFactura = f.IdFactura
                         where f.estado= '02' and  f.IdCaja = c.IdCaja and f.ModoPago = '01' and fmp.IdMedioPago = '07' ), 0) as FacturaSinpe,
-                        ISNULL((select sum(fmp.Monto) - SUM(f.Vuelto)  
+                        ISNULL((select sum(fmp.Monto)  
                         from FacturaMedioPago fmp
                         inner join  Factura f on fmp.IdFactura = f.IdFactura
                         where f.estado= '02' and  f.IdCaja = c.IdCaja and f.ModoPago = '01' and fmp.IdMedioPago != '01' and fmp.IdMedioPago != '02' and fmp.IdMedioPago != '07' ), 0) as FacturaOtros,
@@ -422,24 +422,24 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                         from CobroMedioPago fmp
                         inner join  Cobro f on fmp.IdCobro = f.IdCobro
                         where f.IdCaja = c.IdCaja and f.Estado = '02' and fmp.IdMedioPago ='01'  ), 0) as CobroEfectivo,
-  ISNULL((select sum(fmp.Monto) - SUM(f.Vuelto) 
+  ISNULL((select sum(fmp.Monto) 
                         from CobroMedioPago fmp
                         inner join  Cobro f on fmp.IdCobro = f.IdCobro
                         where f.IdCaja = c.IdCaja and f.Estado = '02' and fmp.IdMedioPago ='02'  ), 0) as CobroTarjeta,
-  ISNULL((select sum(fmp.Monto) - SUM(f.Vuelto) 
+  ISNULL((select sum(fmp.Monto) 
                         from CobroMedioPago fmp
                         inner join  Cobro f on fmp.IdCobro = f.IdCobro
                         where f.IdCaja = c.IdCaja and f.Estado = '02' and fmp.IdMedioPago ='07'  ), 0) as CobroSinpe,
-                        ISNULL((select sum(fmp.Monto) - SUM(f.Vuelto)  
+                        ISNULL((select sum(fmp.Monto)  
                         from CobroMedioPago fmp
                         inner join  Cobro f on fmp.IdCobro = f.IdCobro
-                        where f.IdCaja = c.IdCaja and fmp.IdMedioPago !='01' and fmp.IdMedioPago !='02' and fmp.IdMedioPago !='07' ), 0) as CobroOtro,
+                        where f.IdCaja = c.IdCaja and f.Estado = '02' and fmp.IdMedioPago !='01' and fmp.IdMedioPago !='02' and fmp.IdMedioPago !='07' ), 0) as CobroOtro,
                         ISNULL((select sum(fmp.Monto) 
                         from MovimientoDinero fmp	
-                        where fmp.IdCaja = c.IdCaja and fmp.TipoMovimientoDinero ='01'  ), 0) as MovientoEntrada,
+                        where fmp.IdCaja = c.IdCaja and fmp.Estado = '02' and fmp.TipoMovimientoDinero ='01'  ), 0) as MovientoEntrada,
                         ISNULL((select sum(fmp.Monto)  
                         from MovimientoDinero fmp	
-                        where fmp.IdCaja = c.IdCaja and fmp.TipoMovimientoDinero ='02'  ), 0) as MovientoSalida
+                        where fmp.IdCaja = c.IdCaja and fmp.Estado = '02' and fmp.TipoMovimientoDinero ='02'  ), 0) as MovientoSalida
                         from Caja c
                         where (@Login is null or c.Login = @Login)
                         and convert(date ,FechaApertura) >= @FechaInicio and convert(date ,FechaCierre) <= @FechaFinal
@@ -452,7 +452,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
       DbCommand dbCommand = bd.GetSqlStringCommand(query);
 
       //Agregar los parametros y sus correspondientes valores
-      bd.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio);
+      bd.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
       bd.AddInParameter(dbCommand, "@FechaFinal", DbType.DateTime, fechaFinal);
       bd.AddInParameter(dbCommand, "@Login", DbType.String, login);
 
@@ -600,15 +600,15 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
       string query = @"select ( isnull((select sum(fmp.monto) - sum(f.vuelto) 
                             from factura f
                             inner join dbo.FacturaMedioPago fmp on f.idfactura= fmp.idfactura
-                            where f.idcaja= @IdCaja
+                            where f.idcaja= @IdCaja and f.estado='02'
                             and fmp.Idmediopago='01'),0)
                             +isnull((select sum(f.Monto) 
                             from MovimientoDinero f
-                            where f.idcaja= @IdCaja
+                            where f.idcaja= @IdCaja and f.Estado='02'
                             and f.TipoMovimientoDinero='01'),0)
                             - isnull( (select  sum(f.Monto) 
                             from MovimientoDinero f
-                            where f.idcaja= @IdCaja
+                            where f.idcaja= @IdCaja and f.Estado='02'
                             and f.TipoMovimientoDinero='02'),0)) as Monto";
 
       //Obtener Database

@@ -302,9 +302,9 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             SqlDatabase database = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
             DbCommand command = database.GetSqlStringCommand(sql);
            
-            // The times in fechaInicio and fechaFin are dropped by the date comparison in the
-            // query.
-            database.AddInParameter(command, "@FechaInicio", DbType.DateTime, fechaInicio);
+            // The start bound goes as its day alone: the query cuts FechaRegistro to the day, so a
+            // time in fechaInicio would leave out that day. A time in fechaFin changes nothing.
+            database.AddInParameter(command, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             database.AddInParameter(command, "@FechaFinal", DbType.DateTime, fechaFin);
             database.AddInParameter(command, "@Documento", DbType.String, documento);
             database.AddInParameter(command, "@Login", DbType.String, login);

@@ -262,6 +262,9 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             // Cliente must not be null here, or this throws before the query runs. The same holds
             // in ConsultarCuentaPorCobrarPendientes.
             baseDatos.AddInParameter(comandoSql, "@NombreCliente", DbType.String, cuentaPorCobrar.Cliente.Nombre);
+            // With no size given, the parameter is as long as the name, and the set that begins
+            // the query would cut the pattern it wraps in wildcards.
+            comandoSql.Parameters["@NombreCliente"].Size = 4000;
 
             dataSet = baseDatos.ExecuteDataSet(comandoSql);
 

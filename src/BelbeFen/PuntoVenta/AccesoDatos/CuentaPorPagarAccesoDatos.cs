@@ -235,6 +235,9 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             // Proveedor must be non-null on the argument, or this line throws before any query
             // runs.
             _Database.AddInParameter(_Command, "@NombreProveedor", DbType.String, cuentaPorPagar.Proveedor.Nombre);
+            // With no size given, the parameter is as long as the name, and the set that begins
+            // the query would cut the pattern it wraps in wildcards.
+            _Command.Parameters["@NombreProveedor"].Size = 4000;
             // Estado is sent as Unicode string here, but as fixed-length in Insertar; the equality
             // comparison in SQL still works across both.
             _Database.AddInParameter(_Command, "@Estado", DbType.String, cuentaPorPagar.Estado);

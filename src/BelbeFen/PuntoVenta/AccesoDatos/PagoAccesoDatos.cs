@@ -261,6 +261,9 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             // pago.Proveedor must be set even when no name filter is wanted. A null Proveedor
             // throws before the query runs.
             sqlDatabase.AddInParameter(dbCommand, "@NombreProveedor", DbType.AnsiString, pago.Proveedor.Nombre);
+            // With no size given, the parameter is as long as the name, and the set that begins
+            // the query would cut the last letter off the pattern.
+            dbCommand.Parameters["@NombreProveedor"].Size = 4000;
             sqlDatabase.AddInParameter(dbCommand, "@Estado", DbType.AnsiStringFixedLength, pago.Estado);
 
             ds = sqlDatabase.ExecuteDataSet(dbCommand);
