@@ -106,7 +106,8 @@ namespace PuntoVenta.Tests
             leida.DiasVencimiento = 15m;
             Assert.Equal(1, datos.Modificar(leida));
             leida = datos.Obtener(new Compra { IdCompra = 9011 });
-            Assert.Equal(new object[] { "02", 15m, 113m, "CE-9011", true }, new object[] { leida.ModoPago, leida.DiasVencimiento, leida.Total, leida.ClaveCEOrigen, leida.GenerarFacturaCompra });
+            Assert.Equal(new object[] { "02", 15m, 113m, "CE-9011", true, "05" },
+                new object[] { leida.ModoPago, leida.DiasVencimiento, leida.Total, leida.ClaveCEOrigen, leida.GenerarFacturaCompra, leida.TipoConfirmacionComprobanteElectronico });
             Assert.Equal(new[] { 9012, 9011 }, datos.ObtenerTodos(null).Select(c => c.IdCompra).Where(id => id == 9011 || id == 9012));
             Assert.Single(datos.ObtenerTodos("1"));
             Assert.Contains(datos.ObtenerTodos("abc"), c => c.IdCompra == 9011 && c.TipoConfirmacionComprobanteElectronico == "05");
@@ -139,7 +140,8 @@ namespace PuntoVenta.Tests
             lineas.Insertar(new CompraItem { IdCompra = 9021, IdCompraItem = 1, IdItem = 9021, Cantidad = 1m, SubTotal = 100m, ImpuestoPorcentaje = 13m, ImpuestoMonto = 13m, Total = 113m });
             lineas.Insertar(new CompraItem { IdCompra = 9021, IdCompraItem = 2, IdItem = 9022, Cantidad = 1m, SubTotal = 50m, ImpuestoPorcentaje = 0m, ImpuestoMonto = 0m, Total = 50m });
 
-            var enviadas = datos.ReporteComprasEnviadasHacienda(new DateTime(2009, 6, 1), new DateTime(2009, 6, 30), null);
+            // A time on the start bound leaves its day in.
+            var enviadas = datos.ReporteComprasEnviadasHacienda(new DateTime(2009, 6, 1, 12, 0, 0), new DateTime(2009, 6, 30), null);
             Assert.Equal(new[] { 9021, 9022, 9023 }, enviadas.Select(c => c.IdCompra).OrderBy(id => id));
             Assert.All(enviadas, c => Assert.Equal("08", c.TipoConfirmacionComprobanteElectronico));
             // The supplier and the sums of the lines by tax rate; a purchase with no lines has none.

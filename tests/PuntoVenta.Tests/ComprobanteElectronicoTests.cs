@@ -177,8 +177,10 @@ namespace PuntoVenta.Tests
             // The newest message alone; Estado is a like pattern.
             Assert.Equal(new int?[] { 12402 }, Ids(mensajes.ConsultarConDetalle(Mensaje(null, 12400, null))));
             Assert.Equal(new int?[] { 12401 }, Ids(mensajes.ConsultarConDetalle(Mensaje(null, 12400, "_1"))));
-            // Only a message with a reply counts.
+            // Only a message with a reply counts, the newest of them.
             Assert.Equal(12402, mensajes.ObtenerPorComprobanteElectronico(12400).IdComprobanteElectronicoMensaje);
+            mensajes.Insertar(Mensaje(12404, 12400, "01", "<rechazado/>"));
+            Assert.Equal(12404, mensajes.ObtenerPorComprobanteElectronico(12400).IdComprobanteElectronicoMensaje);
             Assert.Null(mensajes.ObtenerPorComprobanteElectronico(12410));
 
             // ObtenerTodos and Eliminar open the database by the name BDConnection.

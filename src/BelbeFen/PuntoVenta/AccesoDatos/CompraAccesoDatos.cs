@@ -233,6 +233,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                                         DiasVencimiento,
                                         p.Nombre as NombreProveedor,
                                         GenerarFacturaCompra,
+                                        TipoConfirmacionComprobanteElectronico,
                                         CodigoActividad,
                                         IdCompraAnular,
                                         ClaveCEOrigen
@@ -441,7 +442,7 @@ and (@IdentificacionProveedor is null or  p.Identificacion = @IdentificacionProv
             // of FechaRegistro is dropped. A purchase registered late on the final day is still
             // included.
             dataBase.AddInParameter(command, "@FechaFinal", DbType.DateTime, fechaFinal);
-            dataBase.AddInParameter(command, "@FechaInicio", DbType.DateTime, fechaInicio);
+            dataBase.AddInParameter(command, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             // Passing null here switches the supplier filter off through the "is null or" clause.
             dataBase.AddInParameter(command, "@IdentificacionProveedor", DbType.String, identificacionProveedor);
 

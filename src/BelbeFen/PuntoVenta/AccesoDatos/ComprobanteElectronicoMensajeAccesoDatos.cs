@@ -230,8 +230,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		{
 			DataSet DS = null;
 
-			// TOP (1) has no ORDER BY, so when an invoice has several messages with a response,
-			// which one comes back is not fixed by this query.
+			// When an invoice has several messages with a response, the newest one comes back.
 			string comando =
 					@"SELECT TOP (1) IdComprobanteElectronicoMensaje
                                               ,IdComprobanteElectronico
@@ -241,7 +240,8 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                                               ,RespuestaXML
                                           FROM ComprobanteElectronicoMensaje
                                           where IdComprobanteElectronico = @IdComprobanteElectronico
-                                          and RespuestaXML is not null";
+                                          and RespuestaXML is not null
+                                          order by IdComprobanteElectronicoMensaje desc";
 
 			SqlDatabase database = new SqlDatabase(Utilidades.ObtenerStringConexion());
 			DbCommand dbCommand = database.GetSqlStringCommand(comando);
