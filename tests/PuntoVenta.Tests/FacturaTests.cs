@@ -84,6 +84,8 @@ namespace PuntoVenta.Tests
             Factura leida = datos.Obtener(new Factura { IdFactura = 6001 });
             Assert.Equal(new object[] { 6001, 6001, 120m, "cambiada", 0m }, new object[] { leida.IdCliente, leida.IdCaja, leida.Total, leida.Observaciones, leida.DiasVencimiento });
             Assert.Null(datos.ObtenerFacturaPorFechaYEstado(new DateTime(2006, 3, 10), new DateTime(2006, 3, 10), null).Single(f => f.IdFactura == 6001).Mesero);
+            // In the state asked for, from the start day whatever its time.
+            Assert.Equal(new int?[] { 6001 }, Ids(datos.ObtenerFacturaPorFechaYEstado(new DateTime(2006, 3, 10, 18, 0, 0), new DateTime(2006, 3, 11), "02"), 6001, 6002));
             Assert.Equal(6001, datos.ObtenerFacturaConDetalle(new Factura { IdFactura = 6001 }).IdCliente);
             Assert.True(datos.Existe(new Factura { IdFactura = 6002 }));
 
@@ -98,6 +100,7 @@ namespace PuntoVenta.Tests
             Assert.Equal(new int?[] { 6001 }, Ids(datos.ConsultarConDetalle(new Factura { IdCaja = 6001, NumeroComprobanteElectronico = null, Estado = "02" }, "x"), 6001, 6002));
             Assert.Equal(new int?[] { 6001 }, Ids(datos.ListaFacturaOrden("02", null), 6001, 6002));
             Assert.Equal(new int?[] { 6001, 6002 }, Ids(datos.ListaFacturaOrden("", null), 6001, 6002));
+            Assert.Equal(new int?[] { 6001 }, Ids(datos.ListaFacturaOrden(null, "15"), 6001, 6002));
 
             Assert.Equal(1, datos.Eliminar(new Factura { IdFactura = 6002 }));
             Assert.False(datos.Existe(new Factura { IdFactura = 6002 }));
@@ -115,7 +118,8 @@ namespace PuntoVenta.Tests
             Linea(6011, 6012, 2, "Servicio Mesero", 1, 10m, 0m, 0m);
             Linea(6012, 6012, 1, "Pan", 5, 50m, 0m, 0m);
             NotaCredito(6011, 6011, 6011, new DateTime(2006, 5, 12, 10, 0, 0), 50m, 6.5m);
-            DateTime inicio = new DateTime(2006, 5, 1), fin = new DateTime(2006, 5, 31);
+            // The start bound's time of day leaves the invoice of that afternoon in every report.
+            DateTime inicio = new DateTime(2006, 5, 10, 18, 0, 0), fin = new DateTime(2006, 5, 31);
 
             // One row per line; a type '01' line is service, a line without tax is exempt.
             DataRow[] detalle = Filas(datos.ReporteFacturaDetalle(inicio, fin, null));
@@ -177,7 +181,7 @@ namespace PuntoVenta.Tests
 
             DataRow linea = Filas(datos.FacturaItem(6021, null, null, null)).Single(f => (int)f["IdItem"] == 6021);
             Assert.Equal(new object[] { "Café", "Unid", 10m }, new[] { linea["Comentario"], linea["UnidadMedida"], linea["TotalImpuestos"] });
-            Assert.Equal(2, Filas(datos.FacturaItem(null, new DateTime(2006, 9, 5), new DateTime(2006, 9, 5), "02")).Length);
+            Assert.Equal(2, Filas(datos.FacturaItem(null, new DateTime(2006, 9, 5, 12, 0, 0), new DateTime(2006, 9, 5), "02")).Length);
             Assert.Empty(Filas(datos.FacturaItem(null, new DateTime(2006, 9, 5), new DateTime(2006, 9, 5), "03")));
 
             Assert.Equal(1, datos.Eliminar(new FacturaItem { IdFactura = 6021, IdItem = 6022 }));
@@ -197,13 +201,19 @@ namespace PuntoVenta.Tests
             NuevaFactura(6032, null, 6031, new DateTime(2006, 11, 11, 8, 0, 0), "03", 50m, 6.5m);
             Linea(6032, 6031, 1, "Café", 1, 50m, 6.5m, 40m);
             NotaCredito(6031, 6032, 0, new DateTime(2006, 11, 12), 50m, 6.5m);
-            DateTime inicio = new DateTime(2006, 11, 1), fin = new DateTime(2006, 11, 30);
+            // A note that takes back 1 of the 2 coffees of an applied invoice.
+            NotaCredito(6033, 6031, 0, new DateTime(2006, 11, 13), 50m, 6.5m);
+            // The start bound's time of day leaves the invoice of that morning in.
+            DateTime inicio = new DateTime(2006, 11, 10, 12, 0, 0), fin = new DateTime(2006, 11, 30);
 
             // Applied invoices by description, then the lines of annulled invoices with a note, negative.
             DataRow[] grupos = Filas(datos.FacturaItemVendidosAgrupadosPorCometario(null, inicio, fin, "02", "03", null, null, null, null));
             Assert.Equal(new object[] { "Café", 2m, "Café - NC", -1m, "Pan", 1m }, grupos.SelectMany(f => new[] { f["Comentario"], f["Cantidad"] }));
             DataRow[] bebidas = Filas(datos.FacturaItemVendidosAgrupadosPorCometario(null, inicio, fin, "02", "03", null, " 6031, x ", 6031, "Bebidas"));
             Assert.Equal(new object[] { "Café", "Proveedor Seis", "Café - NC", "Proveedor Seis" }, bebidas.SelectMany(f => new[] { f["Comentario"], f["NombreProveedor"] }));
+            // Any invoice's notes: a note with lines takes back those lines alone, one without lines the whole invoice.
+            grupos = Filas(datos.FacturaItemVendidosAgrupadosPorCometario(null, inicio, fin, "02", null, null, null, null, null));
+            Assert.Equal(new object[] { "Café", 2m, "Café - NC", -2m, "Pan", 1m }, grupos.SelectMany(f => new[] { f["Comentario"], f["Cantidad"] }));
 
             // Profit from the line's unit cost; with a cost of 0 the item's own Utilidad.
             DataRow[] utilidad = Filas(datos.ReporteUtilidadItem(inicio, fin));
@@ -213,6 +223,49 @@ namespace PuntoVenta.Tests
             DataRow[] detalle = Filas(datos.FacturaItemVendidosDetalle(inicio, fin, null, null, null, null, null, null));
             Assert.Equal(new object[] { "6032", "6031", "6031" }, detalle.Select(f => f["Numero"]));
             Assert.Equal("Pan", Filas(datos.FacturaItemVendidosDetalle(inicio, fin, "02", null, "01", "6031,6032", 6031, "Comidas")).Single()["Descripcion"]);
+        }
+
+        [Fact]
+        public void Libros_de_ventas_anulan_lo_que_suman_y_filtran_por_emisor()
+        {
+            FacturaAccesoDatos datos = new FacturaAccesoDatos();
+            NotaClienteAccesoDatos notas = new NotaClienteAccesoDatos();
+            // July: an invoice whose line carries no tax rate, annulled by a credit note.
+            NuevaFactura(6061, null, 6061, new DateTime(2006, 7, 3, 10, 0, 0), "02", 100m, 13m);
+            Linea(6061, 6061, 1, "Café", 1, 100m, 13m, 0m);
+            BaseDatos.Ejecutar("update FacturaItem set ImpuestoPorcentaje = null where IdFactura = @IdFactura", ("IdFactura", 6061));
+            notas.Insertar(new NotaCliente { IdNotaCliente = 6061, IdFactura = 6061, FechaRegistro = new DateTime(2006, 7, 4), TipoComprobanteElectronico = "03",
+                InformacionReferenciaTipoDocumento = "01", Moneda = "01" });
+            DataRow[] libro = Filas(datos.ReporteLibroVentasResumido(new DateTime(2006, 7, 1), new DateTime(2006, 7, 31), null));
+            Assert.Equal(new object[] { 1, 13m, 0, -13m }, libro.SelectMany(f => new[] { f["Tipo"], f["IVA_13"] }));
+
+            // August, exemption change on the 10th, documents of issuer 2: an invoice before it; after
+            // it a colones invoice with 3 of its 13 of tax exonerated and a dollar invoice with an
+            // exonerated line and an exempt one, both annulled, and a debit note on the first.
+            DateTime cambio = new DateTime(2006, 8, 10), desde = new DateTime(2006, 8, 1), hasta = new DateTime(2006, 8, 31);
+            NuevaFactura(6071, null, 6071, new DateTime(2006, 8, 5), "02", 10m, 0m, f => f.IdEmisorCE = 2);
+            NuevaFactura(6072, null, 6071, new DateTime(2006, 8, 15), "02", 100m, 13m, f => { f.IdEmisorCE = 2; f.TotalImpuestosNeto = 10m; });
+            NuevaFactura(6073, null, 6071, new DateTime(2006, 8, 15), "02", 15m, 1.3m, f => { f.IdEmisorCE = 2; f.Moneda = "02"; f.TipoCambioCompra = 500m; });
+            FacturaItemAccesoDatos lineas = new FacturaItemAccesoDatos();
+            lineas.Insertar(new FacturaItem { IdFactura = 6073, IdItem = 6073, NumeroLinea = 1, SubTotal = 10m, ImpuestoPorcentaje = 13m, TotalImpuestos = 1.3m,
+                ExoneracionPorcentaje = 13m, ExoneracionMonto = 1.3m, Total = 10m });
+            lineas.Insertar(new FacturaItem { IdFactura = 6073, IdItem = 6074, NumeroLinea = 2, SubTotal = 5m, Total = 5m });
+            foreach (int id in new[] { 6072, 6073 })
+                notas.Insertar(new NotaCliente { IdNotaCliente = id, IdFactura = id, FechaRegistro = new DateTime(2006, 8, 16), TipoComprobanteElectronico = "03" });
+            notas.Insertar(new NotaCliente { IdNotaCliente = 6074, IdFactura = 6072, FechaRegistro = new DateTime(2006, 8, 17), TipoComprobanteElectronico = "02",
+                NumeroComprobanteElectronico = "ND6074", Moneda = "01", SubTotal = 20m, TotalImpuestos = 2.6m, DescuentoMonto = 0m });
+
+            // The annulment takes off the net tax its invoice reports, and a dollar invoice's
+            // exoneration comes in colones, for the invoice and its annulment alike.
+            DataRow[] detalle = Filas(datos.ReporteLibroVentasNuevo(desde, hasta, null, false, cambio, null, null));
+            Assert.Equal(0m, detalle.Where(f => f["NumeroComprobanteElectronico"] as string == "6072").Sum(f => (decimal)f["TotalImpuestos"]));
+            Assert.Equal(new object[] { 1, 650m, 2, -650m }, detalle.Where(f => f["NumeroComprobanteElectronico"] as string == "6073")
+                .OrderBy(f => (int)f["Tipo"]).SelectMany(f => new[] { f["Tipo"], f["ExoneracionMonto"] }));
+            // An issuer's report holds its documents alone, notes and those before the change included.
+            string[] delMes = { "6071", "6072", "6073", "ND6074" };
+            Assert.Equal(delMes, Filas(datos.ReporteLibroVentasNuevo(desde, hasta, null, false, cambio, null, 2))
+                .Select(f => f["NumeroComprobanteElectronico"] as string).Where(delMes.Contains).Distinct().OrderBy(n => n));
+            Assert.DoesNotContain(Filas(datos.ReporteLibroVentasNuevo(desde, hasta, null, false, cambio, null, 1)), f => delMes.Contains(f["NumeroComprobanteElectronico"] as string));
         }
 
         [Fact]

@@ -39,6 +39,7 @@ namespace PuntoVenta.Tests
             Assert.Equal(1, datos.Insertar(nota));
             // A note with no total, state or remarks: the detail fills them in.
             NotaCliente anulacion = Nota(7502, 7501);
+            anulacion.InformacionReferenciaTipoDocumento = "01";
             anulacion.InformacionReferenciaCodigo = "04";
             datos.Insertar(anulacion);
 
@@ -52,8 +53,9 @@ namespace PuntoVenta.Tests
 
             Assert.Equal(new int?[] { 7502, 7501 }, datos.ConsultarConDetalle(new NotaCliente { IdFactura = 7501 }).Select(n => n.IdNotaCliente));
             NotaCliente detalle = datos.ConsultarConDetalle(new NotaCliente { IdNotaCliente = 7502 }).Single();
-            Assert.Equal(new object[] { 75m, "02", "03", "Anulación de la factura", "04", "USD", 500m },
-                new object[] { detalle.Total, detalle.Estado, detalle.TipoComprobanteElectronico, detalle.Observaciones, detalle.InformacionReferenciaTipoDocumento, detalle.Moneda, detalle.TipoCambioCompra });
+            Assert.Equal(new object[] { 75m, "02", "03", "Anulación de la factura", "01", "04", "USD", 500m },
+                new object[] { detalle.Total, detalle.Estado, detalle.TipoComprobanteElectronico, detalle.Observaciones, detalle.InformacionReferenciaTipoDocumento,
+                    detalle.InformacionReferenciaCodigo, detalle.Moneda, detalle.TipoCambioCompra });
 
             Assert.Equal(1, datos.Eliminar(new NotaCliente { IdNotaCliente = 7502 }));
             Assert.False(datos.Existe(new NotaCliente { IdNotaCliente = 7502 }));

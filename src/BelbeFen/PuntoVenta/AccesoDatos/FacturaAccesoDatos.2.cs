@@ -297,23 +297,26 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         }
 
         /// <summary>
-        /// Returns every column of invoices registered within the date range, counting both ends.
+        /// Returns every column of invoices registered within the date range, counting both ends,
+        /// in the state given; a null estado matches every state.
         /// </summary>
         public List<Factura> ObtenerFacturaPorFechaYEstado(DateTime fechaInicio, DateTime fechaFina, string estado)
         {
             DataSet ds = null;
             List<Factura> lista = new List<Factura>();
 
-            // convert(date, ...) drops the time of day on both sides. An end date at midnight
-            // therefore still includes invoices registered later that same day.
-            string SQL = "select * from factura where convert(date ,FechaRegistro) >= @FechaInicio and convert(date ,FechaRegistro) <= @FechaFinal ";
+            // convert(date, ...) drops the time of day of FechaRegistro, and the start bound goes
+            // as its day. An end date at midnight therefore still includes invoices registered
+            // later that same day.
+            string SQL = "select * from factura where convert(date ,FechaRegistro) >= @FechaInicio and convert(date ,FechaRegistro) <= @FechaFinal and (@Estado is null or Estado = @Estado) ";
 
             Database db = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 
             DbCommand dbCommand = db.GetSqlStringCommand(SQL);
 
-            db.AddInParameter((dbCommand), "@FechaInicio", DbType.DateTime, fechaInicio);
+            db.AddInParameter((dbCommand), "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             db.AddInParameter((dbCommand), "@FechaFinal", DbType.DateTime, fechaFina);
+            db.AddInParameter((dbCommand), "@Estado", DbType.String, estado);
 
             ds = db.ExecuteDataSet(dbCommand);
 
@@ -357,7 +360,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 
             DbCommand dbCommand = db.GetSqlStringCommand(query);
 
-            db.AddInParameter((dbCommand), "@FechaInicio", DbType.DateTime, fechaInicio);
+            db.AddInParameter((dbCommand), "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             db.AddInParameter((dbCommand), "@FechaFinal", DbType.DateTime, fechaFinal);
             // Passed as DbType.String. Null reaches the query as a null parameter, and the
             // "@Estado is null" branch then disables the state filter.

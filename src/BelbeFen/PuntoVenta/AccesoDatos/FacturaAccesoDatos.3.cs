@@ -75,7 +75,7 @@ select   0 as tipo2,
         (select sum(fi.TotalImpuestos ) *-1 from FacturaItem fi where fi.ImpuestoPorcentaje= 1 and  fi.IdFactura = f.IdFactura ) as IVA_1,
         (select sum(fi.TotalImpuestos ) *-1 from FacturaItem fi where fi.ImpuestoPorcentaje= 2 and  fi.IdFactura = f.IdFactura ) as IVA_2,
         (select sum(fi.TotalImpuestos )*-1 from FacturaItem fi where fi.ImpuestoPorcentaje= 4 and  fi.IdFactura = f.IdFactura ) as IVA_4,
-        (select sum(fi.TotalImpuestos )*-1 from FacturaItem fi where fi.ImpuestoPorcentaje= 13  and  fi.IdFactura = f.IdFactura ) as IVA_13 ,
+        (select sum(fi.TotalImpuestos )*-1 from FacturaItem fi where (fi.ImpuestoPorcentaje= 13 or fi.ImpuestoPorcentaje is null ) and  fi.IdFactura = f.IdFactura ) as IVA_13 ,
          case when (F.CodigoActividad is null or F.CodigoActividad = '') 
 			then (select top(1) IsNull(CodigoActividad, 'Sin códgo actividad') from EmisorFacturaElectronica)
 		else F.CodigoActividad
@@ -284,9 +284,9 @@ select  -1 as tipo2,
             // The SQL is sent as plain text. All user-supplied values travel only through the
             // three parameters below.
             DbCommand cmd = db.GetSqlStringCommand(sql);
-            // DbType.DateTime carries any time part of the argument into the comparison against
-            // the date-converted columns.
-            db.AddInParameter(cmd, "@FechaInicio", DbType.DateTime, fechaInicio);
+            // The start bound goes as its day alone: a time part would leave out that day, since
+            // the columns are cut to a date.
+            db.AddInParameter(cmd, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             // The end bound is inclusive. A record dated on fechaFinal is included whatever its
             // time of day, because the stored value is cut to a date and that date is at or before
             // the datetime parameter.

@@ -67,6 +67,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     and (F.Moneda is null or F.Moneda ='01')
     and FechaRegistro <@FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
 
 
   union    ALL 
@@ -112,6 +113,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     and (F.Moneda is null or F.Moneda ='01')
     and nc.FechaRegistro <@FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
 
   union    ALL 
     
@@ -142,12 +144,14 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     from NotaCliente nc 
     left join Cliente c on nc.IdCliente = c.IdCliente
     left join Caja ca on nc.IdCaja = ca.IdCaja
+    left join Factura F on nc.IdFactura = F.IdFactura
      where convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal
     and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda )
     and nc.TipoComprobanteElectronico='02'   
     and (nc.Moneda is null or nc.Moneda ='01')
     and nc.FechaRegistro <@FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
 
   union    ALL 
     
@@ -178,6 +182,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     from NotaCliente nc 
     left join Cliente c on nc.IdCliente = c.IdCliente
     left join Caja ca on nc.IdCaja = ca.IdCaja
+    left join Factura F on nc.IdFactura = F.IdFactura
      where convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal
     and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda )
     and exists (select nci.IdNotaCliente from dbo.NotaClienteItem nci where nci.IdNotaCliente= nc.IdNotaCliente)
@@ -185,6 +190,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     and (nc.Moneda is null or nc.Moneda ='01')
     and nc.FechaRegistro <@FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
 
 
     --- Filtro en Dolares
@@ -200,7 +206,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         c.Nombre as NombreCliente,
         f.FechaRegistro,
         SubTotal* ISNULL(f.TipoCambioCompra,1), 
-        ISNULL(DescuentoPorcentaje,0) * ISNULL(f.TipoCambioCompra,1) as  DescuentoPorcentaje, 
+        ISNULL(DescuentoPorcentaje,0) as  DescuentoPorcentaje, 
         DescuentoMonto* ISNULL(f.TipoCambioCompra,1), 
         TotalImpuestos* ISNULL(f.TipoCambioCompra,1), 
         (select ISNULL(sum((ISNULL(fi.SubTotal,0) * ISNULL(fi.ExoneracionPorcentaje,0)/100)),0)* ISNULL(f.TipoCambioCompra,1) from FacturaItem fi where  fi.IdFactura = f.IdFactura and fi.TotalImpuestos>0 ) as ExoneracionMonto,
@@ -228,6 +234,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 	and (F.Moneda ='02')-- Dolares '02'
     and FechaRegistro <@FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
 	
   union    ALL 
     
@@ -240,7 +247,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         c.Nombre as NombreCliente,
         f.FechaRegistro,
         f.SubTotal*-1* ISNULL(f.TipoCambioCompra,1), 
-        ISNULL(f.DescuentoPorcentaje,0)*-1* ISNULL(f.TipoCambioCompra,1) as  DescuentoPorcentaje,  
+        ISNULL(f.DescuentoPorcentaje,0)*-1 as  DescuentoPorcentaje,  
         f.DescuentoMonto*-1* ISNULL(f.TipoCambioCompra,1), 
         f.TotalImpuestos*-1* ISNULL(f.TipoCambioCompra,1),
         (select ISNULL(sum((ISNULL(fi.SubTotal,0) * ISNULL(fi.ExoneracionPorcentaje,0)/100)),0) from FacturaItem fi where  fi.IdFactura = f.IdFactura and fi.TotalImpuestos>0 )*-1 * ISNULL(f.TipoCambioCompra,1) as ExoneracionMonto,
@@ -272,6 +279,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     and (f.Moneda ='02')-- Dolares '02'
     and nc.FechaRegistro <@FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
    
   union    ALL 
     
@@ -281,7 +289,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         c.Nombre as NombreCliente,
         nc.FechaRegistro,
         nc.SubTotal * ISNULL(nc.TipoCambioCompra,1), 
-        ISNULL(nc.DescuentoPorcentaje,0) * ISNULL(nc.TipoCambioCompra,1) as  DescuentoPorcentaje,  
+        ISNULL(nc.DescuentoPorcentaje,0) as  DescuentoPorcentaje,  
         nc.DescuentoMonto * ISNULL(nc.TipoCambioCompra,1), 
         nc.TotalImpuestos * ISNULL(nc.TipoCambioCompra,1),
         0,
@@ -302,12 +310,14 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     from NotaCliente nc 
     left join Cliente c on nc.IdCliente = c.IdCliente
     left join Caja ca on nc.IdCaja = ca.IdCaja
+    left join Factura F on nc.IdFactura = F.IdFactura
     where convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal
     and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda )
     and nc.TipoComprobanteElectronico='02'   
     and (nc.Moneda ='02')-- Dolares '02'
     and nc.FechaRegistro <@FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
    
   union    ALL 
     
@@ -317,7 +327,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         c.Nombre as NombreCliente,        
         nc.FechaRegistro,
         ISNULL(nc.SubTotal,0)*-1 * ISNULL(nc.TipoCambioCompra,1), 
-        ISNULL(nc.DescuentoPorcentaje,0)*-1 * ISNULL(nc.TipoCambioCompra,1) as  DescuentoPorcentaje,  
+        ISNULL(nc.DescuentoPorcentaje,0)*-1 as  DescuentoPorcentaje,  
         ISNULL(nc.DescuentoMonto,0)*-1 * ISNULL(nc.TipoCambioCompra,1), 
         ISNULL(nc.TotalImpuestos,0)*-1 * ISNULL(nc.TipoCambioCompra,1),
         0,
@@ -338,6 +348,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     from NotaCliente nc 
     left join Cliente c on nc.IdCliente = c.IdCliente
     left join Caja ca on nc.IdCaja = ca.IdCaja
+    left join Factura F on nc.IdFactura = F.IdFactura
     where convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal
     and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda )
 	and exists (select nci.IdNotaCliente from dbo.NotaClienteItem nci where nci.IdNotaCliente= nc.IdNotaCliente)
@@ -345,6 +356,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     and (nc.Moneda ='02')-- Dolares '02'
     and nc.FechaRegistro <@FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
     
     
     ------------------------------------------------------------------------------------------------
@@ -406,7 +418,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         f.SubTotal*-1, 
         ISNULL(f.DescuentoPorcentaje,0)*-1 as  DescuentoPorcentaje,  
         f.DescuentoMonto*-1, 
-        f.TotalImpuestos*-1,
+        f.TotalImpuestosNeto*-1,
         (select ISNULL(sum((ISNULL(fi.ExoneracionMonto,0) )),0) from FacturaItem fi where  fi.IdFactura = f.IdFactura and fi.ImpuestoNeto=0)*-1 as ExoneracionMonto,
         (f.SubTotal+ f.TotalImpuestos-ISNULL(f.DescuentoMonto,0)-ISNULL(f.ExoneracionMonto,0) )*-1 as Total, 
         f.Vuelto, 
@@ -466,12 +478,14 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     from NotaCliente nc 
     left join Cliente c on nc.IdCliente = c.IdCliente
     left join Caja ca on nc.IdCaja = ca.IdCaja
+    left join Factura F on nc.IdFactura = F.IdFactura
      where convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal
     and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda )
     and nc.TipoComprobanteElectronico='02'   
     and (nc.Moneda is null or nc.Moneda ='01')
     and nc.FechaRegistro >= @FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
 
   union    ALL 
     
@@ -502,6 +516,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     from NotaCliente nc 
     left join Cliente c on nc.IdCliente = c.IdCliente
     left join Caja ca on nc.IdCaja = ca.IdCaja
+    left join Factura F on nc.IdFactura = F.IdFactura
      where convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal
     and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda )
     and exists (select nci.IdNotaCliente from dbo.NotaClienteItem nci where nci.IdNotaCliente= nc.IdNotaCliente)
@@ -509,6 +524,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     and (nc.Moneda is null or nc.Moneda ='01')
     and nc.FechaRegistro >= @FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
 
     --- Filtro en Dolares
 
@@ -523,10 +539,10 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         c.Nombre as NombreCliente,
         f.FechaRegistro,
         SubTotal* ISNULL(f.TipoCambioCompra,1), 
-        ISNULL(DescuentoPorcentaje,0) * ISNULL(f.TipoCambioCompra,1) as  DescuentoPorcentaje, 
+        ISNULL(DescuentoPorcentaje,0) as  DescuentoPorcentaje, 
         DescuentoMonto* ISNULL(f.TipoCambioCompra,1), 
         TotalImpuestos* ISNULL(f.TipoCambioCompra,1), 
-         (select ISNULL(sum((ISNULL(fi.ExoneracionMonto,0))),0) from FacturaItem fi where  fi.IdFactura = f.IdFactura and fi.ImpuestoNeto=0) as ExoneracionMonto,
+         (select ISNULL(sum((ISNULL(fi.ExoneracionMonto,0))),0) from FacturaItem fi where  fi.IdFactura = f.IdFactura and fi.ImpuestoNeto=0)* ISNULL(f.TipoCambioCompra,1) as ExoneracionMonto,
         SubTotal* ISNULL(f.TipoCambioCompra,1)+ TotalImpuestos* ISNULL(f.TipoCambioCompra,1)-ISNULL(DescuentoMonto,0)* ISNULL(f.TipoCambioCompra,1)-ISNULL(ExoneracionMonto,0)* ISNULL(f.TipoCambioCompra,1)  as Total, 
         Vuelto,         
         (select ISNULL(sum((ISNULL(fi.SubTotal,0) )),0)* ISNULL(f.TipoCambioCompra,1) from FacturaItem fi where  fi.IdFactura = f.IdFactura and fi.ImpuestoNeto>0 ) as VentasGravadas,
@@ -563,10 +579,10 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         c.Nombre as NombreCliente,
         f.FechaRegistro,
         f.SubTotal*-1* ISNULL(f.TipoCambioCompra,1), 
-        ISNULL(f.DescuentoPorcentaje,0)*-1* ISNULL(f.TipoCambioCompra,1) as  DescuentoPorcentaje,  
+        ISNULL(f.DescuentoPorcentaje,0)*-1 as  DescuentoPorcentaje,  
         f.DescuentoMonto*-1* ISNULL(f.TipoCambioCompra,1), 
         f.TotalImpuestos*-1* ISNULL(f.TipoCambioCompra,1),
-        (select ISNULL(sum((ISNULL(fi.SubTotal,0) * ISNULL(fi.ExoneracionPorcentaje,0)/fi.ImpuestoPorcentaje)),0) from FacturaItem fi where  fi.IdFactura = f.IdFactura and fi.ImpuestoNeto=0)*-1 * ISNULL(f.TipoCambioCompra,1) as ExoneracionMonto,
+        (select ISNULL(sum((ISNULL(fi.ExoneracionMonto,0))),0) from FacturaItem fi where  fi.IdFactura = f.IdFactura and fi.ImpuestoNeto=0)*-1 * ISNULL(f.TipoCambioCompra,1) as ExoneracionMonto,
         (f.SubTotal+ f.TotalImpuestos-ISNULL(f.DescuentoMonto,0)-ISNULL(f.ExoneracionMonto,0) )*-1* ISNULL(f.TipoCambioCompra,1) as Total, 
         f.Vuelto,         
         (select ISNULL(sum((ISNULL(fi.SubTotal,0))),0) * ISNULL(f.TipoCambioCompra,1) from FacturaItem fi where  fi.IdFactura = f.IdFactura and fi.ImpuestoNeto>0 )*-1 as VentasGravadas,
@@ -604,7 +620,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         c.Nombre as NombreCliente,
         nc.FechaRegistro,
         nc.SubTotal * ISNULL(nc.TipoCambioCompra,1), 
-        ISNULL(nc.DescuentoPorcentaje,0) * ISNULL(nc.TipoCambioCompra,1) as  DescuentoPorcentaje,  
+        ISNULL(nc.DescuentoPorcentaje,0) as  DescuentoPorcentaje,  
         nc.DescuentoMonto * ISNULL(nc.TipoCambioCompra,1), 
         nc.TotalImpuestos * ISNULL(nc.TipoCambioCompra,1),
         0,
@@ -625,12 +641,14 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     from NotaCliente nc 
     left join Cliente c on nc.IdCliente = c.IdCliente
     left join Caja ca on nc.IdCaja = ca.IdCaja
+    left join Factura F on nc.IdFactura = F.IdFactura
     where convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal
     and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda )
     and nc.TipoComprobanteElectronico='02'   
     and (nc.Moneda ='02')-- Dolares '02'
     and nc.FechaRegistro >= @FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
    
   union    ALL 
     
@@ -640,7 +658,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         c.Nombre as NombreCliente,        
         nc.FechaRegistro,
         ISNULL(nc.SubTotal,0)*-1 * ISNULL(nc.TipoCambioCompra,1), 
-        ISNULL(nc.DescuentoPorcentaje,0)*-1 * ISNULL(nc.TipoCambioCompra,1) as  DescuentoPorcentaje,  
+        ISNULL(nc.DescuentoPorcentaje,0)*-1 as  DescuentoPorcentaje,  
         ISNULL(nc.DescuentoMonto,0)*-1 * ISNULL(nc.TipoCambioCompra,1), 
         ISNULL(nc.TotalImpuestos,0)*-1 * ISNULL(nc.TipoCambioCompra,1),
         0,
@@ -661,6 +679,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     from NotaCliente nc 
     left join Cliente c on nc.IdCliente = c.IdCliente
     left join Caja ca on nc.IdCaja = ca.IdCaja
+    left join Factura F on nc.IdFactura = F.IdFactura
     where convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal
     and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda )
 	and exists (select nci.IdNotaCliente from dbo.NotaClienteItem nci where nci.IdNotaCliente= nc.IdNotaCliente)
@@ -668,6 +687,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     and (nc.Moneda ='02')-- Dolares '02'
     and nc.FechaRegistro >= @FechaCambioExoneracion
     and (@IdCliente is null or c.IdCliente = @IdCliente )
+    and ((@IdEmisorCE =1 and F.IdEmisorCE is null ) or (@IdEmisorCE is null or F.IdEmisorCE = @IdEmisorCE ))
 
                                 ";
 
@@ -678,9 +698,9 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             {
                 // NumeroComprobanteElectronico, DescripcionTipoCE, NombreCliente, FechaRegistro
                 // and ExoneracionMonto are dropped here. The summed TotalImpuestos takes its name
-                // from the first branch, while after-cutoff colones invoices feed it
-                // TotalImpuestosNeto. SUM skips NULL values, and a group whose values are all NULL
-                // yields NULL, not 0.
+                // from the first branch, while after-cutoff colones invoices and their annulments
+                // feed it TotalImpuestosNeto. SUM skips NULL values, and a group whose values are
+                // all NULL yields NULL, not 0.
                 sql = "select	sum(SubTotal) as SubTotal,"+
 		                    "sum(DescuentoPorcentaje) as DescuentoPorcentaje,"+
 		                    "sum(DescuentoMonto) as DescuentoMonto,"+
@@ -712,9 +732,9 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             // it.
             DbCommand dbCommand = db.GetSqlStringCommand(sql);
 
-            // Declared as DateTime, but the query casts column values to date before comparing, so
-            // only the date portion of this value matters.
-            db.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio);
+            // The query casts column values to date before comparing, so the start bound goes as
+            // its day alone: a time part would leave out that day.
+            db.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             // Compared with <=, after both sides are reduced to date, so the whole final day is
             // included.
             db.AddInParameter(dbCommand, "@FechaFinal", DbType.DateTime, fechaFinal);
@@ -728,8 +748,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             // client.
             db.AddInParameter(dbCommand, "@IdCliente", DbType.Int32, idCliente);
             // The value 1 has a special meaning in the query: it also keeps invoices with no
-            // issuer. Only after-cutoff invoice and annulling credit-note branches read this
-            // parameter.
+            // issuer. Every branch reads it; a note takes the issuer of its invoice.
             db.AddInParameter(dbCommand, "@IdEmisorCE", DbType.Int32, idEmisor);
 
             // A timeout of 0 lets the command wait without limit. The many correlated subqueries

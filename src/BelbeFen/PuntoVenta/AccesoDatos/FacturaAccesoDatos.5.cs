@@ -47,9 +47,9 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                                 order by t.hora ";
             SqlDatabase db = new SqlDatabase(Utilidades.ObtenerStringConexion());
             DbCommand cmd = db.GetSqlStringCommand(query);
-            // Both bounds are compared as dates after convert(date), so the time part is dropped
-            // and the end day is included in full: 1st to 1st returns that whole day.
-            db.AddInParameter(cmd, "@FechaInicio", DbType.DateTime, fechaInicio);
+            // Both bounds are compared as dates, the start bound sent as its day, so the time part
+            // is dropped and the end day is included in full: 1st to 1st returns that whole day.
+            db.AddInParameter(cmd, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             db.AddInParameter(cmd, "@FechaFinal", DbType.DateTime, fechaFinal);
             // A null estado makes "@Estado is null" true and returns every status; an empty string
             // is sent as is and matches only that exact value.
@@ -75,7 +75,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             SqlDatabase db = new SqlDatabase(Utilidades.ObtenerStringConexion());
             DbCommand cmd = db.GetSqlStringCommand(query);
             // Same date rule as the hourly report: time is dropped and both end days count.
-            db.AddInParameter(cmd, "@FechaInicio", DbType.DateTime, fechaInicio);
+            db.AddInParameter(cmd, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
             db.AddInParameter(cmd, "@FechaFinal", DbType.DateTime, fechaFinal);
             db.AddInParameter(cmd, "@Estado", DbType.String, estado);
 
@@ -139,8 +139,13 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             {
                 query += " and f.Estado = @Estado ";
             }          
-            // Rows come back sorted by IdFactura; numeroOrden is never used here, so only the
-            // status narrows the list.
+            // An empty or null order number adds no filter either; a given one keeps the invoices
+            // linked to an order of that number.
+            if (!string.IsNullOrEmpty(numeroOrden))
+            {
+                query += " and exists (select o.IdFactura from Orden o where o.IdFactura = f.IdFactura and o.NumeroOrden = @NumeroOrden) ";
+            }
+            // Rows come back sorted by IdFactura.
             query += " order by IdFactura";
             List<Factura> lista = new List<Factura>();
             SqlDatabase db = new SqlDatabase(Utilidades.ObtenerStringConexion());
@@ -148,6 +153,10 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             if (!string.IsNullOrEmpty(estadoFactura))
             {
                 db.AddInParameter(cmd, "@Estado", DbType.String, estadoFactura);
+            }
+            if (!string.IsNullOrEmpty(numeroOrden))
+            {
+                db.AddInParameter(cmd, "@NumeroOrden", DbType.String, numeroOrden);
             }
             ds = db.ExecuteDataSet(cmd);
             // An empty result gives an empty list, never null.

@@ -327,7 +327,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			SqlDatabase sqlDatabase = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand sqlStringCommand = sqlDatabase.GetSqlStringCommand(query);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@IdFactura", DbType.Int32, idFactura);
-			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaInicio", DbType.DateTime, fechaInicio);
+			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaInicio", DbType.DateTime, fechaInicio?.Date);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaFinal", DbType.DateTime, fechaFinal);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@Estado", DbType.String, estado);
 			dataSet = sqlDatabase.ExecuteDataSet(sqlStringCommand);
@@ -336,8 +336,9 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 
 		/// <summary>
 		/// Builds one result from two halves joined by UNION. The first half sums invoice lines per
-		/// description and supplier. The second half sums lines of invoices that have a credit
-		/// note, with every amount multiplied by -1. Its description gets the suffix ' - NC', so
+		/// description and supplier. The second half sums what each credit note takes back: its
+		/// own lines, or every line of its invoice when the note has none, with every amount
+		/// multiplied by -1. Its description gets the suffix ' - NC', so
 		/// the two halves always form separate rows and never merge into one group. The caller can
 		/// add the rows to get a net figure. For example, 10 units sold with 2 credited comes back
 		/// as a row with 10 and a row "... - NC" with -2, which nets to 8. The first half filters
@@ -380,7 +381,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			// half, or the credit note rows will cover a different set of items than the sales
 			// rows they offset. Its state filter compares the invoice state with
 			// @EstadoFacturaAnulada, not with @Estado.
-			text += "           group by Comentario, p.Nombre \r\n        \r\n                                        Union\r\n        \r\n                                        SELECT\t\t(Count(fi.IdFactura) *-1)as IdFactura,\r\n\t\t\t                                SUM( fi.Cantidad*-1) as Cantidad,\r\n\t\t\t                                SUM( fi.PrecioConImpuesto*-1) as PrecioConImpuesto,\r\n\t\t\t                                SUM(fi.PrecioSinImpuesto*-1) as  PrecioSinImpuesto,\r\n\t\t\t                                SUM(fi.DescuentoPorcentaje*-1) as DescuentoPorcentaje,\r\n\t\t\t                                SUM(fi.DescuentoMonto*-1) as DescuentoMonto ,\r\n\t\t\t                                SUM(fi.ImpuestoPorcentaje*-1) as ImpuestoPorcentaje ,\r\n\t\t\t                                SUM(fi.TotalImpuestos*-1) as TotalImpuestos,\r\n\t\t\t                                SUM( fi.SubTotal*-1) as  SubTotal,\r\n\t\t\t                                SUM(fi.Total*-1) as Total,\r\n\t\t\t                                fi.Comentario + ' - NC'  as Comentario,\r\n\t\t\t                                p.Nombre as NombreProveedor\r\n                                            --fi.Comentario\r\n \r\n                                        FROM     FacturaItem fi\r\n                                        inner join Factura f on fi.IdFactura= f.IdFactura\r\n                                        inner join NotaCliente nc on nc.IdFactura = f.IdFactura\r\n                                        left join Item i on fi.IdItem = i.IdItem\r\n                                        left join Proveedor p on p.IdProveedor = i.IdProveedor\r\n                                        Where (@IdFactura is null or f.IdFactura = @IdFactura)\r\n                                        and ((@FechaInicio is null or @FechaFinal is null) or (convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal)) \r\n                                        and (@EstadoFacturaAnulada is null or f.Estado = @EstadoFacturaAnulada)\r\n                                        and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda)";
+			text += "           group by Comentario, p.Nombre \r\n        \r\n                                        Union\r\n        \r\n                                        SELECT\t\t(Count(fi.IdFactura) *-1)as IdFactura,\r\n\t\t\t                                SUM( isnull(nci.Cantidad, fi.Cantidad)*-1) as Cantidad,\r\n\t\t\t                                SUM( fi.PrecioConImpuesto*-1) as PrecioConImpuesto,\r\n\t\t\t                                SUM(fi.PrecioSinImpuesto*-1) as  PrecioSinImpuesto,\r\n\t\t\t                                SUM(fi.DescuentoPorcentaje*-1) as DescuentoPorcentaje,\r\n\t\t\t                                SUM(isnull(nci.DescuentoMonto, fi.DescuentoMonto)*-1) as DescuentoMonto ,\r\n\t\t\t                                SUM(fi.ImpuestoPorcentaje*-1) as ImpuestoPorcentaje ,\r\n\t\t\t                                SUM(isnull(nci.TotalImpuestos, fi.TotalImpuestos)*-1) as TotalImpuestos,\r\n\t\t\t                                SUM( isnull(nci.SubTotal, fi.SubTotal)*-1) as  SubTotal,\r\n\t\t\t                                SUM(isnull(nci.Total, fi.Total)*-1) as Total,\r\n\t\t\t                                fi.Comentario + ' - NC'  as Comentario,\r\n\t\t\t                                p.Nombre as NombreProveedor\r\n                                            --fi.Comentario\r\n \r\n                                        FROM     FacturaItem fi\r\n                                        inner join Factura f on fi.IdFactura= f.IdFactura\r\n                                        inner join NotaCliente nc on nc.IdFactura = f.IdFactura\r\n                                        left join NotaClienteItem nci on nci.IdNotaCliente = nc.IdNotaCliente and nci.IdFactura = fi.IdFactura and nci.NumeroLinea = fi.NumeroLinea\r\n                                        left join Item i on fi.IdItem = i.IdItem\r\n                                        left join Proveedor p on p.IdProveedor = i.IdProveedor\r\n                                        Where (@IdFactura is null or f.IdFactura = @IdFactura)\r\n                                        and ((@FechaInicio is null or @FechaFinal is null) or (convert(date ,nc.FechaRegistro) >= @FechaInicio and convert(date ,nc.FechaRegistro) <= @FechaFinal)) \r\n                                        and (@EstadoFacturaAnulada is null or f.Estado = @EstadoFacturaAnulada)\r\n                                        and (@EstadoHacienda is null or nc.EstadoHacienda = @EstadoHacienda)\r\n                                        and (nci.IdNotaCliente is not null or not exists (select x.IdNotaCliente from NotaClienteItem x where x.IdNotaCliente = nc.IdNotaCliente))";
 			if (!string.IsNullOrEmpty(idsItems))
 			{
 				text = text + " and  fi.IdItem in(" + FacturaItemAccesoDatos.IdsSeguros(idsItems) + ") ";
@@ -402,13 +403,13 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			}
 			// The ORDER BY applies to the whole UNION, so each credit note row ("X - NC") sorts
 			// right after its sales row "X".
-			text += "  group by Comentario , p.Nombre \r\n\r\n                                        order by Comentario\r\n\r\n";
+			text += "  group by fi.Comentario , p.Nombre \r\n\r\n                                        order by Comentario\r\n\r\n";
 			SqlDatabase sqlDatabase = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand sqlStringCommand = sqlDatabase.GetSqlStringCommand(text);
 			// The parameters are bound by name, so the order they are added in does not matter. A
 			// null argument reaches SQL as NULL, which is what turns on the "is null" guards.
 			sqlDatabase.AddInParameter(sqlStringCommand, "@IdFactura", DbType.Int32, idFactura);
-			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaInicio", DbType.DateTime, fechaInicio);
+			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaInicio", DbType.DateTime, fechaInicio?.Date);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaFinal", DbType.DateTime, fechaFinal);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@Estado", DbType.String, estadoFacturaAplicada);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@EstadoFacturaAnulada", DbType.String, estadoFacturaAnulada);
@@ -436,7 +437,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			string query = "select fi.Comentario,fi.Cantidad,fi.SubTotal, fi.DescuentoMonto,\r\n                                    fi.Total,\r\n\t                                CASE   \r\n                                      WHEN fi.CostoUnitario is not null and fi.CostoUnitario >0 THEN (( fi.SubTotal - (fi.Cantidad * fi.CostoUnitario)) * 100) / (fi.Cantidad *fi.CostoUnitario)\r\n                                      ELSE i.Utilidad   \r\n                                   END as Utilidad,\r\n                                   i.Utilidad  as UtilidadVieja,\r\n\t                                 CASE   \r\n                                      WHEN fi.CostoUnitario is not null THEN (fi.SubTotal) - (fi.Cantidad * fi.CostoUnitario)  \r\n                                      ELSE ( fi.SubTotal/(1+(i.Utilidad/100)))*(i.Utilidad/100)   \r\n                                   END as UtilidadMonto,\r\n\r\n\t                                ( fi.SubTotal/(1+(i.Utilidad/100)))*(i.Utilidad/100) as UtilidadMontoAntiguo,\r\n                                    f.FechaRegistro,f.Numero, \r\n\t                                CASE   \r\n                                      WHEN fi.CostoUnitario is not null THEN (fi.Cantidad * fi.CostoUnitario)  \r\n                                      ELSE (fi.Cantidad * i.Costo) \r\n                                   END as Costo\r\n                                    from FacturaItem fi\r\n                                    inner join Factura f on fi.IdFactura = f.IdFactura\r\n                                    inner join Item i on fi.IdItem = i.IdItem\r\n                                where f.Estado= '02' and convert(date ,f.FechaRegistro) >= @FechaInicio and convert(date ,f.FechaRegistro) <= @FechaFinal\r\n                                order by f.IdFactura desc   ";
 			SqlDatabase sqlDatabase = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand sqlStringCommand = sqlDatabase.GetSqlStringCommand(query);
-			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaInicio", DbType.DateTime, fechaInicio);
+			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaFinal", DbType.DateTime, fechaFinal);
 			dataSet = sqlDatabase.ExecuteDataSet(sqlStringCommand);
 			return dataSet;
@@ -477,7 +478,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			text += "  order by f.FechaRegistro desc";
 			SqlDatabase sqlDatabase = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand sqlStringCommand = sqlDatabase.GetSqlStringCommand(text);
-			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaInicio", DbType.DateTime, fechaInicio);
+			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaInicio", DbType.DateTime, fechaInicio?.Date);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@FechaFinal", DbType.DateTime, fechaFinal);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@Estado", DbType.String, estadoFacturaAplicada);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@EstadoHacienda", DbType.String, estadoHacienda);

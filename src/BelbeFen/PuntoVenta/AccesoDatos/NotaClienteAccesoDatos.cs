@@ -338,7 +338,7 @@ database.AddInParameter(dbCommand, "@InformacionReferenciaRazon", DbType.AnsiStr
 			                    --   then '01'
 			                    --    else nc.InformacionReferenciaTipoDocumento
 			                    --end as  InformacionReferenciaTipoDocumento,
-                                    nc.InformacionReferenciaCodigo as InformacionReferenciaTipoDocumento,
+                                    nc.InformacionReferenciaTipoDocumento,
 			                        nc.InformacionReferenciaNumero,
 			                        nc.InformacionReferenciaFechaEmision,
 			                        nc.InformacionReferenciaCodigo,
