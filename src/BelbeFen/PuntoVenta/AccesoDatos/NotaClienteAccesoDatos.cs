@@ -369,7 +369,7 @@ database.AddInParameter(dbCommand, "@InformacionReferenciaRazon", DbType.AnsiStr
 
             // FechaRegistro, ModoPago, the amounts and the reference fields take no part in this
             // search. Only the eleven parameters named in the WHERE clause are bound.
-            DbCommand dbCommand = database.GetSqlStringCommand(query.ToString());
+            DbCommand dbCommand = database.GetSqlStringCommand(query);
 
             // The parameter names here must stay identical to the @ names in the query text,
             // because the command is plain SQL and binds by name.
