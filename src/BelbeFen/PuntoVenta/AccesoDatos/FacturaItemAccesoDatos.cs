@@ -358,14 +358,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			// piece joins on cleanly.
 			if (idProveedor.HasValue)
 			{
-				string text2 = text;
-				text = string.Concat(new object[]
-				{
-					text2,
-					"and  i.IdProveedor =",
-					idProveedor,
-					" "
-				});
+				text += "and  i.IdProveedor =" + idProveedor + " ";
 			}
 			// The category is sent as the @Categoria parameter and not pasted into the text. The
 			// parameter is always added below. When the filter is left out, the SQL simply does
@@ -386,14 +379,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			}
 			if (idProveedor.HasValue)
 			{
-				string text2 = text;
-				text = string.Concat(new object[]
-				{
-					text2,
-					"and  i.IdProveedor =",
-					idProveedor,
-					" "
-				});
+				text += "and  i.IdProveedor =" + idProveedor + " ";
 			}
 			if (!string.IsNullOrEmpty(categoria))
 			{
@@ -460,14 +446,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			}
 			if (idProveedor.HasValue)
 			{
-				string text2 = text;
-				text = string.Concat(new object[]
-				{
-					text2,
-					"and  i.IdProveedor =",
-					idProveedor,
-					" "
-				});
+				text += "and  i.IdProveedor =" + idProveedor + " ";
 			}
 			if (!string.IsNullOrEmpty(categoria))
 			{
