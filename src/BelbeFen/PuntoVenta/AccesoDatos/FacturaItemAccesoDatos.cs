@@ -29,7 +29,6 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		/// </summary>
 		public int Insertar(FacturaItem facturaItem)
 		{
-			int result;
 			// Every column listed here needs a matching @ parameter added below. A name that is
 			// added but not used in the text is ignored. A name used in the text but never added
 			// makes the command fail.
@@ -78,8 +77,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			sqlDatabase.AddInParameter(sqlStringCommand, "@ExoneracionArticulo", DbType.Decimal, facturaItem.ExoneracionArticulo);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@ExoneracionInciso", DbType.Decimal, facturaItem.ExoneracionInciso);
 			// Returns the number of rows inserted, which is 1 when the insert succeeds.
-			result = sqlDatabase.ExecuteNonQuery(sqlStringCommand);
-			return result;
+			return sqlDatabase.ExecuteNonQuery(sqlStringCommand);
 		}
 
 		/// <summary>
@@ -89,7 +87,6 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		/// </summary>
 		public int Insertar2(FacturaItem facturaItem)
 		{
-			int result;
 			string query = "insert into FacturaItem\t(\r\n\t\t                        IdFactura,\r\n\t\t                        IdItem,\r\n\t\t                        IdBodega,\r\n\t\t                        Cantidad,\r\n\t\t                        PrecioConImpuesto,\r\n\t\t                        PrecioSinImpuesto,\r\n\t\t                        DescuentoPorcentaje,\r\n\t\t                        DescuentoMonto,\r\n\t\t                        ImpuestoPorcentaje,\r\n\t\t                        TotalImpuestos,\r\n\t\t                        SubTotal,\r\n\t\t                        Total,\r\n                                Comentario,\r\n                                UnidadMedida,\r\n                                TipoFacturaItem,\r\n                                Observaciones,\r\n                                NumeroLinea,\r\n                                TipoExoneracion,\r\n                                ExoneracionNumero,\r\n                                ExoneracionInstitucion,\r\n                                ExoneracionFechaEmision,\r\n                                ExoneracionMonto,\r\n                                ExoneracionPorcentaje,\r\n                                TipoArticulo,\r\n                                Cabys,\r\n                                TieneReceta,\r\n                                CategoriaMenu,\r\n                                TipoCocina,\r\n                                ParaLlevar,\r\n                                CostoUnitario,\r\n                                CodigoDescuento,\r\n                                ImpuestoAsumidoEmisorFabrica,\r\n                                TarifaImpuesto,\r\n                                CodigoImpuesto,\r\n                                ExoneracionArticulo,\r\n                                ExoneracionInciso\r\n\t                        )\r\n\t                        values \t\r\n\t                        (\r\n\t\t                        @IdFactura,\r\n\t\t                        @IdItem,\r\n\t\t                        @IdBodega,\r\n\t\t                        @Cantidad,\r\n\t\t                        @PrecioConImpuesto,\r\n\t\t                        @PrecioSinImpuesto,\r\n\t\t                        @DescuentoPorcentaje,\r\n\t\t                        @DescuentoMonto,\r\n\t\t                        @ImpuestoPorcentaje,\r\n\t\t                        @TotalImpuestos,\r\n\t\t                        @SubTotal,\r\n\t\t                        @Total,\r\n                                @Comentario,\r\n                                @UnidadMedida,\r\n                                @TipoFacturaItem,\r\n                                @Observaciones,\r\n                                @NumeroLinea,\r\n                                @TipoExoneracion,\r\n                                @ExoneracionNumero,\r\n                                @ExoneracionInstitucion,\r\n                                @ExoneracionFechaEmision,\r\n                                @ExoneracionMonto,\r\n                                @ExoneracionPorcentaje,\r\n                                @TipoArticulo,\r\n                                @Cabys,\r\n                                @TieneReceta,\r\n                                @CategoriaMenu,\r\n                                @TipoCocina,\r\n                                @ParaLlevar,\r\n                                @CostoUnitario,\r\n                                @CodigoDescuento,\r\n                                @ImpuestoAsumidoEmisorFabrica,\r\n                                @TarifaImpuesto,\r\n                                @CodigoImpuesto,\r\n                                @ExoneracionArticulo,\r\n                                @ExoneracionInciso\r\n\t                        )";
 			SqlDatabase sqlDatabase = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand sqlStringCommand = sqlDatabase.GetSqlStringCommand(query);
@@ -129,8 +126,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			sqlDatabase.AddInParameter(sqlStringCommand, "@CodigoImpuesto", DbType.String, facturaItem.CodigoImpuesto);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@ExoneracionArticulo", DbType.Decimal, facturaItem.ExoneracionArticulo);
 			sqlDatabase.AddInParameter(sqlStringCommand, "@ExoneracionInciso", DbType.Decimal, facturaItem.ExoneracionInciso);
-			result = sqlDatabase.ExecuteNonQuery(sqlStringCommand);
-			return result;
+			return sqlDatabase.ExecuteNonQuery(sqlStringCommand);
 		}
 
 		/// <summary>
@@ -140,7 +136,6 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		/// </summary>
 		public int Modificar(FacturaItem facturaItem)
 		{
-			int result;
 			SqlDatabase sqlDatabase = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand storedProcCommand = sqlDatabase.GetStoredProcCommand("paModificarFacturaItem");
 			sqlDatabase.AddInParameter(storedProcCommand, "@IdFactura", DbType.Int32, facturaItem.IdFactura);
@@ -155,8 +150,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			sqlDatabase.AddInParameter(storedProcCommand, "@TotalImpuestos", DbType.Decimal, facturaItem.TotalImpuestos);
 			sqlDatabase.AddInParameter(storedProcCommand, "@SubTotal", DbType.Decimal, facturaItem.SubTotal);
 			sqlDatabase.AddInParameter(storedProcCommand, "@Total", DbType.Decimal, facturaItem.Total);
-			result = sqlDatabase.ExecuteNonQuery(storedProcCommand);
-			return result;
+			return sqlDatabase.ExecuteNonQuery(storedProcCommand);
 		}
 
 		/// <summary>
@@ -165,13 +159,11 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		/// </summary>
 		public int Eliminar(FacturaItem facturaItem)
 		{
-			int result;
 			SqlDatabase sqlDatabase = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
 			DbCommand storedProcCommand = sqlDatabase.GetStoredProcCommand("paEliminarFacturaItem");
 			sqlDatabase.AddInParameter(storedProcCommand, "@IdFactura", DbType.Int32, facturaItem.IdFactura);
 			sqlDatabase.AddInParameter(storedProcCommand, "@IdItem", DbType.Int32, facturaItem.IdItem);
-			result = sqlDatabase.ExecuteNonQuery(storedProcCommand);
-			return result;
+			return sqlDatabase.ExecuteNonQuery(storedProcCommand);
 		}
 
 		/// <summary>
