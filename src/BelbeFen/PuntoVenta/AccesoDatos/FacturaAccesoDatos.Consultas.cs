@@ -98,25 +98,25 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 
             DbCommand dbCommand = db.GetStoredProcCommand("paConsultarFactura");
 
-            db.AddInParameter((dbCommand), "@IdFactura", DbType.Int32, factura.IdFactura);
-            db.AddInParameter((dbCommand), "@IdCliente", DbType.Int32, factura.IdCliente);
-            db.AddInParameter((dbCommand), "@IdCaja", DbType.Int32, factura.IdCaja);
-            db.AddInParameter((dbCommand), "@Numero", DbType.Int32, factura.Numero);
-            db.AddInParameter((dbCommand), "@TipoComprobanteElectronico", DbType.AnsiStringFixedLength, factura.TipoComprobanteElectronico);
-            db.AddInParameter((dbCommand), "@NumeroComprobanteElectronico", DbType.AnsiString, factura.NumeroComprobanteElectronico);
-            db.AddInParameter((dbCommand), "@Clave", DbType.AnsiString, factura.Clave);
-            db.AddInParameter((dbCommand), "@FechaRegistro", DbType.DateTime, factura.FechaRegistro);
-            db.AddInParameter((dbCommand), "@ModoPago", DbType.AnsiStringFixedLength, factura.ModoPago);
-            db.AddInParameter((dbCommand), "@SubTotal", DbType.Decimal, factura.SubTotal);
-            db.AddInParameter((dbCommand), "@DescuentoPorcentaje", DbType.Decimal, factura.DescuentoPorcentaje);
-            db.AddInParameter((dbCommand), "@DescuentoMonto", DbType.Decimal, factura.DescuentoMonto);
-            db.AddInParameter((dbCommand), "@TotalImpuestos", DbType.Decimal, factura.TotalImpuestos);
-            db.AddInParameter((dbCommand), "@Total", DbType.Decimal, factura.Total);
-            db.AddInParameter((dbCommand), "@Vuelto", DbType.Decimal, factura.Vuelto);
-            db.AddInParameter((dbCommand), "@Estado", DbType.AnsiStringFixedLength, factura.Estado);
-            db.AddInParameter((dbCommand), "@EstadoHacienda", DbType.AnsiStringFixedLength, factura.EstadoHacienda);
-            db.AddInParameter((dbCommand), "@PedienteEnviarHacienda", DbType.Boolean, factura.PedienteEnviarHacienda);
-            db.AddInParameter((dbCommand), "@Observaciones", DbType.AnsiString, factura.Observaciones);
+            db.AddInParameter(dbCommand, "@IdFactura", DbType.Int32, factura.IdFactura);
+            db.AddInParameter(dbCommand, "@IdCliente", DbType.Int32, factura.IdCliente);
+            db.AddInParameter(dbCommand, "@IdCaja", DbType.Int32, factura.IdCaja);
+            db.AddInParameter(dbCommand, "@Numero", DbType.Int32, factura.Numero);
+            db.AddInParameter(dbCommand, "@TipoComprobanteElectronico", DbType.AnsiStringFixedLength, factura.TipoComprobanteElectronico);
+            db.AddInParameter(dbCommand, "@NumeroComprobanteElectronico", DbType.AnsiString, factura.NumeroComprobanteElectronico);
+            db.AddInParameter(dbCommand, "@Clave", DbType.AnsiString, factura.Clave);
+            db.AddInParameter(dbCommand, "@FechaRegistro", DbType.DateTime, factura.FechaRegistro);
+            db.AddInParameter(dbCommand, "@ModoPago", DbType.AnsiStringFixedLength, factura.ModoPago);
+            db.AddInParameter(dbCommand, "@SubTotal", DbType.Decimal, factura.SubTotal);
+            db.AddInParameter(dbCommand, "@DescuentoPorcentaje", DbType.Decimal, factura.DescuentoPorcentaje);
+            db.AddInParameter(dbCommand, "@DescuentoMonto", DbType.Decimal, factura.DescuentoMonto);
+            db.AddInParameter(dbCommand, "@TotalImpuestos", DbType.Decimal, factura.TotalImpuestos);
+            db.AddInParameter(dbCommand, "@Total", DbType.Decimal, factura.Total);
+            db.AddInParameter(dbCommand, "@Vuelto", DbType.Decimal, factura.Vuelto);
+            db.AddInParameter(dbCommand, "@Estado", DbType.AnsiStringFixedLength, factura.Estado);
+            db.AddInParameter(dbCommand, "@EstadoHacienda", DbType.AnsiStringFixedLength, factura.EstadoHacienda);
+            db.AddInParameter(dbCommand, "@PedienteEnviarHacienda", DbType.Boolean, factura.PedienteEnviarHacienda);
+            db.AddInParameter(dbCommand, "@Observaciones", DbType.AnsiString, factura.Observaciones);
 
             ds = db.ExecuteDataSet(dbCommand);
 
@@ -314,9 +314,9 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 
             DbCommand dbCommand = db.GetSqlStringCommand(SQL);
 
-            db.AddInParameter((dbCommand), "@FechaInicio", DbType.DateTime, fechaInicio.Date);
-            db.AddInParameter((dbCommand), "@FechaFinal", DbType.DateTime, fechaFina);
-            db.AddInParameter((dbCommand), "@Estado", DbType.String, estado);
+            db.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
+            db.AddInParameter(dbCommand, "@FechaFinal", DbType.DateTime, fechaFina);
+            db.AddInParameter(dbCommand, "@Estado", DbType.String, estado);
 
             ds = db.ExecuteDataSet(dbCommand);
 
@@ -360,11 +360,11 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 
             DbCommand dbCommand = db.GetSqlStringCommand(query);
 
-            db.AddInParameter((dbCommand), "@FechaInicio", DbType.DateTime, fechaInicio.Date);
-            db.AddInParameter((dbCommand), "@FechaFinal", DbType.DateTime, fechaFinal);
+            db.AddInParameter(dbCommand, "@FechaInicio", DbType.DateTime, fechaInicio.Date);
+            db.AddInParameter(dbCommand, "@FechaFinal", DbType.DateTime, fechaFinal);
             // Passed as DbType.String. Null reaches the query as a null parameter, and the
             // "@Estado is null" branch then disables the state filter.
-            db.AddInParameter((dbCommand), "@Estado", DbType.String, estado);
+            db.AddInParameter(dbCommand, "@Estado", DbType.String, estado);
       
 
             return db.ExecuteDataSet(dbCommand);
@@ -403,8 +403,8 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 
             // Nullable ints go through as DBNull when empty, which the "is null" checks in the
             // query depend on.
-            db.AddInParameter((dbCommand), "@IdFactura", DbType.Int32, idFactura);
-            db.AddInParameter((dbCommand), "@IdCaja", DbType.Int32, idCaja);
+            db.AddInParameter(dbCommand, "@IdFactura", DbType.Int32, idFactura);
+            db.AddInParameter(dbCommand, "@IdCaja", DbType.Int32, idCaja);
 
             return db.ExecuteDataSet(dbCommand);
 
