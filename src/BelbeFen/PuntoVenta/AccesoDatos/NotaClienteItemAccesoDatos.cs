@@ -200,7 +200,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		{
             DataSet ds = null;
             
-            List<NotaClienteItem> notaClienteItem = new List<NotaClienteItem>();
+            List<NotaClienteItem> notaClienteItemList = new List<NotaClienteItem>();
 			
 			// Obtener instancia de la base de datos
 			var sqlDatabase = new SqlDatabase(Utilidades.ObtenerStringConexion());
@@ -213,11 +213,11 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             {
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
-                    notaClienteItem.Add(new NotaClienteItem(row));
+                    notaClienteItemList.Add(new NotaClienteItem(row));
                 }
             }
 
-			return notaClienteItem;
+			return notaClienteItemList;
 		}
 
         /// <summary>
