@@ -154,7 +154,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         {
             DataSet ds = null;
 
-            List<Pago> pago = new List<Pago>();
+            List<Pago> pagoConsultado = new List<Pago>();
 
             // Obtener instancia de la base de datos
             var sqlDatabase = new SqlDatabase(Utilidades.ObtenerStringConexion());
@@ -167,11 +167,11 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             {
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
-                    pago.Add(new Pago(row));
+                    pagoConsultado.Add(new Pago(row));
                 }
             }
 
-            return pago;
+            return pagoConsultado;
         }
 
         /// <summary>
