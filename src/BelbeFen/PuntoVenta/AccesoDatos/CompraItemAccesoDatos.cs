@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using Comun;
 using BelbeFen.PuntoVenta.Entidades;
@@ -78,7 +77,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                                 @Utilidad
 	                        )";
                 SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-                var comando = (SqlCommand)baseDatos.GetSqlStringCommand(sentenciaSQL);
+                var comando = baseDatos.GetSqlStringCommand(sentenciaSQL);
 			// Parameters are matched by name, not position, so their order here need not follow
 			// the column list in the statement.
 			baseDatos.AddInParameter(comando, "@IdCompra", SqlDbType.Int, compraItem.IdCompra);
@@ -135,7 +134,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                                         Utilidad = @Utilidad
 	                            where	IdCompra = @IdCompra
 	                            and		IdCompraItem = @IdCompraItem";
-                var comando = (SqlCommand)baseDatos.GetSqlStringCommand(sentenciaSQL);
+                var comando = baseDatos.GetSqlStringCommand(sentenciaSQL);
 			baseDatos.AddInParameter(comando, "@IdCompra", SqlDbType.Int, compraItem.IdCompra);
 			baseDatos.AddInParameter(comando, "@IdItem", SqlDbType.Int, compraItem.IdItem);
 			baseDatos.AddInParameter(comando, "@Cantidad", SqlDbType.Decimal, compraItem.Cantidad);
@@ -168,7 +167,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			string sentenciaSQL = @"delete 	from CompraItem
 	                            where	IdCompra = @IdCompra
 	                            and		IdCompraItem = @IdCompraItem";
-			var comando = (SqlCommand)baseDatos.GetSqlStringCommand(sentenciaSQL);
+			var comando = baseDatos.GetSqlStringCommand(sentenciaSQL);
 			baseDatos.AddInParameter(comando, "@IdCompra", SqlDbType.Int, compraItem.IdCompra);
 			baseDatos.AddInParameter(comando, "@IdCompraItem", SqlDbType.Int, compraItem.IdCompraItem);
 			return baseDatos.ExecuteNonQuery(comando);
@@ -183,7 +182,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		{
 			DataSet dataSet = null;
 			SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-			var comando = (SqlCommand)baseDatos.GetStoredProcCommand("paObtenerCompraItem");
+			var comando = baseDatos.GetStoredProcCommand("paObtenerCompraItem");
 			baseDatos.AddInParameter(comando, "@IdCompra", SqlDbType.Int, compraItem.IdCompra);
 			baseDatos.AddInParameter(comando, "@IdItem", SqlDbType.Int, compraItem.IdItem);
 			dataSet = baseDatos.ExecuteDataSet(comando);
@@ -211,7 +210,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			DataSet dataSet = null;
 			List<Entidades.CompraItem> lista = new List<Entidades.CompraItem>();
 			SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-			var comando = (SqlCommand)baseDatos.GetStoredProcCommand("paObtenerTodosCompraItem");
+			var comando = baseDatos.GetStoredProcCommand("paObtenerTodosCompraItem");
 			dataSet = baseDatos.ExecuteDataSet(comando);
 				
 			if ((dataSet != null) && (dataSet.Tables.Count > 0) && (dataSet.Tables[0].Rows.Count > 0)) {
@@ -278,7 +277,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                             ";
             List<CompraItem> lista = new List<CompraItem>();
             SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-            var comando = (SqlCommand)baseDatos.GetSqlStringCommand(sentenciaSql);
+            var comando = baseDatos.GetSqlStringCommand(sentenciaSql);
             // Every name used in the where clause must be bound here, or SQL Server rejects the
             // statement for an undeclared variable.
             baseDatos.AddInParameter(comando, "@IdCompra", SqlDbType.Int, compraItem.IdCompra);
@@ -338,7 +337,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
                                   FROM CompraItem
                                 Where (@IdCompra is null or IdCompra = @IdCompra) ";
             SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-            var comando = (SqlCommand)baseDatos.GetSqlStringCommand(sentenciaSql);
+            var comando = baseDatos.GetSqlStringCommand(sentenciaSql);
             baseDatos.AddInParameter(comando, "@IdCompra", SqlDbType.Int, idCompra);
 
             return baseDatos.ExecuteDataSet(comando);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using Comun;
 using BelbeFen.PuntoVenta.Entidades;
@@ -33,7 +32,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		public int Insertar(Entidades.CompraMedioPago compraMedioPago)
 		{
 			SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-			var comando = (SqlCommand)baseDatos.GetStoredProcCommand("paInsertarCompraMedioPago");
+			var comando = baseDatos.GetStoredProcCommand("paInsertarCompraMedioPago");
 			baseDatos.AddInParameter(comando, "@IdCompraMedioPago", SqlDbType.Int, compraMedioPago.IdCompraMedioPago);
 			baseDatos.AddInParameter(comando, "@IdCompra", SqlDbType.Int, compraMedioPago.IdCompra);
 			// IdMedioPago is sent as a fixed-length Char, so the value must fit the column width
@@ -49,7 +48,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		public int Modificar(Entidades.CompraMedioPago compraMedioPago)
 		{
 			SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-			var comando = (SqlCommand)baseDatos.GetStoredProcCommand("paModificarCompraMedioPago");
+			var comando = baseDatos.GetStoredProcCommand("paModificarCompraMedioPago");
 			baseDatos.AddInParameter(comando, "@IdCompraMedioPago", SqlDbType.Int, compraMedioPago.IdCompraMedioPago);
 			baseDatos.AddInParameter(comando, "@IdCompra", SqlDbType.Int, compraMedioPago.IdCompra);
 			baseDatos.AddInParameter(comando, "@IdMedioPago", SqlDbType.Char, compraMedioPago.IdMedioPago);
@@ -66,7 +65,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		public int Eliminar(Entidades.CompraMedioPago compraMedioPago)
 		{
 			SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-			var comando = (SqlCommand)baseDatos.GetStoredProcCommand("paEliminarCompraMedioPago");
+			var comando = baseDatos.GetStoredProcCommand("paEliminarCompraMedioPago");
 			baseDatos.AddInParameter(comando, "@IdCompraMedioPago", SqlDbType.Int, compraMedioPago.IdCompraMedioPago);
 			return baseDatos.ExecuteNonQuery(comando);
 		}
@@ -79,7 +78,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 		{
 			DataSet dataSet = null;
 			SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-			var comando = (SqlCommand)baseDatos.GetStoredProcCommand("paObtenerCompraMedioPago");
+			var comando = baseDatos.GetStoredProcCommand("paObtenerCompraMedioPago");
 			baseDatos.AddInParameter(comando, "@IdCompraMedioPago", SqlDbType.Int, compraMedioPago.IdCompraMedioPago);
 			dataSet = baseDatos.ExecuteDataSet(comando);
 			Entidades.CompraMedioPago medio;
@@ -104,7 +103,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			DataSet dataSet = null;
 			List<Entidades.CompraMedioPago> lista = new List<Entidades.CompraMedioPago>();
 			SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-			var comando = (SqlCommand)baseDatos.GetStoredProcCommand("paObtenerTodosCompraMedioPago");
+			var comando = baseDatos.GetStoredProcCommand("paObtenerTodosCompraMedioPago");
 			dataSet = baseDatos.ExecuteDataSet(comando);
 				
 			if ((dataSet != null) && (dataSet.Tables.Count > 0) && (dataSet.Tables[0].Rows.Count > 0)) {
@@ -127,7 +126,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
 			DataSet dataSet = null;
 			List<Entidades.CompraMedioPago> lista = new List<Entidades.CompraMedioPago>();
 			SqlDatabase baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexion());
-			var comando = (SqlCommand)baseDatos.GetStoredProcCommand("paConsultarCompraMedioPago");
+			var comando = baseDatos.GetStoredProcCommand("paConsultarCompraMedioPago");
 			baseDatos.AddInParameter(comando, "@IdCompraMedioPago", SqlDbType.Int, compraMedioPago.IdCompraMedioPago);
 			baseDatos.AddInParameter(comando, "@IdCompra", SqlDbType.Int, compraMedioPago.IdCompra);
 			baseDatos.AddInParameter(comando, "@IdMedioPago", SqlDbType.Char, compraMedioPago.IdMedioPago);
