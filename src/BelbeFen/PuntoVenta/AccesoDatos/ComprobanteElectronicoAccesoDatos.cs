@@ -31,7 +31,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         public int Insertar(ComprobanteElectronico comprobanteElectronico)
         {
             SqlDatabase db = new SqlDatabase(Comun.Utilidades.ObtenerStringConexion());
-            string @CommandText = @"
+            string commandText = @"
 insert into ComprobanteElectronico 	
 	(
 		IdComprobanteElectronico,
@@ -57,7 +57,7 @@ insert into ComprobanteElectronico
 		@IdEmisorCE
 	)
 ";
-            DbCommand comando = db.GetSqlStringCommand(@CommandText);
+            DbCommand comando = db.GetSqlStringCommand(commandText);
 
             // The parameter types here must keep matching the column types, because a change from
             // Ansi to Unicode or from fixed to variable length alters how SQL Server compares and
@@ -324,16 +324,16 @@ select	IdComprobanteElectronico,
 
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
-                foreach (DataRow i in ds.Tables[0].Rows)
+                foreach (DataRow registro in ds.Tables[0].Rows)
                 {
-                    ComprobanteElectronico _comprobanteElectronico = new ComprobanteElectronico(i);
+                    ComprobanteElectronico _comprobanteElectronico = new ComprobanteElectronico(registro);
 
                     // The Nombre column is copied into NombreProveedor for every type, customers
                     // included. A database null becomes the text of DBNull, which is an empty
                     // string.
-                    if (i.Table.Columns.Contains("Nombre"))
+                    if (registro.Table.Columns.Contains("Nombre"))
                     {
-                        _comprobanteElectronico.NombreProveedor = i["Nombre"]?.ToString() ?? "";
+                        _comprobanteElectronico.NombreProveedor = registro["Nombre"]?.ToString() ?? "";
                     }
 
                     colección.Add(_comprobanteElectronico);
@@ -443,13 +443,13 @@ select	IdComprobanteElectronico,
 
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
-                foreach (DataRow i in ds.Tables[0].Rows)
+                foreach (DataRow registro in ds.Tables[0].Rows)
                 {
-                    ComprobanteElectronico _comprobanteElectronico = new ComprobanteElectronico(i);
+                    ComprobanteElectronico _comprobanteElectronico = new ComprobanteElectronico(registro);
 
-                    if (i.Table.Columns.Contains("Nombre"))
+                    if (registro.Table.Columns.Contains("Nombre"))
                     {
-                        _comprobanteElectronico.NombreProveedor = i["Nombre"]?.ToString() ?? "";
+                        _comprobanteElectronico.NombreProveedor = registro["Nombre"]?.ToString() ?? "";
                     }
 
                     colección.Add(_comprobanteElectronico);
