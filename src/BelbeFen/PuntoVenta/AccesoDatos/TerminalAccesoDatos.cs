@@ -12,7 +12,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     {
         public bool Existe(Terminal terminal)
         {
-            return (object)this.Obtener(terminal) != null;
+            return this.Obtener(terminal) != null;
         }
 
         public int Insertar(Terminal terminal)

@@ -12,7 +12,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     {
         public bool Existe(Usuario usuario)
         {
-            return (object)this.Obtener(usuario) != null;
+            return this.Obtener(usuario) != null;
         }
 
         public int Insertar(Usuario usuario)

@@ -12,7 +12,7 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
     {
         public bool Existe(UsuarioLocal usuarioLocal)
         {
-            return (object)this.Obtener(usuarioLocal) != null;
+            return this.Obtener(usuarioLocal) != null;
         }
 
         public int Insertar(UsuarioLocal usuarioLocal)
