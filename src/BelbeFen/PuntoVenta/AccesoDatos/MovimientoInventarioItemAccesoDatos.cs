@@ -275,8 +275,6 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         /// </summary>
         public DataSet ReporteMovimientoInventarioItem(DateTime fechaInicio, DateTime fechaFinal, int idItem, bool mostrarItemConReceta)
         {            
-            List<MovimientoInventarioItem> listaDeMovimientoInventarioItem = new List<MovimientoInventarioItem>();
-
             SqlDatabase database = new SqlDatabase(Utilidades.ObtenerStringConexion());
 
             // In a UNION the result columns take their names from the first SELECT. The report
@@ -303,8 +301,8 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
             {
                 sql += "  and (ci.TieneReceta is null or ci.TieneReceta=0)";
             }
-            // This branch has no state filter, while the first invoice branch has none either. An
-            // annulled invoice (estado '03') therefore appears once as a negative Salida and once
+            // This branch takes only annulled invoices (estado '03'), while the first invoice branch
+            // has no state filter. An annulled invoice therefore appears once as a negative Salida and once
             // as a positive Entrada, and the two cancel out. For example, an annulled sale of 2
             // gives -2 and +2.
             sql += @" union all
@@ -445,8 +443,6 @@ namespace BelbeFen.PuntoVenta.AccesoDatos
         /// </summary>
         public DataSet ReporteMovimientoInventarioGeneral(DateTime fechaInicio, DateTime fechaFinal, bool mostrarItemConReceta, bool tomarEnCuentaMoviemientoInventario, bool? soloMostrarItemActivos)
         {
-            List<MovimientoInventarioItem> listaDeMovimientoInventarioItem = new List<MovimientoInventarioItem>();
-
             SqlDatabase database = new SqlDatabase(Utilidades.ObtenerStringConexion());
 
             // This text is concatenated into the branches that include it, so it must stay a
@@ -643,8 +639,6 @@ union all
         /// </summary>
         public DataSet ReporteMovimientoInventarioPorCaja(int idCaja,  bool mostrarItemConReceta, bool tomarEnCuentaMoviemientoInventario, bool? soloMostrarItemActivos)
         {
-            List<MovimientoInventarioItem> listaDeMovimientoInventarioItem = new List<MovimientoInventarioItem>();
-
             SqlDatabase database = new SqlDatabase(Utilidades.ObtenerStringConexion());
 
             // Only true adds the active-item filter; null and false leave all items in.
