@@ -193,7 +193,7 @@ namespace AccesoDatos
                             "	from 	DetalleDescuentoCliente";
 
 
-					List<DetalleDescuentoCliente> array = new List<DetalleDescuentoCliente>();
+					List<DetalleDescuentoCliente> lista = new List<DetalleDescuentoCliente>();
 
                     SqlDatabase DataBase = new SqlDatabase(Utilidades.ObtenerStringConexion());
 					DbCommand DBC = DataBase.GetSqlStringCommand(SQLStatement);
@@ -205,10 +205,10 @@ namespace AccesoDatos
 					{
 						foreach (DataRow item in DS.Tables[0].Rows)
 						{
-							array.Add(new DetalleDescuentoCliente(item));
+							lista.Add(new DetalleDescuentoCliente(item));
 						}
 					}
-					return array;
+					return lista;
 				}
 
 
@@ -237,7 +237,7 @@ and   ( @IdCliente is null or IdCliente = @IdCliente)
 and   ( @TipoDescuento is null or TipoDescuento = @TipoDescuento) ";
 
 
-					List<DetalleDescuentoCliente> array = new List<DetalleDescuentoCliente>();
+					List<DetalleDescuentoCliente> lista = new List<DetalleDescuentoCliente>();
 
 					SqlDatabase DataBase = new SqlDatabase(Utilidades.ObtenerStringConexion());
 					DbCommand DBC = DataBase.GetSqlStringCommand(SQLStatement);
@@ -253,10 +253,10 @@ and   ( @TipoDescuento is null or TipoDescuento = @TipoDescuento) ";
 						{
 						foreach (DataRow item in DS.Tables[0].Rows)
 						{
-							array.Add(new DetalleDescuentoCliente(item));
+							lista.Add(new DetalleDescuentoCliente(item));
 						}
 					}
-					return array;
+					return lista;
 				}
 	}
 }
