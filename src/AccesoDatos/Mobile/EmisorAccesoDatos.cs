@@ -268,7 +268,7 @@ namespace AccesoDatos.Mobile
                                   ,EnviaProduccion
                               FROM dbo.EmisorComprobanteElectronico ";
 
-            var emisorFacturaElectronica = new List<EmisorFacturaElectronica>();
+            var emisoresFacturaElectronica = new List<EmisorFacturaElectronica>();
 
             var baseDatos = new SqlDatabase(Utilidades.ObtenerStringConexionCEMobile());
 
@@ -282,11 +282,11 @@ namespace AccesoDatos.Mobile
                 {
                     // Each row is mapped with CrearEntidadApp, the same mapping Obtener uses, so
                     // both methods give entities filled in the same way.
-                    emisorFacturaElectronica.Add(new EmisorFacturaElectronica().CrearEntidadApp(drTabla));
+                    emisoresFacturaElectronica.Add(new EmisorFacturaElectronica().CrearEntidadApp(drTabla));
                 }
 
             // Rows come in the order SQL Server returns them, because the query has no order by.
-            return emisorFacturaElectronica;
+            return emisoresFacturaElectronica;
         }
         #endregion
     }
